@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+public struct BlocksDontFitLoseCondition {
+	public readonly IList<Block> Blocks;
+
+	public BlocksDontFitLoseCondition(IList<Block>  _blocks) {
+		Blocks = _blocks;
+	}
+}

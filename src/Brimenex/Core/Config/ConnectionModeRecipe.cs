@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using ValleRia.Events;
+using Brimenex.ConnectionMode;
+using ValleRia.Rest.Connectivity;
+
+namespace Brimenex.Core.Config
+{
+    public class ConnectionModeRecipe : AbstractConfigRecipe
+    {
+        public const string ConnectionModeKey = "connection_mode";
+        public ConnectionModeRecipe(AbstractConnectionMode.Mode _initialConnMode, IList<IConnectionAvailability> m_availability)
+        {            
+            m_container[ConnectionModeKey] = new ComposableConfigContainer.Creator((container, parameters) =>
+            {
+                return new CompositeConnectionMode(parameters.EventDispatcher, m_availability);
+            });
+
+            m_container[ComposableConfig.InitialConnectionModeKey] = _initialConnMode;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Brimenex.Migration {
+
+	public class AlwaysTrueMigrationChecker : IMigrationActiveChecker {
+		
+		public AlwaysTrueMigrationChecker() {
+		}
+		
+		public bool ShouldActivateMigration {
+			get { return true; }
+		}		
+	}
+}

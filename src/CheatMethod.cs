@@ -1,0 +1,15 @@
+/*
+ * Cheat actions that change the board, the blocks, or the removed-line count.
+ */
+using ValleRia.Services;
+
+public enum CheatMethod
+{
+    FillBoard = 0,
+    EmptyBoard,
+    GenerateNewBlocks,
+    GenerateLargeBlocks,
+    GenerateSingleColorBlocks,
+    IncreaseRemovedLines,
+    BreakLargestCluster
+}

@@ -1,0 +1,15 @@
+using GooglePlayGames.BasicApi;
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games
+{
+    namespace Stats
+    {
+        #if (UNITY_ANDROID)
+        public interface Stats
+        {
+            PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1,bool arg_bool_2);
+        }
+        #endif
+    }
+}

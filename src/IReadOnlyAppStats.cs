@@ -1,0 +1,4 @@
+public interface IReadOnlyAppStats : IReadOnlyGameStats
+{
+    int GamesPlayed { get; }
+}

@@ -1,0 +1,7 @@
+public struct MaxClusterExceededLoseCondition {
+	public readonly BoardTileCluster Cluster;
+
+	public MaxClusterExceededLoseCondition(BoardTileCluster _cluster) {
+		Cluster = _cluster;
+	}
+}

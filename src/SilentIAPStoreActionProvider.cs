@@ -1,0 +1,36 @@
+using ValleRia.Actions;
+using ValleRia.AppStores.Events;
+using ValleRia.Localization;
+
+public class SilentIAPStoreActionProvider : FullStoreActionProvider {
+    public SilentIAPStoreActionProvider(string _name = "")
+        : base(_name) {
+    }
+
+    public override IAction GetWillRequestIAPInfo() {
+        return new NullAction();
+    }
+
+    public override IAction GetConnectionFailureForIAPInfo() {
+        return new NullAction();
+    }
+
+    public override IAction GetIAPSuccess(IAPSuccess _event, IAction _onConfirmationClosed = null) {
+        return new DelegateAction(() => {
+            IAPSuccess evt = _event;
+            U13Analytics.Instance.IAPPurchased(Brimenex.Core.Luminus.Instance.GetResource(evt.ResourceID).Name, evt.ProductInfo, string.Empty, false);
+        });
+    }
+
+    public override IAction GetIAPFailure(IAPFailure _event, IAction _onConfirmationClosed = null) {
+        return new NullAction();
+    }
+
+    public override IAction GetPurchaseResultRestore(PurchaseResult _event) {
+        return new NullAction();
+    }
+
+    public override IAction GetConnectionFailureForIAPRestore() {
+        return new SequencialCompositeAction(GetConnectionFailure(), ActionFactory.GetHideLoadingIndicator());
+    }
+}

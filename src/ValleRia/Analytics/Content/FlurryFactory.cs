@@ -1,0 +1,10 @@
+namespace ValleRia.Analytics.Content
+{
+    public class FlurryFactory : IFlurryFactory
+    {
+        public IFlurry FlurryAnalytics
+        {
+            get { return new FlurryAndroidAdapter(); }
+        }
+    }
+}
