@@ -18,7 +18,7 @@ public class ANDLoseConditionChecker : ILoseConditionChecker
         {
             result = checker.CheckGameOver(_board, _blockProvider, _reasonFilter);
 
-            if (result.Reason == LoseReason.None)
+            if (result.Reason == LoseReason.GameNotLost)
             {
                 return result;
             }

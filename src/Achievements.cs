@@ -52,8 +52,17 @@ public class Achievements : IEventReceiver
 
 	public void Init ()
 	{
-		Dradatia.Instance.AddListener (this);
+		Luminus.Instance.AddListener (this);
 		m_progressInfo = UnserializeProgressInfoDic ();
+	}
+
+	/// <summary>
+	/// Shows the game service's achievements screen
+	/// </summary>
+	public static void PresentAchievementsOnScreen ()
+	{
+		U13Analytics.Instance.ShowAchievements ();
+		SW.GameServices.Achievements.PresentAchievementsOnScreen ();
 	}
 
 	#region STATS EXAMINATION
@@ -219,7 +228,7 @@ public class Achievements : IEventReceiver
 			return new Dictionary<string, double> ();
 
 		List<ProgressInfo> infos = pairs.ConvertAll (pairStr => UnserializeProgressInfo (pairStr));
-		return infos.ToDictionary (item => item.AchievementID, item => item.ProgressPercent);
+		return infos.Where (item => item.AchievementID != null).ToDictionary (item => item.AchievementID, item => item.ProgressPercent);
 	}
 
 	private string SerializeProgressInfoDic (Dictionary<string, double> _dic)

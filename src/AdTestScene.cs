@@ -1,7 +1,5 @@
 using Brimenex.Core;
-using Brimenex.Core.Commands;
 using Brimenex.Events;
-using Brimenex.Servers.Parameters;
 using ValleRia.Events;
 using ValleRia.Core;
 using ValleRia.Logging;
@@ -9,8 +7,6 @@ using ValleRia.Utils;
 using ValleRia.Ads;
 using ValleRia.Application;
 using FyberPlugin;
-using FyberLitJson;
-using ValleRia.Reporting;
 
 public class AdTestScene : AbstractScene {
 

@@ -28,10 +28,9 @@ public static class AnalyticsSetup
 
 	private static void InitFlurry()
 	{
-		if (SW.PlatformIsIOS || SW.PlatformIsAndroid)
+		// FLURRY (its plug-in is present on every platform this app is built for)
 		{
-			// FLURRY
-			FlurryAnalyticsMgr mgr = new FlurryAnalyticsMgr("FLURRY_API_KEY", UnityEngine.Debug.isDebugBuild, false);
+			FlurryAnalyticsMgr mgr = new FlurryAnalyticsMgr(AppConfig.FLURRY_KEY, UnityEngine.Debug.isDebugBuild, false);
 			mgr.AppVersion = SW.AppHelper.Version;
 			mgr.UserID = U13BrimenexHelper.Instance.UserTokenOrLastUsed;
 			

@@ -425,6 +425,7 @@ public class AppInitHelper : IEventDispatcher, IAppInitStateStorage
 
         // ==== Launch gaming network ====
         DispatchNewProgress("LuminusReady");
+        U13SocialUtils.CheckAutoLogin();
         CheckLoginGameNetwork();
     }
 

@@ -3,11 +3,9 @@
  * AppInitHelper, and registers itself as the helper's listener. Every event it receives is
  * re-dispatched to its own listeners, and the init stages are called in one fixed order.
  */
-using Stores;
 using UnityEngine;
 using System.Security.Cryptography;
 using ValleRia.Events;
-using Fyber;
 
 public class AppSetup: EventDispatcher, IEventReceiver {
     private static AppSetup s_instance = new AppSetup();

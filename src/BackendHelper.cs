@@ -2,18 +2,15 @@ using UnityEngine;
 
 using System;
 
-using ValleRia.Diagnostics;
 using ValleRia.Events;
 using ValleRia.Application;
 
 using ValleRia.Localization;
 
 using Brimenex.Core;
-using Brimenex.Localization;
 using Brimenex.GameMetrics;
 using Brimenex.Transactions;
 using Brimenex.Resources;
-using Brimenex.Metadata;
 using Brimenex.Commands;
 using Brimenex.Offers;
 using Brimenex.Servercomm;

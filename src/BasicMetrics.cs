@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using ValleRia.Core;
-using ValleRia.Utilities;
-using ValleRia.CommandPattern;
 using ValleRia.Application;
 using ValleRia.Logging;
 

@@ -281,15 +281,15 @@ public class Board : IReadOnlyBoard, ITileGrid {
 	}
 
 	public Point GetGridPosByIndex (int _tileIndex) {
-		// _tileIndex = y * rows + x
-		int y = (int)Math.Floor (_tileIndex / (Rows + 0f));
+		// _tileIndex = y * columns + x
+		int y = (int)Math.Floor (_tileIndex / (Columns + 0f));
 		int x = _tileIndex % Columns;
 		return new Point (x, y);
 	}
 
 	public int GetIndexByGridPos (Point _pos) {
-		// _tileIndex = y * rows + x
-		return _pos.y * Rows + _pos.x;
+		// _tileIndex = y * columns + x
+		return _pos.y * Columns + _pos.x;
 	}
 
 	public GridRect Dimensions {

@@ -48,11 +48,12 @@ public class BoardTileCluster {
 		}
 	}
 
+	// Clusters share no tile, so the cluster's first tile position (row-major) names it.
 	public string UniqueID {
 		get {
-			int id = 0;
+			int id = int.MaxValue;
 			foreach (BoardTile item in m_tiles) {
-				id += item.Y * 100 + item.X;
+				id = System.Math.Min (id, item.Y * 100 + item.X);
 			}
 
 			return id.ToString ();

@@ -31,7 +31,7 @@ public static class BoardUtils
             .ToList();
     }
 
-    public static IList<BoardTileCluster> GetAllClustersThatBelongToTiles(Board _board, IList<BoardTile> _tiles)
+    public static IList<BoardTileCluster> GetAllClustersThatBelongToTiles(this Board _board, IList<BoardTile> _tiles)
     {
         IList<BoardTileCluster> allClusters = _board.GetAllClusters();
         List<BoardTileCluster> chosenClusters = new List<BoardTileCluster>();
@@ -93,6 +93,9 @@ public static class BoardUtils
 
         if (_tileStr == " ")
             return TileBaseType.Empty;
+
+        if (_tileStr == "B")
+            return TileBaseType.InnerBlock;
 
         int value = Convert.ToInt32(_tileStr);
         return (TileBaseType) value;

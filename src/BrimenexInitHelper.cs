@@ -5,7 +5,6 @@
  * which branches on the completed policy. Three flags record what has arrived, and LuminusReady
  * combines them so that the post-login step starts only once all are in.
  */
-using Garage;
 using Brimenex.Core;
 using Brimenex.Events;
 using ValleRia.Events;
@@ -113,6 +112,9 @@ public class BrimenexInitHelper {
                         // On End the listener unregisters itself and marks sync as finished.
                         LuminusDispatchProxy.Instance.RemoveListener(receiver);
                         m_luminusSynchronizationEnded = true;
+                        if(LuminusReady) {
+                            HandleUserStateInitialRead();
+                        }
                             
                         if(_ev.Total > 0) {
                             // had work to do

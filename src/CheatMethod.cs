@@ -1,7 +1,6 @@
 /*
  * Cheat actions that change the board, the blocks, or the removed-line count.
  */
-using ValleRia.Services;
 
 public enum CheatMethod
 {

@@ -6,6 +6,6 @@ public class CheckerBoardPattern : IBoardPattern
 {
     public EmptyTilePattern GetEmptyTilePattern(Point _pos)
     {
-        return (_pos.x + _pos.y) % 2 == 0 ? EmptyTilePattern.Outer : EmptyTilePattern.Inner;
+        return (_pos.x + _pos.y) % 2 == 0 ? EmptyTilePattern.Default : EmptyTilePattern.Variation1;
     }
 }

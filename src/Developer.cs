@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ValleRia.Core;
-using ValleRia.Game;
 using ValleRia.Tick;
 using ValleRia.Utils.Timeout;
 using UnityEngine;

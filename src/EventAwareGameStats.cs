@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ValleRia.Logging;
 using ValleRia.Collections;
-using UnityEngine.Assertions;
 
 public class EventAwareGameStats : IEventAwareGameStats {
 	private const int MAX_CLUSTERS_KEPT = 6;

@@ -487,7 +487,7 @@ public class Game : ICurrentBlockProvider, ValleRia.Events.IEventReceiver, ISave
 		}
 
 		m_loseConditions = m_loseChecker.CheckGameOver(m_board, this, _allowedReasons.ToList());
-		if (m_loseConditions.Reason != LoseReason.None) {
+		if (m_loseConditions.Reason != LoseReason.GameNotLost) {
 			ApplyGameOver();
 		}
 	}

@@ -53,13 +53,13 @@ public class GameScene : AbstractScene
 
     private void InitAndStart()
     {
-        m_firstGame = false;
         m_viewModel = ServicesByType.GetService<VolatileObjectStorage>().ExtractObject<GameSceneViewModel>(null);
         m_viewModel.SetViews(transform);
         UpdateThemedElements();
         m_viewModel.Initialize();
         AddDelegates();
         SetupUIRelated();
+        m_firstGame = false;
         CreateBoard();
         CheckUpdateBoardProgress();
     }
@@ -659,7 +659,7 @@ public class GameScene : AbstractScene
 
     protected override void OnNotifyCustom(ValleRia.Events.Event _event)
     {
-        if (_event.type == "UdpateExtraLifeIndicator")
+        if (_event.type == "UpdateExtraLifeIndicator")
         {
             UpdateExtaLifeIndicator(_event as UpdateExtraLifeIndicatorEvent);
         }

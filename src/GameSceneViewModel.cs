@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using ValleRia.Actions;
 using ValleRia.Application;
 using ValleRia.Ads;
-using ValleRia.Assert;
 using ValleRia.Games;
 using ValleRia.Logging;
-using ValleRia.Utils.Event;
 using UnityEngine;
 using Logger = ValleRia.Logging.Logger;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Com.BelviDex.SpinBlitz;
 using ValleRia.Events;
 using ValleRia.Tick;
 using ValleRia.Unity;
 using ValleRia.Utils.String;
 using TMPro;
-using ALRERO.Analytics;
 using UnityEngine;
 
 public class GenericPanel : AbstractPanel {

@@ -8,7 +8,7 @@ public interface IPanel : IEventDispatcher
 {
     string PanelID { get; }
     string DetailedPanelName { get; }
-    void Close(string _referrer);
+    void Close(string _referrer = "auto");
     void HandleFocusLost(IPanel _openedPanel);
     void HandleFocusGained(IPanel _closedPanel);
 }

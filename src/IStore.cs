@@ -5,7 +5,7 @@ using ValleRia.AppStores;
 using ValleRia.AppStores.Events;
 using ValleRia.Events;
 
-public interface IStore : IEventDispatcher
+public interface IStore : IEventDispatcher, IEventReceiver
 {
     void EnableIAPs();
     void ListenForIAPs();

@@ -32,6 +32,15 @@ public class Leaderboards
 		SW.GameServices.Leaderboards.SubmitTo (GetFullID (kScore), (long)_bestScore);
 	}
 
+	/// <summary>
+	/// Shows the game service's leaderboards screen
+	/// </summary>
+	public static void PresentRootOnScreen ()
+	{
+		U13Analytics.Instance.ShowLeaderboards (U13SocialUtils.DefaultGameServiceName);
+		SW.GameServices.Leaderboards.PresentRootOnScreen ();
+	}
+
 	private string GetFullID (string _id)
 	{
 		return ValleRia.Vars.Vars.String (string.Format ("{0}:leaderboard_{1}", SW.CurrentPlatformMarketName, _id), null);

@@ -14,7 +14,7 @@ public class LineBasedGameEventHandler : AbstractGameEventHandler
 
     public override void HandleBlockPlacedOnBoard(Block _block, Point _pos, Board _board, LoseReason _loseReason)
     {
-        if (m_policy == MaxClusterSizeCalculationPolicy.CalculateBeforeLineRemoval &&
+        if (m_policy == MaxClusterSizeCalculationPolicy.CalculateBeforeLinesAreRemoved &&
             _loseReason == LoseReason.MaxClusterSize)
         {
             return;

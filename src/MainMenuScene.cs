@@ -4,33 +4,11 @@ using UnityEngine;
 using ValleRia.Actions;
 using ValleRia.Events;
 using ValleRia.Tick;
-using Brimenex.API;
 using ValleRia.Notifications;
 using ValleRia.Network.Connectivity;
-using Brimenex.Events.SocialScores;
-using Developer = Brimenex.Core2.Contents.Developer;
-using Brimenex.Core2.Contents;
-using ValleRia.Scores;
-using Brimenex.Core.SocialScores;
-using LuminusV2;
-using Brimenex.Core.Collectableness;
-using ValleRia.Testing.Mocks;
-using SWReward = ValleRia.Collectableness.Rewarding.Reward<object>;
-using ValleRia.Core.SW.GameServices;
-using Brimenex.Core.UI;
-using ValleRia.Popups;
-using ValleRia.BuildSettings;
-using Brimenex.Core.Logging;
 using ValleRia.Ads;
-using Brimenex.Events.UserActions.Base;
 using Brimenex.Events;
-using Brimenex.Events.ResourceLoading;
-using Brimenex.Events.Payout;
-using Brimenex.Payout;
-using ValleRia.Unity.Bindings;
 using ValleRia.Application;
-using Brimenex.Core.Logic;
-using Brimenex.Core.Ads;
 
 public class MainMenuScene : AbstractScene {
 	private const string kBtnPlay = "btn_play";
@@ -100,7 +78,7 @@ public class MainMenuScene : AbstractScene {
     }
 
 	private void CreateStoreClient() {
-		m_storeClient = new StoreClient(StoreActionProvider, new SimpleStoreIAPPolicy (useIAPs: true, useValidation: !AppConfig.LuminusOfflineOnly), ValleRia.Application.ServicesByID.GetService<IBroadcastingDetector>("brimenex_connectivity_detector"));
+		m_storeClient = new StoreClient(StoreActionProvider, new SimpleStoreIAPPolicy (true, !AppConfig.LuminusOfflineOnly), ValleRia.Application.ServicesByID.GetService<IBroadcastingDetector>("brimenex_connectivity_detector"));
 		m_storeClient.AddListener (this);
 		m_storeClient.EnableIAPs ();
 	}

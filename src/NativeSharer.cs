@@ -30,6 +30,9 @@ public class NativeSharer
             ImagePath = m_imagePath
         };
 
-        new AndroidNativeSharer(info).Share();
+        AbtractNativeSharer sharer = ValleRia.Core.SW.PlatformIsAndroid
+            ? (AbtractNativeSharer)new AndroidNativeSharer(info)
+            : new EditorSharer(info);
+        sharer.Share();
     }
 }

@@ -49,7 +49,7 @@ public class NotificationsRegistrationHelper
     // Has to happen very soon after app start to avoid pop-up to ask for permission in-game on iOS
     private void HandleAppStartRegistration()
     {
-        if (SW.PlatformIsAndroid)
+        if (!SW.PlatformIsIOS)
         {
             Register();
         }
@@ -94,7 +94,7 @@ public class NotificationsRegistrationHelper
         // so the user isn't prompted twice
         if (SW.PlatformIsIOS)
         {
-            tokenCreationRequest = new SequencialCompositeAction(
+            tokenCreationRequest = new SequentialCompositeAction(
                 GetPromoteRegistration(),
                 new DelegateAction(() =>
                 {
@@ -104,7 +104,7 @@ public class NotificationsRegistrationHelper
             );
         }
 
-        IAction registration = new SequencialCompositeAction(
+        IAction registration = new SequentialCompositeAction(
             tokenCreationRequest,
             new DelegateAction(U13NotificationsHelper.Instance.RegisterForNotifications)
         );

@@ -15,7 +15,7 @@ public class ORLoseConditionChecker : ILoseConditionChecker
         foreach (var checker in m_checkers)
         {
             LoseConditions condition = checker.CheckGameOver(_board, _blockProvider, _reasonFilter);
-            if (condition.Reason != LoseReason.NotLost)
+            if (condition.Reason != LoseReason.GameNotLost)
             {
                 return condition;
             }

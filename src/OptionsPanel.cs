@@ -4,11 +4,8 @@ using System.Collections;
 
 using UnityEngine;
 
-using ValleRia.ThirdParty;
 
-using UI.IAP;
 using ValleRia.Application;
-using ValleRia.SimpleAsync.PromiseAsync;
 
 public class OptionsPanel : AbstractShopPanel
 {

@@ -3,14 +3,12 @@ using System.Diagnostics;
 using System.Linq;
 using ValleRia.Ads;
 using ValleRia.Ads.Events;
-using ValleRia.Errors;
 using ValleRia.Events;
-using ValleRia.Events.Motion;
-using ValleRia.UI;
 using ValleRia.Utils;
 using ValleRia.Utils.Timeout;
 using ValleRia.Localization;
 using ValleRia;
+using Application = ValleRia.Application;
 using ValleRia.Actions;
 using ValleRia.Logging;
 using ValleRia.Tick;
@@ -35,6 +33,7 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
     private Stopwatch m_stopwatch;
     private TimeSpan m_extraDur;
     private bool m_screenshotCaptured;
+    private bool m_allTimeStatsUpdated;
     public PlaySession(string _referrer) : this(null, _referrer) { }
 
     static private int s_totalGamesInSession = 0;
@@ -382,7 +381,7 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
             m_adDelay = TimeoutUtils.SetTimeout(AdDisplayTimeout, dt => ShowAdBanner());
         }
 
-        UpdateExtraLifeIndicatorEvent.State s = (m_extraLifeAvailable ? UpdateExtraLifeIndicatorEvent.State.Shining: UpdateExtraLifeIndicatorEvent.State.Static);
+        UpdateExtraLifeIndicatorEvent.State s = (m_extraLifeAvailable ? UpdateExtraLifeIndicatorEvent.State.On: UpdateExtraLifeIndicatorEvent.State.Off);
         DispatchToScene(new UpdateExtraLifeIndicatorEvent(s));
     }
 
@@ -457,7 +456,7 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
 
         GameResults results = m_game.GetResults();
         int playerCoins = U13BrimenexHelper.Instance.GetPlayerCoins();
-        int earnedCoins = new CoinCalculator(Brimenex.Core.Dradatia.Instance.RuntimeEnvMgr).CalculateEarnedTokens(results);
+        int earnedCoins = new CoinCalculator(Brimenex.Core.Luminus.Instance.RuntimeEnvMgr).CalculateEarnedTokens(results);
         results.SetCoindAdvancement(playerCoins, earnedCoins);
         results.SetPowerUpUse(m_powerUpStats);
 
@@ -486,12 +485,12 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
         EventReceiver receiver = null;
         receiver = new EventReceiver( ev => {
             Logger.Debug(" At PrepareForResults. received event: " + ev, null);
-            if (ev.type == "AdShowAttemptStopped") {
+            if (ev.type == "AdShowAttemptStopped" && (ev as AdShowAttemptStopped).Placement == "ResultsInterstitial") {
                 publisher.RemoveListener(receiver);
                 ShowResults(_results, _isNewBest);
             } else if (ev.type == "AdShowResult") { // the results of an ad that has returned a reward are multi-destinational (several of our systems may be listening to that event)
                 AdShowResult _e = ev as AdShowResult;
-                if (_e.Success) {
+                if (_e.Success && _e.Placement == "ResultsInterstitial") {
                     publisher.RemoveListener(receiver);
                     ShowResults(_results, _isNewBest);
                 }
@@ -561,6 +560,13 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
     #region Internal
     private void UpdateAllTimeStats()
     {
+        // once a session: at the results, or on replay/quit when the game did not end
+        if (m_allTimeStatsUpdated)
+        {
+            return;
+        }
+        m_allTimeStatsUpdated = true;
+
         // we update all time stats with:
         // 1. Previous info, since that will contain TotalGamesPlayed, which we don't track in Game.mStats
         // 2. Current game stats, which will overwrite part of the stuff that we just fetched

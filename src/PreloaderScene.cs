@@ -1,12 +1,7 @@
-using Brimenex.Core.UI;
-using Brimenex.Core.Logging;
 using ValleRia.Events;
 using ValleRia.Logging;
 using ValleRia.Tick;
-using Brimenex.Core.SW;
-using ValleRia.BuildSettings;
 using ValleRia.Localization;
-using Brimenex.Events.ResourceLoading;
 
 public class PreloaderScene : AbstractScene {
     // Inspector

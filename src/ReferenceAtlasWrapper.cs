@@ -119,7 +119,7 @@ public class ReferenceAtlasWrapper
             UnloadResource(atlasID);
             atlasObj = LoadAtlas(atlasID, assetID);
         }
-        else if (atlasState == ResourceCacheState.DoesntExist)
+        else if (atlasState == ResourceCacheState.ResourceDoesNotExist)
         {
             atlasObj = LoadAtlas(atlasID, assetID);
         }
@@ -133,7 +133,7 @@ public class ReferenceAtlasWrapper
             UnloadResource(materialID);
             materialObj = LoadMaterial(materialID, assetID);
         }
-        else if (materialState == ResourceCacheState.DoesntExist)
+        else if (materialState == ResourceCacheState.ResourceDoesNotExist)
         {
             materialObj = LoadMaterial(materialID, assetID);
         }
@@ -189,7 +189,7 @@ public class ReferenceAtlasWrapper
 
     private void CheckUnloadExistingMaterial(UIAtlas _atlas, ResourceCacheState _state)
     {
-        if (_state == ResourceCacheState.DoesntExist)
+        if (_state == ResourceCacheState.ResourceDoesNotExist)
         {
             if (ResolutionHelper.CurrentTextureResolution != ResolutionHelper.TextureResolution.XHDPI)
             {

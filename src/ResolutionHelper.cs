@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using ValleRia.Logging;
-using ValleRia.OptionalElements;
-using ValleRia.Types;
 
 public class ResolutionHelper {
 

@@ -153,9 +153,9 @@ public static class ResourceCache {
 		}
 
 		SWLogger.Debug("<color=black>ResourceCache:</color> no references left, will <color=white>Unload</color> resource: <color=red>" + _id + "</color> from: <color=orange>" + path + "</color>");
+		Resources.UnloadAsset(GetResource(_id));
 		s_resources.Remove(_id);
 		s_resourcePaths.Remove(_id);
-		Resources.UnloadAsset(GetResource(_id));
 	}
 
 	private static int IncreaseRefCount(string _id) {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ValleRia.Util;
 
 public static class ResourcePreloader
 {

@@ -222,7 +222,7 @@ public class ResultPanel : AbstractShopPanel {
   }
 
   private void CreateExceededClusterTile(BoardTileCluster _cluster) {
-    var tileView = ViewFactory.CreateTileView(new BoardTile(new Tile(_cluster.BaseType), 0, 0), m_loseReasonContainer.transform.GetChild(0));
+    var tileView = ViewFactory.CreateTileView(new BoardTile(new Tile(_cluster.BaseType), 0, 0), m_losingClusterContainer);
     tileView.SetText(_cluster.Count.ToString());
     tileView.SetTextSortingLayer("PanelNormal");
     tileView.SetTextDepth(11);

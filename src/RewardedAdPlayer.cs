@@ -119,6 +119,7 @@ public class RewardedAdPlayer : EventDispatcher, IEventReceiver
 
 		if(m_completedRetries >= m_maxRetryCycles) {
 			RewardedAdsFailedToComplete failedEvt = new RewardedAdsFailedToComplete(m_reward, m_totalAds, m_shownAds);
+			StopListeningToAdUpdates();
 			DispatchEvent(failedEvt);
 		} else {
 			// Analytics
@@ -131,6 +132,7 @@ public class RewardedAdPlayer : EventDispatcher, IEventReceiver
 
 	private void GiveReward() {
 		StopListeningToAdUpdates();
+		DispatchEvent(new RewardedAdsShownCompletely(m_reward, m_totalAds, m_shownAds));
 	}
 
 	private void StopListeningToAdUpdates() {

@@ -5,7 +5,7 @@ using ValleRia.Events;
  */
 public class RewardedAdsFailure : Event
 {
-    public const string EVENT_ID = "RewardedAdsSuccess";
+    public const string EVENT_ID = "RewardedAdsFailure";
 
     private int m_shown;
     private int m_total;

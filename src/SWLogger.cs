@@ -1,4 +1,3 @@
-using ValleRia.Util;
 using ValleRia.Logging;
 
 public static class SWLogger

@@ -3,6 +3,7 @@ using System.IO;
 using ValleRia.IO;
 using ValleRia.StlAbstraction;
 using Directory = ValleRia.StlAbstraction.Directory;
+using File = ValleRia.StlAbstraction.File;
 
 public class SavegameStorage : AbstractSavegameStorage
 {

@@ -101,15 +101,15 @@ public static class SceneViewUtils {
     #endregion
 
     #region Tween methods
-    public static TweenAlpha FadeOut(Transform _transform, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenAlpha FadeOut(Transform _transform, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method = UITweener.Method.Linear, Action _onFinished = null) {
         return FadeTo(_transform, 1, 0, _dur, _delay, _method, _onFinished);
     }
 
-    public static TweenAlpha FadeIn(Transform _transform, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenAlpha FadeIn(Transform _transform, TimeSpan _dur, TimeSpan _delay = default(TimeSpan), UITweener.Method _method = UITweener.Method.Linear, Action _onFinished = null) {
         return FadeTo(_transform, 0, 1, _dur, _delay, _method, _onFinished);
     }
 
-    public static TweenAlpha FadeTo(Transform _transform, float _startingAlpha, float _endingAlpha, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenAlpha FadeTo(Transform _transform, float _startingAlpha, float _endingAlpha, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished = null) {
         var _tweenAlpha = UITweener.Begin<TweenAlpha>(_transform.gameObject, (float)_dur.TotalSeconds, (float)_delay.TotalSeconds);
         _tweenAlpha.from = _startingAlpha;
         _tweenAlpha.to = _endingAlpha;
@@ -122,13 +122,13 @@ public static class SceneViewUtils {
 
         var _labels = GetAllDescendants<TMPro.TextMeshPro>(_transform);
         for (int _idx = 0; _idx < _labels.Count; _idx++) {
-            FadeOut(_labels[_idx], _dur, _delay, _method, _idx == 0 ? _onFinished : null);
+            FadeOut(_labels[_idx], _dur, _delay, _method, null);
         }
 
         return _tweenAlpha;
     }
 
-    public static TweenTMPColor FadeOut(TMPro.TextMeshPro _label, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenTMPColor FadeOut(TMPro.TextMeshPro _label, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished = null) {
         var _endingColor = new Color(_label.color.r, _label.color.g, _label.color.b, 0);
 
         var _tweenColor = UITweener.Begin<TweenTMPColor>(_label.gameObject, (float)_dur.TotalSeconds, (float)_delay.TotalSeconds);
@@ -143,7 +143,7 @@ public static class SceneViewUtils {
         return _tweenColor;
     }
 
-    public static TweenPosition MoveTo(Transform _transform, Vector3 _startingPos, Vector3 _targetPos, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenPosition MoveTo(Transform _transform, Vector3 _startingPos, Vector3 _targetPos, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished = null) {
         var _tweenPosition = UITweener.Begin<TweenPosition>(_transform.gameObject, (float)_dur.TotalSeconds, (float)_delay.TotalSeconds);
         _tweenPosition.from = _startingPos;
         _tweenPosition.to = _targetPos;
@@ -163,7 +163,7 @@ public static class SceneViewUtils {
         return _tweenPosition;
     }
 
-    public static TweenColor TurnToColor(Transform _transform, Color _startingColor, Color _targetColor, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenColor TurnToColor(Transform _transform, Color _startingColor, Color _targetColor, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished = null) {
         var _tweenColor = UITweener.Begin<TweenColor>(_transform.gameObject, (float)_dur.TotalSeconds, (float)_delay.TotalSeconds);
         _tweenColor.from = _startingColor;
         _tweenColor.to = _targetColor;
@@ -177,7 +177,7 @@ public static class SceneViewUtils {
         return _tweenColor;
     }
 
-    public static TweenScale ScaleTo(Transform _transform, Vector3 _startingScale, Vector3 _targetScale, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenScale ScaleTo(Transform _transform, Vector3 _startingScale, Vector3 _targetScale, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished = null) {
         var _tweenScale = UITweener.Begin<TweenScale>(_transform.gameObject, (float)_dur.TotalSeconds, (float)_delay.TotalSeconds);
         _tweenScale.from = _startingScale;
         _tweenScale.to = _targetScale;
@@ -191,7 +191,7 @@ public static class SceneViewUtils {
         return _tweenScale;
     }
 
-    public static TweenRotationGlobal RotateTo(Transform _transform, Vector3 _startingRot, Vector3 _targetRot, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished) {
+    public static TweenRotationGlobal RotateTo(Transform _transform, Vector3 _startingRot, Vector3 _targetRot, TimeSpan _dur, TimeSpan _delay, UITweener.Method _method, Action _onFinished = null) {
         var _tweenRotationGlobal = UITweener.Begin<TweenRotationGlobal>(_transform.gameObject, (float)_dur.TotalSeconds, (float)_delay.TotalSeconds);
         _tweenRotationGlobal.from = _startingRot;
         _tweenRotationGlobal.to = _targetRot;

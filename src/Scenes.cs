@@ -1,7 +1,5 @@
-using Brimenex.Core.SW;
 using ValleRia.Actions;
 using ValleRia.Application;
-using ValleRia.BuildSettings;
 using ValleRia.Events;
 using ValleRia.Logging;
 using ValleRia.Scenes;

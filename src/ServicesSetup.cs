@@ -12,6 +12,7 @@ using ValleRia.Network.Connectivity.Events;
 using ValleRia.Notifications;
 using ValleRia.PersistentStorage;
 using ValleRia.PushNotifications;
+using ValleRia.Utils.Time;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -74,7 +75,7 @@ public static class ServicesSetup
 		
 		//(the check is different for brimenex and internet so HTTPS must be used for brimenex)
 		
-		IBroadcastingDetector brimenexAPIDetector = DetectorFactory.CreateCustomDetector("https://brimenex-backend.example/",
+		IBroadcastingDetector brimenexAPIDetector = DetectorFactory.CreateCustomDetector(U13BrimenexConfig.ServerUrl,
 		                                                                            HttpStatusCode.OK,
 		                                                                            TimeSpan.FromSeconds(20), //the server sleeps and takes long to respond
 		                                                                            default(TimeSpan),
@@ -128,6 +129,7 @@ public static class ServicesSetup
 		{
 			return;
 		}
+		initialized = true;
 		
 		SetupBrimenexBasedUtils();
 		SetupGameplayPeripherals();
@@ -137,6 +139,8 @@ public static class ServicesSetup
 
 	private static void SetupBrimenexBasedUtils()
 	{
+		ServicesByType.AddService(typeof(ValleRia.ExpiringAccess.IExpiringAccessProvider), new Brimenex.ExpiringAccess.StandardExpiringAccessProvider());
+		ServicesByType.AddService(typeof(ValleRia.Offers.IOfferMgr), new Brimenex.Offers.StandardOfferMgr());
 	}
 
 	private static void SetupGameplayPeripherals()
@@ -149,6 +153,15 @@ public static class ServicesSetup
 
 	private static void SetupAuth()
 	{
+		Brimenex.Authentication.LocalUserParserMgr parsers = new Brimenex.Authentication.LocalUserParserMgr();
+		parsers.Add(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN, new Brimenex.Authentication.Parsing.Google.UserParserJSON());
+		parsers.Add("facebook", new Brimenex.Authentication.Parsing.FB.UserParserJSON());
+		ServicesByType.AddService(typeof(Brimenex.Authentication.LocalUserParserMgr), parsers);
+		ServicesByType.AddService(typeof(Brimenex.Authentication.LocalUserRepo), new Brimenex.Authentication.LocalUserRepo());
+
+		Brimenex.Authentication.AuthMetaUpdaterByMethod metaUpdater = new Brimenex.Authentication.AuthMetaUpdaterByMethod();
+		metaUpdater.AddUpdater(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN, new Brimenex.Authentication.SimpleAuthMetaUpdater());
+		ServicesByType.AddService(typeof(Brimenex.Authentication.IAuthMetaUpdater), metaUpdater);
 	}
 
 	public static void SetupAdPublisher()

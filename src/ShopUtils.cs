@@ -8,7 +8,6 @@ using ValleRia.AppStores;
 using ValleRia.ExpiringAccess;
 using ValleRia.Application;
 using ValleRia.Localization;
-using Console = ValleRia.Console;
 
 /** Common helper methods for Shop module.
  */

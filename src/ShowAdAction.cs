@@ -37,8 +37,11 @@ public class ShowAdAction : AbstractAction, IEventReceiver
 		if ( !details.WillDisplay ) {
 			Finish ();
 		}
+	}
 
-		publisher.RemoveListener (this);
+	protected override void WillFinishCustom ()
+	{
+		ValleRia.Application.ServicesByType.GetService<IAdPublisher> ().RemoveListener (this);
 	}
 
 	#region EVENT MANAGEMENT

@@ -31,6 +31,6 @@ public class SilentIAPStoreActionProvider : FullStoreActionProvider {
     }
 
     public override IAction GetConnectionFailureForIAPRestore() {
-        return new SequencialCompositeAction(GetConnectionFailure(), ActionFactory.GetHideLoadingIndicator());
+        return new SequentialCompositeAction(GetConnectionFailure(), ActionFactory.GetHideLoadingIndicator());
     }
 }

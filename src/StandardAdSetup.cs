@@ -178,9 +178,9 @@ public class StandardAdSetup : IAdSetup
 	#region Network registration
 	private AbstractAdNetworkMgr RegisterFyber()
 	{
-		FyberMgr fyber = new FyberMgr("YOUR_FYBER_APP_ID",
-			"YOUR_FYBER_SECURITY_TOKEN",
-			Dradatia.Instance.UserTokenOrLastUsed);
+		FyberMgr fyber = new FyberMgr(AppConfig.FYBER_APP_ID,
+			AppConfig.FYBER_SEC_TOKEN,
+			Luminus.Instance.UserTokenOrLastUsed);
 		
 		return fyber;
 	}
@@ -190,7 +190,7 @@ public class StandardAdSetup : IAdSetup
 	{
 		bool attachTestMarker = false;
 		PollfishMgr pollfish = new PollfishMgr(
-			new PollfishMgr.Config("YOUR_POLLFISH_API_KEY",
+			new PollfishMgr.Config(AppConfig.POLLFISH_KEY,
 			attachTestMarker, 
 			true, 
 			Position.MIDDLE_LEFT, 

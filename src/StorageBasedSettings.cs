@@ -5,7 +5,6 @@ using ValleRia.PersistentStorage;
 using ValleRia.Localization;
 
 using Brimenex.Core;
-using Brimenex.Core.StateMachines;
 
 
 public class StorageBasedSettings : IPlayerSettings

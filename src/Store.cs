@@ -12,10 +12,8 @@ using ValleRia.Events;
 using ValleRia.Application;
 using ValleRia.Localization;
 using ValleRia.Core;
-using ValleRia.Util;
 using ValleRia.Utils;
 using Event = ValleRia.Events.Event;
-using Console = ValleRia.Console;
 using Logger = ValleRia.Logging.Logger;
 using UnityEngine;
 
@@ -260,7 +258,9 @@ public class Store : EventDispatcher, IStore, IEventReceiver
         switch (_event.Result)
         {
             case PurchaseResult.Purchase.Success:
-                HandleSuccessfulIAP(_event.Product);
+                // U13IAPHelper's own Store delivers each paid purchase; one listening to the app store too would run buy_iap twice.
+                if (!SW.AppStore.HasListener(this))
+                    HandleSuccessfulIAP(_event.Product);
                 break;
             case PurchaseResult.Purchase.Fail:
                 HandleFailedIAP(_event.Product, _event.Errors);
@@ -323,7 +323,7 @@ public class Store : EventDispatcher, IStore, IEventReceiver
         {
             DispatchEvent(new UnlockSuccess(_itemID));
         }
-        else if (_rule == "rewarded_ad")
+        else if (_rule == "rewarded_ad" && m_adPlayer != null)
         {
             DispatchEvent(new RewardedAdsSuccess(m_adPlayer.ShownAds, m_adPlayer.RewardID));
         }
@@ -340,7 +340,7 @@ public class Store : EventDispatcher, IStore, IEventReceiver
         {
             DispatchEvent(new UnlockFailure(_itemID, _result));
         }
-        else if (_rule == "rewarded_ad")
+        else if (_rule == "rewarded_ad" && m_adPlayer != null)
         {
             DispatchEvent(new RewardedAdsFailure(m_adPlayer.ShownAds, m_adPlayer.TotalAds, m_adPlayer.RewardID));
         }

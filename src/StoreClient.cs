@@ -8,7 +8,6 @@ using ValleRia.Events;
 using ValleRia.Network.Connectivity;
 using ValleRia.Utils;
 using ValleRia.Application;
-using ValleRia.Servers;
 using Brimenex;
 using Brimenex.Events;
 using Brimenex.Core;
@@ -160,7 +159,7 @@ public class StoreClient : EventDispatcher, IStore
 			return;
 		}
 
-        if (U13BrimenexHelper.Instance.ConnectionMode != NetworkMode.NORMAL)
+        if (U13BrimenexHelper.Instance.ConnectionMode != Brimenex.ConnectionMode.AbstractConnectionMode.Mode.Online)
         {
             HandleNoConnectionForIAP(product.ProductId);
 			return;
@@ -324,7 +323,7 @@ public class StoreClient : EventDispatcher, IStore
             IAPSuccess iapSuccessEvent = _event as IAPSuccess;
             if (IsCurrentlyRestoringPurchases)
             {
-                ActionProvider.GetIAPSuccessWhileRestoring(iapSuccessEvent);
+                ActionProvider.GetIAPSuccessWhileRestoring(iapSuccessEvent).Execute();
             }
             else
             {
@@ -336,7 +335,7 @@ public class StoreClient : EventDispatcher, IStore
             IAPFailure iapFailureEvent = _event as IAPFailure;
             if (IsCurrentlyRestoringPurchases)
             {
-                ActionProvider.GetIAPFailureWhileRestoring(iapFailureEvent);
+                ActionProvider.GetIAPFailureWhileRestoring(iapFailureEvent).Execute();
             }
             else
             {

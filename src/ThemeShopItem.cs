@@ -1,4 +1,3 @@
-using Com.BelviDex.SpinBlitz;
 using Brimenex.Content.Core;
 using ValleRia.AppStores;
 using TMPro;

@@ -8,10 +8,10 @@ public static class TileGridUtils
         int width = _tilegrid.Dimensions.width;
         int height = _tilegrid.Dimensions.height;
 
-        int[,] arr = new int[width, height];
+        int[,] arr = new int[height, width];
         for (int x = 0; x < width; x++) {
             for (int y = 0; y < height; y++) {
-                arr[x, y] = (int) _tilegrid.GetTile(y, x).TileObj.BaseType;
+                arr[y, x] = (int) _tilegrid.GetTile(x, y).TileObj.BaseType;
             }
         }
 

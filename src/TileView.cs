@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Assets._iPhone.iPhone.Scripts.MessageHelpers;
 using TMPro;
 
 public class TileView : MonoBehaviour

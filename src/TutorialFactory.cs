@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using ValleRia.TimeHelpers;
 using ValleRia.Unity;
 
 public static class TutorialFactory {

@@ -1,5 +1,4 @@
 using System;
-using Com.BelviDex.SpinBlitz;
 using ValleRia.Actions;
 using ValleRia.Unity.Actions;
 using UnityEngine;

@@ -6,20 +6,12 @@ using System.Linq;
 using ValleRia.Games.Flags;
 using ValleRia.Application;
 using ValleRia.Tick;
-using ValleRia.Core.IO;
 using System;
 using ValleRia.Serialization;
 using ValleRia.Games;
 using ValleRia.Core;
 using ValleRia.Events;
 using ValleRia.Actions;
-using ValleRia.Core.SW;
-using ValleRia.Diagnostics;
-using ValleRia.Games.Common;
-using ValleRia.Scenes.Diagnostics;
-using ValleRia.Scenes.Events;
-using ValleRia.Scenes.Services;
-using ValleRia.Scenes.Sound;
 
 public class TutorialMgr : EventDispatcher, IEventReceiver
 {
@@ -345,7 +337,7 @@ public class TutorialMgr : EventDispatcher, IEventReceiver
     private void HandleMainMenuReached(IReadOnlyAppStats _stats, object _info)
     {
         if (_stats.GamesPlayed >= 30 ||
-            AppHelper.SessionID >= 3)
+            SW.AppHelper.SessionID >= 3)
         {
             this.CheckShowTutorialDelayed("themeShop", 0.5f);
         }

@@ -3,15 +3,10 @@ using System;
 using ValleRia.Events;
 using ValleRia.Actions;
 using ValleRia.PersistentStorage;
-using ValleRia.Diagnostics;
 
 using Brimenex.Core;
 using Brimenex.Migration;
-using Brimenex.Login;
-using Brimenex.Migration.AccountSwitchService;
 using Brimenex.Events;
-using Brimenex.UserCreationFlow;
-using Brimenex.Offline.Migration;
 
 
 public class U13AccountSwitchSupervisor : IEventReceiver
@@ -59,7 +54,7 @@ public class U13AccountSwitchSupervisor : IEventReceiver
     IAction InitiateRestart()
     {
         // delay so migrations are not processed too fast
-        IAction postLoginMigs = new SequencialCompositeAction(new Delay(TimeSpan.FromSeconds(2)),
+        IAction postLoginMigs = new SequentialCompositeAction(new Delay(TimeSpan.FromSeconds(2)),
             new DelegateAction(()=>{
             U13MigrationHelper.Instance.RunMigrations(MigrationLoginPolicy.PostLogin);
         }));
@@ -78,7 +73,7 @@ public class U13AccountSwitchSupervisor : IEventReceiver
 
     private void HandleMigrationQueueComplete(MigrationQueueComplete _event)
     {
-        IAction postMigrations = new SequencialCompositeAction(new Delay(TimeSpan.FromSeconds(2)));
+        IAction postMigrations = new SequentialCompositeAction(new Delay(TimeSpan.FromSeconds(2)));
         
         postMigrations.Execute();
     }

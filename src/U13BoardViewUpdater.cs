@@ -5,8 +5,6 @@ using ValleRia.Application;
 using ValleRia.Collections;
 using UnityEngine;
 using ValleRia.Vars;
-using ValleRia.Colors;
-using ValleRia.Resources.Sources;
 
 public class U13BoardViewUpdater : IBoardViewUpdater
 {

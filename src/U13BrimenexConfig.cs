@@ -5,63 +5,48 @@ using Brimenex.Core;
 
 using Brimenex.State;
 
-using Brimenex.Metadata;
 using Brimenex.Resources;
 
 using Brimenex.Transactions;
 using Brimenex.Offline.Transactions;
 
 using Brimenex.Content.Core.Rules;
+using Brimenex.Content.Core.Parser;
 
 using Brimenex.ConnectionMode;
 
-using Brimenex.UserCreationFlow;
 
 using Brimenex.GameMetrics;
 
-using Brimenex.Notifications;
 
 using Brimenex.Migration;
-using Brimenex.Offline.Migration;
 
 using Brimenex.Events;
-using Brimenex.Offline.Events;
 
 using Brimenex.DeviceInfo;
 using Brimenex.Authentication;
 
-using Brimenex.DotNetUtilities;
 
-using Brimenex.Login;
 
-using Brimenex.Backups;
 
 using Brimenex.Servercomm;
 using Brimenex.Servercomm.Json;
 
-using Brimenex.Servercomm.Core.Actions;
-using Brimenex.Servercomm.Core.Commands;
 
-using Brimenex.PermanentId;
 
-using Brimenex.Servercomm.Api;
 
 using Brimenex.Offers;
 
-using Brimenex.Monetization.Metrics;
 
 using ValleRia.PersistentStorage;
 using ValleRia.Application;
 using ValleRia.Core;
+using ValleRia.Events;
 using ValleRia.DeviceInfo;
-using ValleRia.Upgrading;
-using ValleRia.Migration;
 
 using System.Collections.Generic;
 using System;
 
-using LJson = FyberLitJson.JsonMapper;
-using JsonArray = FyberLitJson.JsonData;
 
 using Brimenex.Leaderboards;
 
@@ -101,9 +86,22 @@ public class U13BrimenexConfig : DefaultConfig
 		}
 	}
 
+    /// <summary>
+    /// The backend address: AppConfig.LUMINUS_SERVER_URL, or the environment variable
+    /// LUMINUS_SERVER_URL where it is set.
+    /// </summary>
+    public static string ServerUrl
+    {
+        get
+        {
+            string url = System.Environment.GetEnvironmentVariable("LUMINUS_SERVER_URL");
+            return string.IsNullOrEmpty(url) ? AppConfig.LUMINUS_SERVER_URL : url;
+        }
+    }
+
     public static U13BrimenexConfig GetStandardConfig(string _writablePath)
     {
-        return new U13BrimenexConfig(SW.CurrentPlatformName, "YOUR_GAME_ID", _writablePath, "https://game-backend.example/", SW.Storage, SW.AppHelper, U13AuthHelper.GetAuthMethodsByPriority(), U13BrimenexHelper.Instance.DeviceInfoProvider, GetLeaderboardsConfig());
+        return new U13BrimenexConfig(SW.CurrentPlatformName, "YOUR_GAME_ID", _writablePath, ServerUrl, SW.Storage, SW.AppHelper, U13AuthHelper.GetAuthMethodsByPriority(), U13BrimenexHelper.Instance.DeviceInfoProvider, GetLeaderboardsConfig());
     }
 
     

@@ -1,12 +1,5 @@
 using ValleRia.Core;
-using ValleRia.Data.DataType;
-using ValleRia.Environment;
-using ValleRia.FileFormats.JSON;
-using ValleRia.Firebase;
-using ValleRia.Metrics;
 using ValleRia.Notifications;
-using ValleRia.Purchasing;
-using ValleRia.Resources;
 using ValleRia.Social;
 
 public static class U13DefaultResourcesDev

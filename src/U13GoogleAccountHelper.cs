@@ -93,6 +93,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
         Logger.Debug("[##GoogleSignIn##] Will now call SignOut()");
 
         m_manager.SignOut();
+        Luminus.Instance.Logout(AUTH_GOOGLE_SIGNIN);
         SW.Storage.Remove(kLastGoogleUserInfo);
         DispatchEvent(new AccountLogout(PrimarySocialConnection.Google));
     }
@@ -164,7 +165,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
  
             if (File.Exists(path))
             {
-                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal));
+                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal), true);
             }
             DispatchEvent(new ProfilePicReady(PicSize.Large));
             DispatchEvent(new ProfilePicReady(PicSize.Normal));

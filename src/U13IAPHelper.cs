@@ -15,10 +15,7 @@ using Brimenex.Core;
 using Brimenex.Commands;
 using Brimenex.Content.Core;
 using Brimenex.Resources;
-using Brimenex.Stats;
 using Brimenex.Events;
-using Brimenex.Conditions;
-using Brimenex.WinConditions;
 
 using TinyJSON;
 using Product = ValleRia.AppStores.Product;
@@ -193,16 +190,16 @@ public class U13IAPHelper : IEventReceiver
     }
     public void RestoreIAPs()
     {
+        SW.AppStore.RestorePurchases();
     }
 
-    /// <summary> Return the resource that represents the given product. The resource is not
-    /// resolved at the moment, so null is returned.
+    /// <summary> Return the resource that represents the given product.
     /// </summary>
     /// <param name="_product"></param>
     /// <returns></returns>
     private GameResource GetProductResource(Product _product)
     {
-        return null;
+        return StoreUtils.GetProductResource(_product);
     }
     /// <summary> Get a list of all IAP purchases that have not been delivered to the user. </summary>
     /// <returns>A list of purchases that have been made by the user, but have not yet been delivered to the user.</returns>

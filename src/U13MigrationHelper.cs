@@ -5,38 +5,27 @@ using System.Collections.Generic;
 using System.Linq;
 
 using ValleRia.Localization;
+using ValleRia.Core;
 using ValleRia.Events;
-using ValleRia.Migration;
 using ValleRia.PersistentStorage;
 using ValleRia.Application;
-using ValleRia.Cryptography;
 using ValleRia.PushNotifications;
-using ValleRia.Diagnostics;
 using ValleRia.Serialization;
 using ValleRia.DeviceInfo;
-using ValleRia.Version;
 using ValleRia.Collections;
-using ValleRia.Xml;
 
 using Brimenex.Core;
 using Brimenex.State;
-using Brimenex.Upgrade;
 using Brimenex.Resources;
 using Brimenex.GameMetrics;
-using Brimenex.Metadata;
 using Brimenex.Migration;
-using Brimenex.Offline.Migration;
-using Brimenex.Offline.Monetization.Metrics;
 
-using Brimenex.Migration.AccountSwitchService;
 
 using Brimenex.Servercomm;
 using Brimenex.Servercomm.Json;
 
-using Brimenex.Leaderboards.SocialProfiles;
 
 using Brimenex.Commands;
-using Brimenex.Servercomm.Core.Commands;
 
 
 public class U13MigrationHelper : EventDispatcher, IEventReceiver 

@@ -74,8 +74,10 @@ public static class U13SocialUtils
                     {
                         Logger.Debug("[##Login##] login failure!");
 
-                        string gamingNetworkName = Localization.Get("gaming_network_" + _gamingNetwork);
+                        string gamingNetworkName = Localizer.GetText("gaming_network_" + _gamingNetwork);
                         Logger.Error("TEMP ERROR - should show alert instead! " + Localizer.GetText("msgGamingNetworkLoginError"));
+                        if (null != _onFailure)
+                            _onFailure();
                     }
                     SW.GameServices.RemoveListener(eventReceiver);
                 }
@@ -203,6 +205,8 @@ public static class U13SocialUtils
                 SW.GameServices.GetManagerByID(U13GoogleAccountHelper.Instance.AvailableGoogleServiceID).SignOut();
                 break;
         }
+        if (null != _onLogout)
+            _onLogout();
     }
     #endregion
 
@@ -253,7 +257,7 @@ public static class U13SocialUtils
     public static void LoginWithAuthMethod(AuthMethodInfo _newInfo, Action _onSuccess, Action<FailureReason> _onFail)
     {
 
-        IReadonlyAuthMethodInfo existingInfo = Luminus.Instance.GetActiveAuthMethodInfo("facebook");
+        IReadonlyAuthMethodInfo existingInfo = Luminus.Instance.GetActiveAuthMethodInfo(_newInfo.Method);
 
         if (!ShouldSendAuthInfoToLuminus(existingInfo, _newInfo))
         {

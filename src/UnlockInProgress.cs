@@ -1,5 +1,4 @@
 using ValleRia.Events;
-using Console = ValleRia.Console;
 
 /**
  * The unlocking process of an item has begun.

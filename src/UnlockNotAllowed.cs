@@ -1,5 +1,4 @@
 using ValleRia.Events;
-using Console = ValleRia.Console;
 
 /**
  * Unlock unsuccessful - the user already possess this unlockable.

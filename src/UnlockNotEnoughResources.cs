@@ -1,6 +1,5 @@
 using Brimenex.State;
 using ValleRia.Events;
-using Console = ValleRia.Console;
 
 /**
  * Unlock unsuccessful - the player doesn't have enough credits.

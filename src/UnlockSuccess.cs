@@ -1,5 +1,4 @@
 using ValleRia.Events;
-using Console = ValleRia.Console;
 
 /**
  * Unlock successful.

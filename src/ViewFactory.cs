@@ -16,7 +16,7 @@ public static class ViewFactory
     {
         GameObject obj = NGUITools.AddChild(_parent.gameObject, ResourceCache.GetGameObj("prefab:block"));
         var view = obj.GetComponent<BlockView>();
-        view.Init(_block, new AnimatedBlockViewHandler(), _showSpaces, _showClusterNum, _allowRotation);
+        view.Init(_block, _handler, _showSpaces, _showClusterNum, _allowRotation);
         obj.name = "Block";
 
         return view;

@@ -2,7 +2,6 @@ using System;
 using ValleRia.Core;
 using ValleRia.Localization;
 using ValleRia.Utils;
-using Brimenex.U13Decor;
 using UnityEngine;
 using Vec2 = UnityEngine.Vector2;
 

@@ -9,7 +9,6 @@ using ValleRia.Collections;
 using Brimenex.Events;
 using Brimenex.Commands;
 using Brimenex.Core;
-using Brimenex.ProtocolParsing;
 
 namespace Brimenex.Authentication
 {

@@ -4,7 +4,6 @@ using ValleRia.Events;
 using ValleRia.Tick;
 using ValleRia.Logging;
 using ValleRia.Collections;
-using ValleRia.Json;
 using ValleRia.Serialization;
 using ValleRia.CloudStorage;
 using CloudEvents = ValleRia.CloudStorage.Events;
@@ -17,7 +16,7 @@ namespace Brimenex.Authentication
 	/// same UUID is then returned again. This allows for login with the same profile even without auth data, like in
 	/// the case of installing the game on another device and then restore the game data from the cloud, for example.
 	/// </summary>
-	public class CloudStorageProvider : EventDispatcher, IBroadcastingAuthenticationProvider
+	public class CloudStorageProvider : EventDispatcher, IBroadcastingAuthenticationProvider, IEventReceiver
 	{
 		/// <summary>
 		/// Use this value as a method to allow the coordinator to choose this Authentication provider.

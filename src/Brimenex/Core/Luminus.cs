@@ -21,6 +21,7 @@ using Brimenex.Events;
 using Brimenex.Offline;
 using Brimenex.State;
 using Brimenex.GameMetrics;
+using Brimenex.Transactions;
 using Brimenex.Leaderboards;
 using Brimenex.Authentication;
 using Brimenex.ConnectionMode;
@@ -654,7 +655,7 @@ namespace Brimenex.Core
                     m_onlineResourcesReceived = true;
                 }
             }
-            else if(_ev.type == "GameMetricsChange" || _ev.type == "GameMetricModifyBatch")
+            else if(_ev.type == "GameMetricsUpdate" || _ev.type == "BatchGameMetricsModify")
             {
                 // Both metric event types lead to the same MetricsUpdated event.
                 m_externalDispatcher.DispatchEvent(new Brimenex.Events.Public.MetricsUpdated());
@@ -666,9 +667,9 @@ namespace Brimenex.Core
                 var concModEv = _ev as ConnectionModeChanged;
                 m_connectionMode = concModEv.ConnectionMode;
 
-                // A switch to CONCRETE mode with an empty or null token starts a login. That login
+                // A switch to Online mode with an empty or null token starts a login. That login
                 // also requests the standard content.
-                if (m_connectionMode == AbstractConnectionMode.Mode.CONCRETE && string.IsNullOrEmpty(UserToken))
+                if (m_connectionMode == AbstractConnectionMode.Mode.Online && string.IsNullOrEmpty(UserToken))
                 {
                     Login();
                 }

@@ -1,7 +1,6 @@
 using System;
 using ValleRia.Collections;
 using ValleRia.Utils.Date;
-using ValleRia.Utils.Strings;
 
 namespace Brimenex.ExpiringAccess
 {

@@ -9,7 +9,6 @@ using ValleRia.Events;
 using ValleRia.Logging;
 using ValleRia.Utils;
 using SW = ValleRia.Core.SW;
-using Command = ValleRia.Commands.Command;
 using NMath = System.Math;
 using System.Collections;
 

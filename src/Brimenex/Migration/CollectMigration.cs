@@ -3,7 +3,6 @@ using ValleRia.Core;
 using ValleRia.Utils.String;
 using ValleRia.Utils;
 using ValleRia.Events;
-using ValleRia.Commands;
 using Brimenex.Commands;
 
 using Brimenex.Core;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ValleRia.Offers;
 using ValleRia.Utils.Date;
-using ValleRia.Core.SW;
 using ValleRia.Logging;
 using ValleRia.StlAbstraction;
 using Brimenex.Core;
@@ -29,7 +28,7 @@ namespace Brimenex.Offers
 		{
 			List<Offer> result = new List<Offer>();
 			
-			var userResourceSnip = Dradatia.Instance.UserStateMgr.GetResource(kUserDataResource);
+			var userResourceSnip = Luminus.Instance.UserStateMgr.GetResource(kUserDataResource);
 			if (userResourceSnip == null)
 				return result;
 			
@@ -58,7 +57,7 @@ namespace Brimenex.Offers
 				if (context == null)
 					continue;
 				
-				if (Dradatia.Instance.UserHasResource(context.OriginalItemID) == true && _includeOwned == false)
+				if (Luminus.Instance.UserHasResource(context.OriginalItemID) == true && _includeOwned == false)
 					continue;
 
 				Offer offer = CreateOffer(offerID, context, expDate);
@@ -127,7 +126,7 @@ namespace Brimenex.Offers
 		public bool ActivateOffer(string _offerResourceID)
 		{
 			AbstractCommandParams param = new TransactionParams("activate_user_offer", new List<string> { _offerResourceID }, new Dictionary<string, string>());
-			Dradatia.Instance.ExecuteCommand(new BasicCommand("execute_transaction", param));
+			Luminus.Instance.ExecuteCommand(new BasicCommand("execute_transaction", param));
 			return true;
 		}
 		
@@ -175,7 +174,7 @@ namespace Brimenex.Offers
 		{
 			get
 			{
-				var offers = Dradatia.Instance.ResourceMgr.GetResourcesByTrait(kOfferTraitname);
+				var offers = Luminus.Instance.ResourceMgr.GetResourcesByTrait(kOfferTraitname);
 				var result = new Dictionary<string, OfferContext>();
 				foreach(var resource in offers)
 				{

@@ -38,7 +38,7 @@ namespace Brimenex.PromoCampaigns
 					if (eventMeta != null)
 						res.Add( new PromoEvent(promoID, eventMeta) );
 					else
-						Dradatia.Logger.Error("Could not find meta info for promo: " + promoID + ". We cannot add this promo event to the list of active events.");
+						Luminus.Logger.Error("Could not find meta info for promo: " + promoID + ". We cannot add this promo event to the list of active events.");
 				}
 				return res;
 			}
@@ -48,7 +48,7 @@ namespace Brimenex.PromoCampaigns
 		{
 			get
 			{
-				string completedPromoIDsStr = Dradatia.Instance.GameMetricsMgr.GetMetric(kCompletedEventsMetric, string.Empty);
+				string completedPromoIDsStr = Luminus.Instance.GameMetricsMgr.GetMetric(kCompletedEventsMetric, string.Empty);
 				return completedPromoIDsStr.Split(",", StringSplitOptions.RemoveEmptyEntries).ToList();
 			}
 		}
@@ -64,7 +64,7 @@ namespace Brimenex.PromoCampaigns
 			
 			AbstractPromoMeta result = PromoMetaFactory.CreateMeta( PromoUtils.UnserializeMeta(metaStr) );
 			if (result == null)
-				Dradatia.Logger.Error("Could not find meta info for promo: " + _id + ". Will return null.");
+				Luminus.Logger.Error("Could not find meta info for promo: " + _id + ". Will return null.");
 			return result;
 		}
 		
@@ -102,7 +102,7 @@ namespace Brimenex.PromoCampaigns
 				completedEvents.Add(_id);
 			
 			var completeIDsString = completedEvents.Join(",");
-			Dradatia.Instance.ExecuteCommand(new BasicCommand("update_user_metric", new MetricStateParams(MetricModifyAction.REPLACE, kCompletedEventsMetric, completeIDsString)));
+			Luminus.Instance.ExecuteCommand(new BasicCommand("update_user_metric", new MetricStateParams(MetricModifyAction.REPLACE, kCompletedEventsMetric, completeIDsString)));
 		}
 
 		public IList<string> AllPromoEventIDs

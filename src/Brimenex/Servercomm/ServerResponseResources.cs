@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using ValleRia.Serialization;
-using ValleRia.Utils.Misc;
 
 using Brimenex.Resources;
 

@@ -1,4 +1,3 @@
-using ValleRia.Utils.Misc;
 
 using Brimenex.Authentication;
 

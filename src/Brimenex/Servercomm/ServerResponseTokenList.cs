@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using ValleRia.Utils.Misc;
 using ValleRia.Serialization;
 
 using Brimenex.Authentication;

@@ -1,5 +1,4 @@
 using ValleRia.Serialization;
-using ValleRia.Commanding.RawServer;
 
 using Brimenex.State;
 

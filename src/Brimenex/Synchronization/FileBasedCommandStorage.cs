@@ -7,15 +7,11 @@ using System.Text.RegularExpressions;
 using Brimenex.Commands;
 using Brimenex.Commands.Parsing;
 using Brimenex.Core;
-using Brimenex.PlatformSpecific;
 
 using ValleRia.Collections;
 using Brimenex.GameMetrics;
-using ValleRia.Checksum;
 using ValleRia.Logging;
 using ValleRia.IO;
-using ValleRia.Utils.Guid;
-using ValleRia.Utils.Hash;
 using ValleRia.Serialization;
 using ValleRia.StlAbstraction;
 

@@ -3,7 +3,6 @@ using System.Linq;
 
 using ValleRia.StlAbstraction;
 using ValleRia.Events;
-using ValleRia.Core.SW;
 using ValleRia.IO;
 using ValleRia.Logging;
 using ValleRia.Collections;
@@ -12,7 +11,6 @@ using Brimenex.Core;
 using Brimenex.Events;
 using Brimenex.GameMetrics;
 using Brimenex.Commands;
-using Brimenex.Localization.Parsing.Expressions;
 using Brimenex.Offers;
 
 using Path = System.IO.Path;

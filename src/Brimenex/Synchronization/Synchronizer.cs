@@ -123,7 +123,7 @@ namespace Brimenex.Synchronization
 			}
 			else if (_event.type == "ResourcesChange")
 			{
-				Dradatia.Logger.Debug("ResourcesChange event just arrived at the synchronizer. Will check to see if syncing should start.");
+				Luminus.Logger.Debug("ResourcesChange event just arrived at the synchronizer. Will check to see if syncing should start.");
 				m_resourcesReceived = true;
 				CheckStartSyncing(_event);
 			}
@@ -195,7 +195,7 @@ namespace Brimenex.Synchronization
 			// Dispatch initial progress
 			Progress();
 			
-			Dradatia.Logger.Info("Synchronizer is preparing to sync " + m_totalToSync + " commands...");
+			Luminus.Logger.Info("Synchronizer is preparing to sync " + m_totalToSync + " commands...");
 			while (m_commandStorage.Count > 0)
 			{
 				if (m_abort)
@@ -214,7 +214,7 @@ namespace Brimenex.Synchronization
 					}
 					catch(Exception e)
 					{
-						Dradatia.Logger.Error("Error in the synchronization thread", new Dictionary<string, object>() { { "exception", e } });
+						Luminus.Logger.Error("Error in the synchronization thread", new Dictionary<string, object>() { { "exception", e } });
 						break;
 					}
 				}
@@ -236,7 +236,7 @@ namespace Brimenex.Synchronization
 			if (m_totalSynced == m_totalToSync && m_totalSynced > 0)
 			{
 				// We just did a sync. It's time to check for history changes (like new offline earnings ...)
-				Dradatia.Logger.Debug("Queue GetGameState and GetUserMetrics", null);
+				Luminus.Logger.Debug("Queue GetGameState and GetUserMetrics", null);
 				int priority = 1;
 				m_eventDispatcher.DispatchEvent(new Command(new BasicCommand("get_game_state"), priority));
 				m_eventDispatcher.DispatchEvent(new Command(new BasicCommand("get_user_metrics"), priority));

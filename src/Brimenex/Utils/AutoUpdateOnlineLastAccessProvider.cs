@@ -3,7 +3,6 @@ using Brimenex.Core;
 using Brimenex.Events;
 using Brimenex.Utils;
 using ValleRia.Events;
-using ValleRia.Core.SW;
 using ValleRia.Utils.Time;
 using ValleRia.Logging;
 
@@ -19,7 +18,7 @@ namespace Brimenex.Utils
 		{
 			m_internalProvider = _internalProvider;
 			
-			DradatiaDispatchProxy.Instance.AddListener(this);
+			LuminusDispatchProxy.Instance.AddListener(this);
 		}
 		
 		public DateTime LastAccessUTC { get { return m_internalProvider.LastAccessUTC; } }
@@ -33,7 +32,7 @@ namespace Brimenex.Utils
 		
 		public void notify(Event _event)
 		{
-			if (_event.type == "GameMetricsChange")
+			if (_event.type == "GameMetricsUpdate")
 				ResetProvider();
 		}
 		#endregion

@@ -10,7 +10,6 @@
 using System.Collections.Generic;
 using ValleRia.Core;
 using ValleRia.Collections;
-using ValleRia.Storage;
 using ValleRia.Events;
 using ValleRia.Ads.Events;
 

@@ -7,9 +7,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using LambdaExt;
 using ValleRia.PersistentStorage;
-using ValleRia.Storage;
 using ValleRia.Utils.Date;
 using ValleRia.Events;
 using ValleRia.Ads.Events;

@@ -27,6 +27,10 @@ namespace ValleRia.LocalNotifications
         {
             get
             {
+                if (!Core.SW.PlatformIsAndroid)
+                {
+                    return new NoopNotificationService();
+                }
                 return new AndroidNotificationService(new NotificationIdsStorage(Core.SW.Storage), m_focusChangeHelper);
             }
         }

@@ -214,7 +214,7 @@ namespace ValleRia.PersistentStorage
 
         private static bool IsInvalidPlatform()
         {
-            return Application.platform != RuntimePlatform.Android;
+            return UnityEngine.Application.platform != RuntimePlatform.Android;
         }
     }
 }

@@ -28,10 +28,9 @@ namespace ValleRia.Tick
           }
         }
       });
-      GlobalTick.Agent.AddListener(listener);
-
       lock (locker)
       {
+        GlobalTick.Agent.AddListener(listener);
         System.Threading.Monitor.Wait(locker);
       }
     }

@@ -1,6 +1,15 @@
 namespace ValleRia.Utils
 {
   /// <summary>
+  /// Two values kept together.
+  /// </summary>
+  public interface IPair<T1, T2>
+  {
+    T1 First { get; }
+    T2 Second { get; }
+  }
+
+  /// <summary>
   /// Factory for pairs.
   /// </summary>
   public static class Pair

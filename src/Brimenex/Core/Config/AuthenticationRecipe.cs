@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Security.Policy;
 using Brimenex.Authentication;
-using Brimenex.Authentication.Token;
 
 namespace Brimenex.Core.Config
 {
@@ -16,7 +15,7 @@ namespace Brimenex.Core.Config
             
             m_container["selected_auth_provider"] = new ComposableConfigContainer.Creator((container, parameters) =>
             {
-                return new PriorityAuthMethodProvider(_authsByPriority, m_container["auth_storage"] as IAuthStorage);
+                return new PriorityAuthMethodProvider(_authsByPriority, container["auth_storage", parameters] as IAuthStorage);
             });
         }
     }

@@ -1,7 +1,6 @@
 using Brimenex.Commands.Parsing;
 using Brimenex.Commands.Parsing.Json;
 using ValleRia.Serialization;
-using ValleRia.Serialization.Cds;
 using ValleRia.Serialization.Json;
 
 namespace Brimenex.Core.Config

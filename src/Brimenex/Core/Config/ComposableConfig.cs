@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Brimenex.Authentication;
-using Brimenex.Authentication.Sessions;
-using Brimenex.Cache;
 using Brimenex.Commands;
 using Brimenex.ConnectionMode;
 using Brimenex.Content.Core.Rules;
@@ -10,37 +8,23 @@ using Brimenex.DeviceInfo;
 using Brimenex.Errors.Handlers;
 using Brimenex.Events;
 using Brimenex.GameMetrics;
-using Brimenex.LocalizedStrings;
 using Brimenex.Offline.CacheUpdaters;
 using Brimenex.Offline.Transactions;
-using Brimenex.Platform;
 using Brimenex.Servercomm;
 using Brimenex.Servercomm.Json;
 using Brimenex.Leaderboards;
-using Brimenex.Servercomm.RequestsAdapter;
 using Brimenex.State;
-using Brimenex.Sync;
 using Brimenex.Synchronization;
 using ValleRia.Application;
 using ValleRia.Cache;
 using ValleRia.Events;
-using ValleRia.Exceptions;
 using ValleRia.IO;
 using ValleRia.Logging;
 using ValleRia.PersistentStorage;
-using ValleRia.PlatformInfo;
-using ValleRia.Policies.Retry;
-using ValleRia.Sessions;
 using Brimenex.Core.Config;
-using Brimenex.Core.Requests;
 using Brimenex.Resources;
-using Brimenex.Servercomm.Urchin;
-using Brimenex.Synchronization.CommandFactory;
 using ValleRia.Localization;
-using ValleRia.Policies;
-using ValleRia.Security.Crypto;
 using ValleRia.Serialization;
-using VersionInfo = Brimenex.Core.VersionInfo;
 
 namespace Brimenex.Core.Config
 {

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Brimenex.Commands;
-using Brimenex.Commands.Executable;
 using Brimenex.Core;
-using Brimenex.Core.Requests;
 using Brimenex.ConnectionMode;
-using Brimenex.State.Transactions.Executor;
 using Brimenex.State;
 using Brimenex.Synchronization;
 using Brimenex.Offline.Transactions;

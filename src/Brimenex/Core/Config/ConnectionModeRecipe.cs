@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ValleRia.Events;
 using Brimenex.ConnectionMode;
-using ValleRia.Rest.Connectivity;
 
 namespace Brimenex.Core.Config
 {

@@ -51,7 +51,7 @@ namespace ValleRia.Analytics.Content
 				if (value != null && value != m_userID)
 				{
 					m_userID = value;
-					Analytics.SetUserId(value);	
+					UnityEngine.Analytics.Analytics.SetUserId(value);	
 				}
 			}
 		}
@@ -73,7 +73,7 @@ namespace ValleRia.Analytics.Content
             Dictionary<string, object> _kvParams = _params as Dictionary<string, object>;
 			if (_kvParams != null)
 			{
-				Analytics.CustomEvent(_eventID, _kvParams);
+				UnityEngine.Analytics.Analytics.CustomEvent(_eventID, _kvParams);
 			}
 			else
 			{
@@ -113,7 +113,7 @@ namespace ValleRia.Analytics.Content
 		/// <param name="_signature">Signature.</param>
 		public void LogPurchase(string _productID, decimal _price, string _currency, string _receipt, string _signature)
 		{
-			Analytics.Transaction(_productID, _price, _currency, _receipt, _signature);
+			UnityEngine.Analytics.Analytics.Transaction(_productID, _price, _currency, _receipt, _signature);
 		}
 	}
 }

@@ -99,7 +99,7 @@ namespace ValleRia.Utils.String
       return Split<string>(_serialized, _delimiter, _options);
     }
 
-    public static IEnumerable<T> Split<T>(string _serialized, string _delimiter, StringSplitOptions _options = StringSplitOptions.RemoveEmptyEntries)
+    public static IEnumerable<T> Split<T>(this string _serialized, string _delimiter, StringSplitOptions _options = StringSplitOptions.RemoveEmptyEntries)
     {
       List<string> _array = _serialized.Split(new string[] { _delimiter }, _options).ToList();
 
@@ -117,7 +117,7 @@ namespace ValleRia.Utils.String
       return Split<string>(_serialized, _delimiter, _options);
     }
 
-    public static string Join(IEnumerable<string> _items, string _delimiter)
+    public static string Join(this IEnumerable<string> _items, string _delimiter)
     {
       return string.Join(_delimiter, _items.ToArray());
     }

@@ -287,14 +287,14 @@ namespace ValleRia.Unity.Ads.Networks
         private void IncreaseSurveysCompleted()
         {
             int surveysCompleted = TotalSurveysCompleted;
-            m_persistentStorage.Set<int>(kSurveysCompleted, surveysCompleted + 1);
+            m_persistentStorage.Set(kSurveysCompleted, surveysCompleted + 1);
             SW.Logger.Info("PollfishMgr::IncreaseSurveysCompleted() Total completed surveys: " + (surveysCompleted + 1));
         }
 
         private void IncreaseSurveysNotEligible()
         {
             int surveysNotEligible = TotalSurveysNotEligible;
-            m_persistentStorage.Set<int>(kSurveysNotEligible, surveysNotEligible + 1);
+            m_persistentStorage.Set(kSurveysNotEligible, surveysNotEligible + 1);
             SW.Logger.Info("PollfishMgr::IncreaseSurveysNotEligible() Total not eligible surveys: " + (surveysNotEligible + 1));
         }
         #endregion

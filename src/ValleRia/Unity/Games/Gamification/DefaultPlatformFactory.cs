@@ -1,6 +1,5 @@
 using ValleRia.Unity.Games.Achievements;
 using ValleRia.Unity.Games.Leaderboards;
-using ValleRia.Unity.Games.PlayService;
 using ValleRia.Games.Gamification;
 using ValleRia.Games.Gamification.Services;
 

@@ -1,0 +1,9 @@
+using Brimenex.ConnectionMode;
+
+namespace Brimenex.Core
+{
+	public interface IConnectionModeProvider
+	{
+		AbstractConnectionMode.Mode ConnectionMode { get; }
+	}
+}

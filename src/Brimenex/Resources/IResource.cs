@@ -1,0 +1,10 @@
+namespace Brimenex.Resources
+{
+	/// <summary>
+	/// Anything that is identified by a resource name.
+	/// </summary>
+	public interface IResource
+	{
+		string Name { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace ValleRia.Actions {
+	public enum ActionState {
+		NotStarted,
+		Executing,
+		Complete
+	}
+}

@@ -1,0 +1,6 @@
+namespace ValleRia.Actions {
+	public enum ExecutionSpeed {
+		Normal,
+		FastForward
+	}
+}

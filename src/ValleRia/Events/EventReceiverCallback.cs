@@ -1,0 +1,3 @@
+namespace ValleRia.Events {
+	public delegate void EventReceiverCallback<T>(T _event) where T : Event;
+}

@@ -1,0 +1,5 @@
+namespace ValleRia.Events {
+	public interface IEventReceiver {
+		void notify(Event _event);
+	}
+}

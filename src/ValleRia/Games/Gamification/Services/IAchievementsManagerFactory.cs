@@ -1,0 +1,10 @@
+namespace ValleRia.Games.Gamification.Services
+{
+    /// <summary>
+    /// Creates the achievements manager of a platform.
+    /// </summary>
+    public interface IAchievementsManagerFactory
+    {
+        AbstractAchievementsManager CreateAchievementsMgr();
+    }
+}

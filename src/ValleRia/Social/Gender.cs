@@ -1,0 +1,9 @@
+namespace ValleRia.Social
+{
+    public enum Gender
+    {
+        Unknown,
+        Male,
+        Female
+    }
+}

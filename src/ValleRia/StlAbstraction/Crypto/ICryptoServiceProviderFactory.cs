@@ -1,0 +1,7 @@
+namespace ValleRia.StlAbstraction.Crypto
+{
+	public interface ICryptoServiceProviderFactory
+	{
+		ICryptoServiceProvider Create();
+	}
+}

@@ -1,0 +1,32 @@
+// Stand-in for NGUI's TweenColor: turns the object's widget colour from `from` to `to`.
+using UnityEngine;
+
+public class TweenColor : UITweener
+{
+    public Color from = Color.white;
+    public Color to = Color.white;
+
+    public Color value
+    {
+        get
+        {
+            UIWidget widget = GetComponent<UIWidget>();
+            return widget != null ? widget.color : Color.black;
+        }
+        set
+        {
+            UIWidget widget = GetComponent<UIWidget>();
+            if (widget != null)
+                widget.color = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = Color.Lerp(from, to, factor);
+    }
+
+    public override void SetStartToCurrentValue() { from = value; }
+
+    public override void SetEndToCurrentValue() { to = value; }
+}

@@ -1,0 +1,208 @@
+// Stand-in for Unity's MonoBehaviour: the base of scripts. As in Unity, the lifecycle messages
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationFocus, ...) are
+// methods of any visibility found by name, here by reflection; an exception in one is logged
+// and the loop goes on. Awake comes when the object is first active, OnEnable/OnDisable follow
+// the active-and-enabled state, Start comes before the first Update (PlayerLoopRunner). A script
+// also runs its coroutines and timed Invoke calls, which end with it or when its object is
+// deactivated (coroutines) or destroyed (both).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        private static readonly Dictionary<Tuple<Type, string>, MethodInfo> s_messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
+
+        private readonly List<Coroutine> m_coroutines = new List<Coroutine>();
+        private readonly List<InvokeCall> m_invokes = new List<InvokeCall>();
+        private bool m_awoken;
+        private bool m_enableSent;
+        private bool m_destroySent;
+        internal bool m_started;
+
+        /// <summary>Sends Awake, then OnEnable or OnDisable, to match the object's state.</summary>
+        internal void RefreshActivation() {
+            if (m_destroyed || m_destroySent) {
+                return;
+            }
+            bool _active = gameObject.activeInHierarchy;
+            if (_active && !m_awoken) {
+                m_awoken = true;
+                SendMessageToSelf("Awake");
+                if (m_destroyed || m_destroySent) {
+                    return;
+                }
+            }
+            bool _running = _active && m_enabled;
+            if (_running != m_enableSent) {
+                m_enableSent = _running;
+                SendMessageToSelf(_running ? "OnEnable" : "OnDisable");
+            }
+            if (!_active) {
+                StopAllCoroutines();
+            }
+        }
+
+        internal override void OnEnabledChanged() {
+            RefreshActivation();
+        }
+
+        internal void SendDestroyMessages() {
+            if (m_destroySent) {
+                return;
+            }
+            if (m_enableSent) {
+                m_enableSent = false;
+                SendMessageToSelf("OnDisable");
+            }
+            m_destroySent = true;
+            StopAllCoroutines();
+            m_invokes.Clear();
+            if (m_awoken) {
+                SendMessageToSelf("OnDestroy");
+            }
+        }
+
+        /// <summary>
+        /// Calls the script's method of that name if it has one (a coroutine method is started);
+        /// returns whether it had one.
+        /// </summary>
+        internal bool SendMessageToSelf(string _message, params object[] _args) {
+            MethodInfo _method = FindMessage(GetType(), _message, _args.Length);
+            if (_method == null) {
+                return false;
+            }
+            try {
+                IEnumerator _routine = _method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, _args, null) as IEnumerator;
+                if (_routine != null) {
+                    StartCoroutine(_routine);
+                }
+            }
+            catch (Exception e) {
+                Debug.LogException(e);
+            }
+            return true;
+        }
+
+        private static MethodInfo FindMessage(Type _type, string _message, int _argCount) {
+            Tuple<Type, string> _key = Tuple.Create(_type, _message);
+            MethodInfo _found;
+            lock (s_messages) {
+                if (s_messages.TryGetValue(_key, out _found)) {
+                    return _found;
+                }
+                for (Type t = _type; _found == null && t != typeof(MonoBehaviour); t = t.BaseType) {
+                    foreach (MethodInfo _m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                        if (_m.Name == _message && _m.GetParameters().Length == _argCount && !_m.IsGenericMethodDefinition) {
+                            _found = _m;
+                            break;
+                        }
+                    }
+                }
+                s_messages[_key] = _found;
+                return _found;
+            }
+        }
+
+        /// <summary>Runs the routine at once up to its first yield; the player loop resumes it.</summary>
+        public Coroutine StartCoroutine(IEnumerator _routine) {
+            if (!gameObject.activeInHierarchy) {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                return null;
+            }
+            Coroutine _coroutine = new Coroutine(_routine);
+            m_coroutines.Add(_coroutine);
+            _coroutine.Step();
+            return _coroutine;
+        }
+
+        public void StopCoroutine(Coroutine _coroutine) {
+            if (_coroutine != null) {
+                _coroutine.Stop();
+            }
+        }
+
+        public void StopCoroutine(IEnumerator _routine) {
+            foreach (Coroutine _coroutine in m_coroutines) {
+                if (_coroutine.Runs(_routine)) {
+                    _coroutine.Stop();
+                }
+            }
+        }
+
+        public void StopAllCoroutines() {
+            foreach (Coroutine _coroutine in m_coroutines) {
+                _coroutine.Stop();
+            }
+            m_coroutines.Clear();
+        }
+
+        /// <summary>Resumes the coroutines whose wait is over (player loop, after Update).</summary>
+        internal void ResumeCoroutines() {
+            foreach (Coroutine _coroutine in m_coroutines.ToArray()) {
+                if (_coroutine.IsReady()) {
+                    _coroutine.Step();
+                }
+            }
+            m_coroutines.RemoveAll(c => c.IsDone);
+        }
+
+        public void Invoke(string _methodName, float _time) {
+            m_invokes.Add(new InvokeCall(_methodName, Time.time + _time, -1f));
+        }
+
+        public void InvokeRepeating(string _methodName, float _time, float _repeatRate) {
+            m_invokes.Add(new InvokeCall(_methodName, Time.time + _time, _repeatRate));
+        }
+
+        public void CancelInvoke() {
+            m_invokes.Clear();
+        }
+
+        public void CancelInvoke(string _methodName) {
+            m_invokes.RemoveAll(i => i.m_method == _methodName);
+        }
+
+        public bool IsInvoking() {
+            return m_invokes.Count > 0;
+        }
+
+        public bool IsInvoking(string _methodName) {
+            return m_invokes.Exists(i => i.m_method == _methodName);
+        }
+
+        /// <summary>Calls the Invoke targets that are due (player loop, after the coroutines).</summary>
+        internal void RunDueInvokes() {
+            foreach (InvokeCall _call in m_invokes.ToArray()) {
+                if (_call.m_dueTime > Time.time || !m_invokes.Contains(_call)) {
+                    continue;
+                }
+                if (_call.m_repeatRate > 0f) {
+                    _call.m_dueTime += _call.m_repeatRate;
+                }
+                else {
+                    m_invokes.Remove(_call);
+                }
+                if (!SendMessageToSelf(_call.m_method)) {
+                    Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + _call.m_method + " couldn't be called.");
+                }
+            }
+        }
+
+        private sealed class InvokeCall
+        {
+            public readonly string m_method;
+            public float m_dueTime;
+            public readonly float m_repeatRate;
+
+            public InvokeCall(string _method, float _dueTime, float _repeatRate) {
+                m_method = _method;
+                m_dueTime = _dueTime;
+                m_repeatRate = _repeatRate;
+            }
+        }
+    }
+}

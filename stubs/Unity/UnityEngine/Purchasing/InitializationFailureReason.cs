@@ -1,0 +1,8 @@
+// Stand-in for Unity IAP's InitializationFailureReason.
+namespace UnityEngine.Purchasing
+{
+    public enum InitializationFailureReason
+    {
+        NoProductsAvailable
+    }
+}

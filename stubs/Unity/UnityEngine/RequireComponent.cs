@@ -1,0 +1,15 @@
+// Stand-in for Unity's RequireComponent: AddComponent adds the named component first.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+
+        public RequireComponent(Type _requiredComponent) {
+            m_Type0 = _requiredComponent;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for Unity's Vector4: four floats (NGUI keeps a clip region in one).
+namespace UnityEngine
+{
+    public struct Vector4
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector4(float _x, float _y, float _z, float _w) {
+            x = _x;
+            y = _y;
+            z = _z;
+            w = _w;
+        }
+
+        public override string ToString() {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+        }
+    }
+}
