@@ -1,0 +1,52 @@
+// Test helper: runs the program as the host does (example/Program.cs), once per test process, on a
+// fresh writable folder. The engine and the app are static singletons, so the tests share one
+// started app and run one at a time.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using ValleRia.Events;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class AppHarness
+{
+    public const string MainMenuScene = "MainMenuScene";
+
+    public static readonly string DataPath;
+    public static readonly List<string> LoadedScenes = new List<string>();
+    public static readonly List<AppSetupProgress> Progress = new List<AppSetupProgress>();
+
+    private static bool s_started;
+
+    static AppHarness() {
+        DataPath = Path.Combine(Path.GetTempPath(), "unlucky13-tests-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("UNLUCKY13_DATA", DataPath);
+        SceneManager.sceneLoaded += (Scene _scene, LoadSceneMode _mode) => {
+            LoadedScenes.Add(_scene.name);
+            if (_scene.name == "PreloaderScene") {
+                AppSetup.Instance.AddListener(new EventReceiver<AppSetupProgress>(_progress => Progress.Add(_progress)));
+                new GameObject("AppInitializer").AddComponent<AppInitializer>();
+            }
+        };
+    }
+
+    /// <summary>
+    /// Opens InitialScene and runs frames until the app asks for the main menu (the first call only).
+    /// </summary>
+    public static void StartUp() {
+        if (s_started) {
+            return;
+        }
+        s_started = true;
+        new GameObject("InitialScene").AddComponent<InitialScene>();
+        Assert.True(RunUntil(() => LoadedScenes.Contains(MainMenuScene), 60f), "start-up did not reach the main menu");
+    }
+
+    /// <summary>Runs frames until the condition holds or the timeout (seconds) passes.</summary>
+    public static bool RunUntil(Func<bool> _condition, float _timeoutSeconds = 10f) {
+        return PlayerLoopRunner.RunUntil(_condition, _timeoutSeconds);
+    }
+}
