@@ -112,7 +112,7 @@ public class FullStoreActionProvider : IStoreActionProvider {
     }
 
     public virtual IAction GetPurchaseResultDefer(PurchaseResult _event) {
-        return new ShowInfoPanel(String.Format(Localizer.GetText("msgItemPurchaseDeferred"), _event.Product.ProductId));
+        return new ShowInfoPanel(Localizer.GetText(String.Format("msgItemPurchaseDeferred", _event.Product.ProductId)));
     }
 
     public virtual IAction GetPurchaseResultRestore(PurchaseResult _event) {

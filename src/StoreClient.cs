@@ -323,7 +323,7 @@ public class StoreClient : EventDispatcher, IStore
             IAPSuccess iapSuccessEvent = _event as IAPSuccess;
             if (IsCurrentlyRestoringPurchases)
             {
-                ActionProvider.GetIAPSuccessWhileRestoring(iapSuccessEvent).Execute();
+                ActionProvider.GetIAPSuccessWhileRestoring(iapSuccessEvent);
             }
             else
             {
@@ -335,7 +335,7 @@ public class StoreClient : EventDispatcher, IStore
             IAPFailure iapFailureEvent = _event as IAPFailure;
             if (IsCurrentlyRestoringPurchases)
             {
-                ActionProvider.GetIAPFailureWhileRestoring(iapFailureEvent).Execute();
+                ActionProvider.GetIAPFailureWhileRestoring(iapFailureEvent);
             }
             else
             {

@@ -190,7 +190,6 @@ public class U13IAPHelper : IEventReceiver
     }
     public void RestoreIAPs()
     {
-        SW.AppStore.RestorePurchases();
     }
 
     /// <summary> Return the resource that represents the given product.
