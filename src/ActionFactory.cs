@@ -11,6 +11,7 @@ using ValleRia.Network.Connectivity;
 public static class ActionFactory {
     private const string kConnectivityDetectorID = "brimenex_connectivity_detector";
     private const string kNoConnectionMessage = "msgLuminusServerUnavailable";
+    private const string kInfoPanelPrefab = "Prefabs/Panels/GenericPanel";
 
     public static IAction GetShowLoadingIndicator() {
         return new ShowLoadingIndicator();
@@ -44,9 +45,9 @@ public static class ActionFactory {
     }
 
     /// <summary>
-    /// Whether panels can be shown: a scene is loaded to hold them.
+    /// Whether panels can be shown: a scene is loaded to hold them and the panel prefabs are there.
     /// </summary>
     public static bool CanShowPanels {
-        get { return Scenes.Instance.CurrentScene != null; }
+        get { return Scenes.Instance.CurrentScene != null && UnityEngine.Resources.Load<UnityEngine.GameObject>(kInfoPanelPrefab) != null; }
     }
 }
