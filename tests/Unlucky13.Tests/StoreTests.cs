@@ -55,6 +55,7 @@ public class StoreTests : IDisposable
     [Fact]
     public void PurchaseAnsweredUnpaidFailsAndGrantsNothing() {
         int asked = 0;
+        int undelivered = SW.AppStore.UndeliveredPurchases.Count;
         UnityPurchasing.TestPaymentHook = (_product, _payload) => { asked++; return null; };
 
         // offline the shop's StoreClient doesn't ask the billing service
@@ -72,7 +73,7 @@ public class StoreTests : IDisposable
         IAPFailure failure = Assert.IsType<IAPFailure>(events.Single());
         Assert.Equal("RemoveAds", failure.ResourceID);
         Assert.False(U13BrimenexHelper.Instance.IsFeatureUnlocked("RemoveAds"));
-        Assert.Empty(SW.AppStore.UndeliveredPurchases);
+        Assert.Equal(undelivered, SW.AppStore.UndeliveredPurchases.Count);
         store.Destroy();
     }
 
@@ -94,8 +95,8 @@ public class StoreTests : IDisposable
         store.EnableIAPs();
         events.Clear();
         store.BuyIAP(U13IAPHelper.Instance.GetProductFromResourceID("SwapBlocks"));
-        AppHarness.RunUntil(() => buyIap.Count > 0);
-        AppHarness.RunUntil(() => false, 0.2f);
+        Assert.True(AppHarness.RunUntil(() => buyIap.Count > 0));
+        AppHarness.RunUntil(() => buyIap.Count > 1, 0.5f); // a second run would follow within frames
         LuminusDispatchProxy.Instance.RemoveListener(onTransaction);
         store.Destroy();
 
