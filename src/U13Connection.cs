@@ -104,7 +104,7 @@ public class U13Connection : Brimenex.ConnectionMode.IConnectionAvailability
         // Wait 3 seconds for slow or non existent network connection to throw an error and then
         // assert that the mode that the user should have is the mode that the user's connection 
         // currently supports.
-        ValleRia.Tick.TickHelper.SetTimeout(3, (_dt) =>
+        ValleRia.Tick.TickHelper.SetTimeout(3f, (_dt) =>
         {
             if (!m_mode)
             {

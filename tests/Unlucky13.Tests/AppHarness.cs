@@ -16,6 +16,8 @@ public static class AppHarness
     public const string MainMenuScene = "MainMenuScene";
 
     public static readonly string DataPath;
+    /// <summary>The backend's loopback port: nothing answers there (the app starts offline) until a test starts the stand-in on it.</summary>
+    public static readonly int BackendPort = OnlineBackend.FreePort();
     public static readonly List<string> LoadedScenes = new List<string>();
     public static readonly List<AppSetupProgress> Progress = new List<AppSetupProgress>();
 
@@ -24,6 +26,7 @@ public static class AppHarness
     static AppHarness() {
         DataPath = Path.Combine(Path.GetTempPath(), "unlucky13-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNLUCKY13_DATA", DataPath);
+        Environment.SetEnvironmentVariable("LUMINUS_SERVER_URL", "http://127.0.0.1:" + BackendPort + "/");
         SceneManager.sceneLoaded += (Scene _scene, LoadSceneMode _mode) => {
             LoadedScenes.Add(_scene.name);
             if (_scene.name == "PreloaderScene") {

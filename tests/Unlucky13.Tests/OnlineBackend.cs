@@ -1,0 +1,66 @@
+// Test helper: the backend stand-in (stubs/BackendServer) for the started app. The app's backend
+// address is AppHarness.BackendPort on the loopback, where nothing answers (the app starts offline)
+// until a test brings a stand-in up there. The app then finds it as the game would: the store lets it
+// go online (U13Connection.EnteringStore) and, back in the foreground, it checks its connections.
+// Server is the one backend of the test process: it keeps its users while it is down.
+extern alias backend;
+using System.Net;
+using System.Net.Sockets;
+using backend::BackendStandIn;
+using Brimenex.ConnectionMode;
+using Brimenex.Core;
+using UnityEngine;
+using Xunit;
+
+public static class OnlineBackend
+{
+    public static readonly BackendServer Server = new BackendServer(AppHarness.BackendPort);
+
+    public static int FreePort() {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    /// <summary>
+    /// Brings Server up and waits until the app is logged in there. A token it doesn't know (one of
+    /// another server) the client mends itself: its next request is answered INVALID_USER_ID, and it
+    /// logs in again.
+    /// </summary>
+    public static BackendServer Start() {
+        Connect(Server);
+        Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken), 10f), "no login");
+        if (Server.GetUser(Luminus.Instance.UserToken) == null) {
+            Luminus.Instance.RequestUserState();
+        }
+        Assert.True(AppHarness.RunUntil(() => Server.GetUser(Luminus.Instance.UserToken) != null, 10f), "not logged in at the backend");
+        return Server;
+    }
+
+    /// <summary>Brings the server up and waits until the app is online.</summary>
+    public static void Connect(BackendServer _server) {
+        AppHarness.StartUp();
+        _server.Start();
+        U13Connection.Instance.EnteringStore();
+        Redetect();
+        Assert.True(AppHarness.RunUntil(() => IsOnline, 10f), "the app did not go online");
+    }
+
+    /// <summary>Takes the server down and waits until the app is offline again.</summary>
+    public static void Stop(BackendServer _server) {
+        _server.Stop();
+        Redetect();
+        Assert.True(AppHarness.RunUntil(() => !IsOnline, 10f), "the app did not go offline");
+    }
+
+    public static bool IsOnline {
+        get { return Luminus.Instance.ConnectionMode == AbstractConnectionMode.Mode.Online; }
+    }
+
+    private static void Redetect() {
+        PlayerLoopRunner.SetApplicationFocus(false);
+        PlayerLoopRunner.SetApplicationFocus(true);
+    }
+}
