@@ -96,12 +96,22 @@ namespace BackendStandIn
                     }
                     Console.WriteLine("[backend] " + command + " -> " + answer["status"]);
                     text = answer.ToJsonString();
-                    context.Response.ContentType = "application/json";
                 }
                 byte[] body = Encoding.UTF8.GetBytes(text);
-                context.Response.ContentLength64 = body.Length;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
+                try
+                {
+                    if (context.Request.HttpMethod == "POST")
+                    {
+                        context.Response.ContentType = "application/json";
+                    }
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                    // stopped (or the client went away) while answering: no one to answer
+                }
             }
         }
 
