@@ -44,19 +44,36 @@ public static class OnlineBackend
         AppHarness.StartUp();
         _server.Start();
         U13Connection.Instance.EnteringStore();
-        Redetect();
-        Assert.True(AppHarness.RunUntil(() => IsOnline, 10f), "the app did not go online");
+        Assert.True(RedetectUntil(true), "the app did not go online");
     }
 
     /// <summary>Takes the server down and waits until the app is offline again.</summary>
     public static void Stop(BackendServer _server) {
         _server.Stop();
-        Redetect();
-        Assert.True(AppHarness.RunUntil(() => !IsOnline, 10f), "the app did not go offline");
+        Assert.True(RedetectUntil(false), "the app did not go offline");
     }
 
     public static bool IsOnline {
         get { return Luminus.Instance.ConnectionMode == AbstractConnectionMode.Mode.Online; }
+    }
+
+    /// <summary>
+    /// Runs frames until the app is online (or offline), asking for a detection each second: one asked
+    /// for while another runs gets that one's answer, from before the server went up or down. The
+    /// store's check 3 s after an earlier EnteringStore may keep the app offline: it enters again.
+    /// </summary>
+    private static bool RedetectUntil(bool _online) {
+        float next = 0f;
+        return AppHarness.RunUntil(() => {
+            if (Time.realtimeSinceStartup >= next) {
+                next = Time.realtimeSinceStartup + 1f;
+                if (_online && !U13Connection.Instance.ShouldSwitchToOnline(null)) {
+                    U13Connection.Instance.EnteringStore();
+                }
+                Redetect();
+            }
+            return IsOnline == _online;
+        }, 10f);
     }
 
     private static void Redetect() {
