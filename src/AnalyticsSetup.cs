@@ -28,9 +28,10 @@ public static class AnalyticsSetup
 
 	private static void InitFlurry()
 	{
-		// FLURRY (its plug-in is present on every platform this app is built for)
+		if (SW.PlatformIsIOS || SW.PlatformIsAndroid)
 		{
-			FlurryAnalyticsMgr mgr = new FlurryAnalyticsMgr(AppConfig.FLURRY_KEY, UnityEngine.Debug.isDebugBuild, false);
+			// FLURRY
+			FlurryAnalyticsMgr mgr = new FlurryAnalyticsMgr("FLURRY_API_KEY", UnityEngine.Debug.isDebugBuild, false);
 			mgr.AppVersion = SW.AppHelper.Version;
 			mgr.UserID = U13BrimenexHelper.Instance.UserTokenOrLastUsed;
 			

@@ -425,7 +425,6 @@ public class AppInitHelper : IEventDispatcher, IAppInitStateStorage
 
         // ==== Launch gaming network ====
         DispatchNewProgress("LuminusReady");
-        U13SocialUtils.CheckAutoLogin();
         CheckLoginGameNetwork();
     }
 

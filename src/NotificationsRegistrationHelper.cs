@@ -49,7 +49,7 @@ public class NotificationsRegistrationHelper
     // Has to happen very soon after app start to avoid pop-up to ask for permission in-game on iOS
     private void HandleAppStartRegistration()
     {
-        if (!SW.PlatformIsIOS)
+        if (SW.PlatformIsAndroid)
         {
             Register();
         }

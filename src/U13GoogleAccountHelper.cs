@@ -93,7 +93,6 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
         Logger.Debug("[##GoogleSignIn##] Will now call SignOut()");
 
         m_manager.SignOut();
-        Luminus.Instance.Logout(AUTH_GOOGLE_SIGNIN);
         SW.Storage.Remove(kLastGoogleUserInfo);
         DispatchEvent(new AccountLogout(PrimarySocialConnection.Google));
     }
@@ -165,7 +164,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
  
             if (File.Exists(path))
             {
-                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal), true);
+                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal));
             }
             DispatchEvent(new ProfilePicReady(PicSize.Large));
             DispatchEvent(new ProfilePicReady(PicSize.Normal));

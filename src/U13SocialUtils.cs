@@ -76,8 +76,6 @@ public static class U13SocialUtils
 
                         string gamingNetworkName = Localizer.GetText("gaming_network_" + _gamingNetwork);
                         Logger.Error("TEMP ERROR - should show alert instead! " + Localizer.GetText("msgGamingNetworkLoginError"));
-                        if (null != _onFailure)
-                            _onFailure();
                     }
                     SW.GameServices.RemoveListener(eventReceiver);
                 }
@@ -257,7 +255,7 @@ public static class U13SocialUtils
     public static void LoginWithAuthMethod(AuthMethodInfo _newInfo, Action _onSuccess, Action<FailureReason> _onFail)
     {
 
-        IReadonlyAuthMethodInfo existingInfo = Luminus.Instance.GetActiveAuthMethodInfo(_newInfo.Method);
+        IReadonlyAuthMethodInfo existingInfo = Luminus.Instance.GetActiveAuthMethodInfo("facebook");
 
         if (!ShouldSendAuthInfoToLuminus(existingInfo, _newInfo))
         {
