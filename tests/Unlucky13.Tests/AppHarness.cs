@@ -18,12 +18,14 @@ public static class AppHarness
     public static readonly string DataPath;
     public static readonly List<string> LoadedScenes = new List<string>();
     public static readonly List<AppSetupProgress> Progress = new List<AppSetupProgress>();
+    public static readonly ConsoleRecorder Log = new ConsoleRecorder(Console.Out);
 
     private static bool s_started;
 
     static AppHarness() {
         DataPath = Path.Combine(Path.GetTempPath(), "unlucky13-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNLUCKY13_DATA", DataPath);
+        Console.SetOut(Log);
         SceneManager.sceneLoaded += (Scene _scene, LoadSceneMode _mode) => {
             LoadedScenes.Add(_scene.name);
             if (_scene.name == "PreloaderScene") {

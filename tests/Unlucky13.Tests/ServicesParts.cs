@@ -1,0 +1,142 @@
+// Test helpers for the services: what the code logs at every level, a scene to run in (screens
+// read the current scene's name for analytics), and a game played from the main menu's play button
+// to its results with the game scene's least part (its objects are not written).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using ValleRia.Actions;
+using ValleRia.Ads;
+using ValleRia.Ads.Events;
+using ValleRia.Application;
+using ValleRia.Events;
+using ValleRia.Core;
+using ValleRia.Games.Flags;
+using ValleRia.Logging;
+using Xunit;
+
+public static class ServicesParts
+{
+    /// <summary>What the code logs, the app's logger lowered to Debug meanwhile (a release build logs warnings only).</summary>
+    public static string Logged(Action _code) {
+        AbstractLogger logger = (AbstractLogger)SW.Logger;
+        LogLevel level = logger.Level;
+        logger.SetLevel(LogLevel.Debug);
+        int mark = AppHarness.Log.Mark;
+        try {
+            _code();
+        }
+        finally {
+            logger.SetLevel(level);
+        }
+        return AppHarness.Log.Since(mark);
+    }
+
+    /// <summary>
+    /// Runs the body with a scene's script under "UI Root" (as its loaded scene holds it), opened
+    /// through Scenes where a name is given, then leaves it (by default through Scenes) for the main menu.
+    /// </summary>
+    public static void InScene<T>(string _sceneName, Action<T> _body, Action _leave = null) where T : AbstractScene {
+        GameObject root = new GameObject("UI Root");
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        T scene = root.AddComponent<T>();
+        try {
+            if (_sceneName != null) {
+                Scenes.Instance.GoToScene(_sceneName);
+                Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentScene == scene));
+            }
+            _body(scene);
+        }
+        finally {
+            UnityEngine.Object.Destroy(root);
+            Assert.True(AppHarness.RunUntil(() => root == null));
+            (_leave ?? (() => Scenes.Instance.GoToScene(SceneName.MainMenu)))();
+            Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentLevelName == AppHarness.MainMenuScene && AppHarness.LoadedScenes.Last() == AppHarness.MainMenuScene));
+        }
+    }
+
+    /// <summary>
+    /// Plays one game as a player past the tutorial who has played none yet (so no extra-life
+    /// question, whose panel is not written): started by the play button, one block placed, then
+    /// lost, as the game scene reports it. The body runs at the results; the player's stats and
+    /// flags are put back afterwards.
+    /// </summary>
+    public static void PlayOneGame(Action<GameResults> _atResults) {
+        AppHarness.StartUp();
+        IFlagMgr flags = ServicesByType.GetService<IFlagMgr>();
+        IReadOnlyAppStats stats = new StorageBasedStats().ReadAll();
+        Dictionary<string, bool> saved = TutorialConsts.AllTutorialSections.ToDictionary(_s => _s, _s => flags.GetFlag(_s));
+        new StorageBasedStats().WriteAll(new MemoizedAppStats { BlocksPlaced = 6 });
+        ServicesByType.GetService<ISavegameStorage>().Delete();
+        foreach (string section in TutorialConsts.AllTutorialSections) {
+            flags.SetFlagValue(section, true);
+        }
+        try {
+            InScene<GameStub>(null, _scene => {
+                Scenes.Instance.notify(new StartGameEvent());
+                Assert.True(AppHarness.RunUntil(() => _scene.Model != null && _scene.Model.AvailableBlocks.Count > 0), "the game did not start");
+                GameSceneViewModel model = _scene.Model;
+                int side = model.Board.Rows + 8;
+                List<Point> cells = Enumerable.Range(0, side * side).Select(_i => new Point(_i % side - 4, _i / side - 4)).ToList();
+                // the first block that fits, turned as the player turns it (a quarter each time);
+                // while full lines are being removed none may fit for a few frames
+                Func<Block, bool> fits = _b => cells.Any(_p => model.CanPlaceBlock(_b, _p));
+                Func<Block> fitting = () => model.AvailableBlocks.FirstOrDefault(_b => Enumerable.Range(0, 4).Any(_r => fits(_r == 0 ? _b : BlockUtils.RotateOnceCW(_b))));
+                Block block = null;
+                while (AppHarness.RunUntil(() => model.IsGameOver() || (block = fitting()) != null) && !model.IsGameOver()) {
+                    model.PlaceBlock(block, cells.First(_p => model.CanPlaceBlock(block, _p)));
+                }
+                Assert.True(model.IsGameOver(), "the game did not end");
+                Assert.True(AppHarness.RunUntil(() => _scene.ResultsShown), "the results did not show");
+                _atResults(_scene.Results);
+            }, () => PanelMgr.Instance.notify(new QuitGameEvent()));
+        }
+        finally {
+            new StorageBasedStats().WriteAll(stats);
+            foreach (KeyValuePair<string, bool> flag in saved) {
+                flags.SetFlagValue(flag.Key, flag.Value);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The game scene's part: joins the session's view model to the game (GameScene.Initialize's
+    /// AddDelegates; the rest builds views), notes when the results show, and ends the lose
+    /// sequence as its animations would.
+    /// </summary>
+    public class GameStub : AbstractScene
+    {
+        public GameSceneViewModel Model;
+        public GameResults Results;
+        public bool ResultsShown;
+
+        public override string Name { get { return "Game"; } }
+
+        protected override void OnReadyCustom() {
+            Model = ServicesByType.GetService<VolatileObjectStorage>().ExtractObject<GameSceneViewModel>(null);
+            typeof(GameSceneViewModel).GetMethod("AddDelegates", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Model, null);
+            Model.onNewBlocksCreated += () => { };
+            Model.onBlockPlacedOnBoardSuccess += _p => { };
+            Model.onBlockPlacedOnBoardFailure += _p => { };
+            Model.onScoreChanged += (_score, _bonuses) => { };
+            Model.onSignificantEvent += (_event, _info) => { };
+            Model.onGameLost += _conditions => DelayedActions.Execute(() => DispatchEvent(new LoseReasonSeqCompletedEvent()), ViewConsts.DelayOnLose);
+            Model.onResultsWillShow += () => {
+                Results = Model.GetResults();
+                // the results show once the interstitial before them ends
+                ServicesByType.GetService<IAdPublisher>().AddListener(new EventReceiver(_e => {
+                    AdShowResult shown = _e as AdShowResult;
+                    AdShowAttemptStopped stopped = _e as AdShowAttemptStopped;
+                    ResultsShown |= (shown != null && shown.Placement == "ResultsInterstitial") || (stopped != null && stopped.Placement == "ResultsInterstitial");
+                }));
+            };
+        }
+
+        protected override void OnNotifyCustom(ValleRia.Events.Event _event) {
+            if (_event.type == "ApplyGameOver") {
+                DispatchEvent(new LoseFullSeqCompletedEvent());
+            }
+        }
+    }
+}
