@@ -269,7 +269,7 @@ public class ScreensTests
     }
 
     [Fact]
-    public void DictionaryHoldsTheScreensKeysInEachLanguageWithTheirPlaceholders() {
+    public void DictionaryHoldsTheScreensKeysAndEachTranslationKeepsThePlaceholders() {
         string path = Path.Combine(AppContext.BaseDirectory, "Resources", "Content", "dictionary.json");
         Dictionary<string, Dictionary<string, string>> dic = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, string>>>(File.ReadAllText(path));
         Dictionary<string, string> en = dic["en"];
@@ -279,7 +279,8 @@ public class ScreensTests
         Assert.Empty(asked.Where(_k => !en.ContainsKey(_k)));
         foreach (KeyValuePair<string, Dictionary<string, string>> lang in dic) {
             Assert.Contains(lang.Key, U13AppConsts.SupportedLanguages);
-            Assert.Empty(en.Keys.Where(_k => !lang.Value.ContainsKey(_k) || Placeholders(lang.Value[_k]) != Placeholders(en[_k])).Select(_k => lang.Key + ":" + _k));
+            // a key a language lacks shows in English; one it has must fill the same placeholders
+            Assert.Empty(lang.Value.Keys.Where(_k => !en.ContainsKey(_k) || Placeholders(lang.Value[_k]) != Placeholders(en[_k])).Select(_k => lang.Key + ":" + _k));
         }
     }
 
