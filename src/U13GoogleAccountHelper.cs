@@ -93,6 +93,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
         Logger.Debug("[##GoogleSignIn##] Will now call SignOut()");
 
         m_manager.SignOut();
+        Luminus.Instance.Logout(AUTH_GOOGLE_SIGNIN);
         SW.Storage.Remove(kLastGoogleUserInfo);
         DispatchEvent(new AccountLogout(PrimarySocialConnection.Google));
     }

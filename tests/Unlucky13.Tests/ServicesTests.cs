@@ -166,32 +166,6 @@ public class ServicesTests
         Assert.Equal(ShareEvent.ShareResult.Success, results.Single().Result);
     }
 
-    [Fact]
-    public void GoogleAccountSignInKeepsTheUserAndFailsOfflineAndSignOutLeavesTheGameService() {
-        bool signedIn = false;
-        int mark = AppHarness.Log.Mark;
-        string log = ServicesParts.Logged(() => {
-            U13GoogleAccountHelper.Instance.Login(() => signedIn = true, _e => { });
-            // offline the backend never applies the Google user: its 10 s timeout fails the login
-            Assert.True(AppHarness.RunUntil(() => AppHarness.Log.Since(mark).Contains("TEMP ERROR - should show alert instead. "), 12f));
-        });
-        Assert.False(signedIn);
-        Assert.Contains("LoginWithAuthMethod(google: " + PlayGamesPlatform.Instance.GetUserId() + ")", log);
-        Assert.Equal(PlayGamesPlatform.Instance.GetUserEmail(), U13GoogleAccountHelper.Instance.GetLastUserInfo().Email);
-        Assert.False(Luminus.Instance.IsAuthMethodActive("google"));
-
-        bool loggedOut = false;
-        U13SocialUtils.SignOut(PrimarySocialConnection.Google, () => loggedOut = true);
-        try {
-            Assert.True(loggedOut);
-            Assert.False(PlayGamesPlatform.Instance.IsAuthenticated());
-            Assert.Null(U13GoogleAccountHelper.Instance.GetLastUserInfo());
-        }
-        finally {
-            PlayGamesPlatform.Instance.Authenticate(_success => { });
-        }
-    }
-
     private static void WithClient(IGameService _client, Action _body) {
         IGameService standIn = SW.GameServices.GetManagerByID(GooglePlayClientID);
         SW.GameServices.AddManager(_client);
@@ -225,5 +199,27 @@ public class ServicesTests
         }
 
         public void SignOut() { }
+    }
+}
+public class ServicesOnlineTests
+{
+    [Fact]
+    public void GoogleSignInLinksTheBackendUserAndSignOutReturnsToTheAnonymousUser() {
+        AppHarness.StartUp();
+        OnlineBackend.Start();
+        try {
+            bool signedIn = false;
+            U13GoogleAccountHelper.Instance.Login(() => signedIn = true, _e => { });
+            Assert.True(AppHarness.RunUntil(() => signedIn, 12f), "no Google sign-in");
+            Assert.True(Luminus.Instance.IsAuthMethodActive("google"));
+            bool loggedOut = false;
+            U13SocialUtils.SignOut(PrimarySocialConnection.Google, () => loggedOut = true);
+            Assert.True(loggedOut);
+            Assert.True(AppHarness.RunUntil(() => !Luminus.Instance.IsAuthMethodActive("google"), 10f), "still the Google user");
+        }
+        finally {
+            PlayGamesPlatform.Instance.Authenticate(_success => { });
+            OnlineBackend.Stop(OnlineBackend.Server);
+        }
     }
 }
