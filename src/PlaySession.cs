@@ -103,6 +103,7 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
 
     public void Destroy()
     {
+        TimeoutUtils.RemoveTimeout(m_adDelay);
         Scenes.Instance.RemoveListener(this);
         PanelMgr.Instance.RemoveListener(this);
         m_tutorialMgr.ClearScheduledActions();
@@ -485,12 +486,12 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
         EventReceiver receiver = null;
         receiver = new EventReceiver( ev => {
             Logger.Debug(" At PrepareForResults. received event: " + ev, null);
-            if (ev.type == "AdShowAttemptStopped" && (ev as AdShowAttemptStopped).Placement == "ResultsInterstitial") {
+            if (ev.type == "AdShowAttemptStopped") {
                 publisher.RemoveListener(receiver);
                 ShowResults(_results, _isNewBest);
             } else if (ev.type == "AdShowResult") { // the results of an ad that has returned a reward are multi-destinational (several of our systems may be listening to that event)
                 AdShowResult _e = ev as AdShowResult;
-                if (_e.Success && _e.Placement == "ResultsInterstitial") {
+                if (_e.Success) {
                     publisher.RemoveListener(receiver);
                     ShowResults(_results, _isNewBest);
                 }

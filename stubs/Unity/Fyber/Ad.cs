@@ -1,5 +1,5 @@
 // Stand-in for the Fyber SDK's Ad: a fetched ad. Start plays it: AdStarted on the next frame, then,
-// a few frames later, AdFinished saying it played to the end.
+// a few frames later, AdFinished saying it played to the end, or that the user closed it early (CloseEarly).
 using System.Collections;
 using UnityEngine;
 
@@ -10,6 +10,7 @@ namespace FyberPlugin
         private const int kPlayFrames = 3;
 
         private bool m_started;
+        private bool m_closedEarly;
 
         internal Ad(AdFormat _format)
         {
@@ -29,6 +30,12 @@ namespace FyberPlugin
             FyberStandInRunner.Run(Play());
         }
 
+        /// <summary>Stand-in only (called by tests): the user closes the playing ad before its end.</summary>
+        public void CloseEarly()
+        {
+            m_closedEarly = true;
+        }
+
         private IEnumerator Play()
         {
             yield return null;
@@ -37,8 +44,8 @@ namespace FyberPlugin
             {
                 yield return null;
             }
-            FyberStandInRunner.Log(AdFormat + " ad played to the end");
-            FyberCallback.ReportAdFinished(new AdResult(AdFormat, AdStatus.OK, "CLOSE_FINISHED"));
+            FyberStandInRunner.Log(AdFormat + (m_closedEarly ? " ad closed early" : " ad played to the end"));
+            FyberCallback.ReportAdFinished(new AdResult(AdFormat, AdStatus.OK, m_closedEarly ? "CLOSE_ABORTED" : "CLOSE_FINISHED"));
         }
 
         public override string ToString()

@@ -26,6 +26,9 @@ namespace FyberPlugin
             FyberStandInRunner.Log("banner shown at the " + m_position);
         }
 
+        /// <summary>Stand-in only (read by tests): whether the banner is on screen.</summary>
+        public bool Showing { get { return m_showing; } }
+
         public void Destroy()
         {
             if (m_showing)

@@ -37,9 +37,15 @@ namespace FyberPlugin
         public void Start()
         {
             s_started = true;
+            AppId = m_appId;
+            SecurityToken = m_securityToken;
             Debug.Log("Fyber (stand-in): started for app " + m_appId + ", user " + m_userId);
         }
 
         internal static bool Started { get { return s_started; } }
+
+        /// <summary>Stand-in only (read by tests): the app ID and security token of the last Start.</summary>
+        public static string AppId { get; private set; }
+        public static string SecurityToken { get; private set; }
     }
 }

@@ -24,8 +24,12 @@ public static class Pollfish
         return s_surveyPresent;
     }
 
+    /// <summary>Stand-in only (read by tests): the API key of the last init.</summary>
+    public static string ApiKey { get; private set; }
+
     public static void PollfishInitFunction(int _position, int _padding, string _apiKey, bool _debugMode, bool _customMode)
     {
+        ApiKey = _apiKey;
         s_visible = !_customMode;
         PollfishListener listener = FindListener();
         if (listener != null)
