@@ -270,8 +270,10 @@ public class AdsTests
 
         /// <summary>Plays until the game is lost, then sends what GameScene sends after its lose sequences.</summary>
         public void LoseAndAskForResults() {
-            ViewModel.ApplyCheat(CheatMethod.FillBoard, 0.9f);
             for (int i = 0; i < 200 && !ViewModel.IsGameOver(); i++) {
+                if (i % 25 == 0) {
+                    ViewModel.ApplyCheat(CheatMethod.FillBoard, 0.9f);
+                }
                 Block block = ViewModel.AvailableBlocks.FirstOrDefault();
                 Point[] fit = block == null ? new Point[0] : Fits(block).Take(1).ToArray();
                 if (fit.Length > 0) {
