@@ -153,15 +153,22 @@ public class AdsTests
     }
 
     [Fact]
-    public void TheBlockSwapVideoPlaysForTheSwap() {
+    public void TheBlockSwapVideoSwapsTheBlocks() {
         using (PlayedGame game = new PlayedGame(0)) {
-            // the swap button's request asks with the swap panel (which can't be made here) and caches the video
-            Assert.ThrowsAny<Exception>(() => game.Scene.DispatchEvent(new SwapBlocksButtonClickedEvent()));
-            Assert.True(AppHarness.RunUntil(() => Ads.GetAvailableAdsAtPlacement("BlockSwapReward") > 0, 2f));
+            // the swap button's request caches the video and asks with the swap panel, which can't be
+            // made here: the test gives the request a panel built as its prefab would be
+            Assert.Throws<ArgumentException>(() => game.Scene.DispatchEvent(new SwapBlocksButtonClickedEvent()));
             object purchases = Field(game.Session, "m_blockSwapProvider");
+            GenericPanel panel = ScreenParts.Make<GenericPanel>();
+            panel.Init("BlockSwapPanel", PanelButtonType.Video | PanelButtonType.BuyWithCoins, "msgGetBlockRefresh", null, "BlockSwap");
+            purchases.GetType().GetField("m_panel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(purchases, panel);
+            Assert.True(AppHarness.RunUntil(() => Ads.GetAvailableAdsAtPlacement("BlockSwapReward") > 0, 2f));
+            Block[] before = game.ViewModel.AvailableBlocks.ToArray();
             Call(purchases, "OnUserAccept", PanelButtonType.Video); // the panel's video button
-            Assert.True(AppHarness.RunUntil(() => game.AdEvents.Any(_e => _e.StartsWith("AdShowResult BlockSwapReward")), 3f));
-            Assert.Equal("AdShowResult BlockSwapReward fyber True SwapBlocks", game.AdEvents.First(_e => _e.StartsWith("AdShowResult")));
+            Assert.True(AppHarness.RunUntil(() => game.AdEvents.Contains("AdShowResult BlockSwapReward fyber True SwapBlocks"), 3f));
+            Assert.Contains(game.Scene.Received, _e => _e.type == PrepareForBlockSwapEvent.EVENT_ID);
+            Assert.True(AppHarness.RunUntil(() => !game.ViewModel.AvailableBlocks.Intersect(before).Any(), 2f), "the blocks were not swapped");
+            Assert.True(panel == null, "the swap panel stayed open");
         }
     }
 
