@@ -1,8 +1,9 @@
 // Ads (issue 6) through Ads and PlaySession as the program joins them: the app is started, a game is
 // started by the main menu's StartGameEvent, and the ads go through the Fyber and Pollfish stand-ins.
 // Scenes and panels are not written: a bare IScene under "UI Root" stands in for GameScene (it keeps
-// what PlaySession sends the scene and dispatches what GameScene would), and where a panel's button
-// would answer, the test calls the handler that the button's callback calls.
+// what PlaySession sends the scene and dispatches what GameScene would); where a panel's button
+// would answer, the test calls the handler that the button's callback calls, and a panel that the
+// code keeps is built with ScreenParts.Make.
 using System;
 using System.Collections.Generic;
 using System.Linq;
