@@ -31,7 +31,7 @@ public static class AnalyticsSetup
 		if (SW.PlatformIsIOS || SW.PlatformIsAndroid)
 		{
 			// FLURRY
-			FlurryAnalyticsMgr mgr = new FlurryAnalyticsMgr("FLURRY_API_KEY", UnityEngine.Debug.isDebugBuild, false);
+			FlurryAnalyticsMgr mgr = new FlurryAnalyticsMgr(AppConfig.FLURRY_KEY, UnityEngine.Debug.isDebugBuild, false);
 			mgr.AppVersion = SW.AppHelper.Version;
 			mgr.UserID = U13BrimenexHelper.Instance.UserTokenOrLastUsed;
 			

@@ -76,6 +76,8 @@ public static class U13SocialUtils
 
                         string gamingNetworkName = Localizer.GetText("gaming_network_" + _gamingNetwork);
                         Logger.Error("TEMP ERROR - should show alert instead! " + Localizer.GetText("msgGamingNetworkLoginError"));
+                        if (null != _onFailure)
+                            _onFailure();
                     }
                     SW.GameServices.RemoveListener(eventReceiver);
                 }
