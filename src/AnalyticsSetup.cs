@@ -28,8 +28,9 @@ public static class AnalyticsSetup
 
 	private static void InitFlurry()
 	{
-		// FLURRY (its plug-in is present on every platform this app is built for)
+		if (SW.PlatformIsIOS || SW.PlatformIsAndroid)
 		{
+			// FLURRY
 			FlurryAnalyticsMgr mgr = new FlurryAnalyticsMgr(AppConfig.FLURRY_KEY, UnityEngine.Debug.isDebugBuild, false);
 			mgr.AppVersion = SW.AppHelper.Version;
 			mgr.UserID = U13BrimenexHelper.Instance.UserTokenOrLastUsed;

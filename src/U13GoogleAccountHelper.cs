@@ -165,7 +165,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
  
             if (File.Exists(path))
             {
-                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal), true);
+                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal));
             }
             DispatchEvent(new ProfilePicReady(PicSize.Large));
             DispatchEvent(new ProfilePicReady(PicSize.Normal));

@@ -257,7 +257,7 @@ public static class U13SocialUtils
     public static void LoginWithAuthMethod(AuthMethodInfo _newInfo, Action _onSuccess, Action<FailureReason> _onFail)
     {
 
-        IReadonlyAuthMethodInfo existingInfo = Luminus.Instance.GetActiveAuthMethodInfo(_newInfo.Method);
+        IReadonlyAuthMethodInfo existingInfo = Luminus.Instance.GetActiveAuthMethodInfo("facebook");
 
         if (!ShouldSendAuthInfoToLuminus(existingInfo, _newInfo))
         {
