@@ -323,7 +323,7 @@ public class Store : EventDispatcher, IStore, IEventReceiver
         {
             DispatchEvent(new UnlockSuccess(_itemID));
         }
-        else if (_rule == "rewarded_ad")
+        else if (_rule == "rewarded_ad" && m_adPlayer != null)
         {
             DispatchEvent(new RewardedAdsSuccess(m_adPlayer.ShownAds, m_adPlayer.RewardID));
         }
@@ -340,7 +340,7 @@ public class Store : EventDispatcher, IStore, IEventReceiver
         {
             DispatchEvent(new UnlockFailure(_itemID, _result));
         }
-        else if (_rule == "rewarded_ad")
+        else if (_rule == "rewarded_ad" && m_adPlayer != null)
         {
             DispatchEvent(new RewardedAdsFailure(m_adPlayer.ShownAds, m_adPlayer.TotalAds, m_adPlayer.RewardID));
         }
