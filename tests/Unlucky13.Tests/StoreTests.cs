@@ -130,6 +130,9 @@ public class StoreTests : IDisposable
 
     [Fact]
     public void RemoveAdsOwnedRefusesEveryNonRewardedAd() {
+        // the app caches its first ads Fyber's delay after start-up, which RemoveAds would block: let it
+        float delay = (float)ValleRia.Unity.Ads.Networks.FyberConsts.DelayBeforeRequests.TotalSeconds;
+        AppHarness.RunUntil(() => Time.time > delay + 5f, delay + 5f);
         List<AdPlacement> placements = new StandardAdSetup().AllPlacements.ToList();
         StandardGlobalAdFilter filter = new StandardGlobalAdFilter();
         Assert.All(placements, _p => Assert.True(filter.AllowAds(_p)));
@@ -163,6 +166,7 @@ public class StoreTests : IDisposable
         Assert.Equal(cost - coins, notEnough.MissingResources.GetResourceCount("coins"));
 
         EarnCoins(cost - coins);
+        Assert.Equal(cost, U13BrimenexHelper.Instance.GetPlayerCoins());
         events.Clear();
         client.UnlockItem(theme);
         Assert.True(AppHarness.RunUntil(() => events.Any(_e => _e.type == "UnlockSuccessFullyComplete")));
@@ -185,7 +189,10 @@ public class StoreTests : IDisposable
 
     [Fact]
     public void BlockSwapPaidWithCoins() {
-        PanelPrefabs.Add<GenericPanel>("GenericPanel");
+        GenericPanel prefab = PanelPrefabs.Add<GenericPanel>("GenericPanel");
+        foreach (UIButton buy in new[] { prefab.m_buyWithCoinsButton, prefab.m_buyWithIAPButton }) {
+            new GameObject("Price").AddComponent<TMPro.TextMeshPro>().transform.parent = buy.transform;
+        }
         PanelPrefabs.Add<CoinBalancePanel>("CoinBalancePanel");
         int cost = new FriendlyGameResource(Luminus.Instance.GetResource("SwapBlocks")).VirtualCost.GetResourceCount("coins");
         EarnCoins(cost);
@@ -276,9 +283,12 @@ public class StoreTests : IDisposable
 
     /// <summary>Earns coins through the game_results rule: a game placing that many blocks.</summary>
     private static void EarnCoins(int _coins) {
-        int expected = U13BrimenexHelper.Instance.GetPlayerCoins() + _coins;
+        bool earned = false;
+        EventReceiver<TransactionComplete> receiver = new EventReceiver<TransactionComplete>(_e => earned |= _e.MatchesTransactionRule("game_results") && _e.Success);
+        LuminusDispatchProxy.Instance.AddListener(receiver);
         U13BrimenexHelper.Instance.ExecuteGameResultsRule(new GameResults(new EventAwareGameStats(_coins, 0, 0), 0));
-        Assert.True(AppHarness.RunUntil(() => U13BrimenexHelper.Instance.GetPlayerCoins() == expected));
+        Assert.True(AppHarness.RunUntil(() => earned), "no coins earned");
+        LuminusDispatchProxy.Instance.RemoveListener(receiver);
     }
 
     /// <summary>
