@@ -1,0 +1,198 @@
+// The backend client offline (issue 3): start-up, the bundled catalogue, coin rules, game results,
+// a restart on the same writable path, and the client's refusals and stored commands.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Brimenex.Commands;
+using Brimenex.Commands.Parsing.Json;
+using Brimenex.ConnectionMode;
+using Brimenex.Content.Core.Rules;
+using Brimenex.Core;
+using Brimenex.Events;
+using Brimenex.GameMetrics;
+using Brimenex.Servercomm;
+using Brimenex.State;
+using Brimenex.Transactions;
+using ValleRia.Events;
+using Xunit;
+
+public class BackendOfflineTests
+{
+    private static U13BrimenexHelper Helper { get { return U13BrimenexHelper.Instance; } }
+
+    [Fact]
+    public void StartUpRunsOfflineThroughLuminusReady() {
+        AppHarness.StartUp();
+
+        Assert.Equal(AbstractConnectionMode.Mode.Offline, Helper.ConnectionMode);
+        Assert.Contains(AppHarness.Progress, _p => _p.Context == "LuminusReady");
+        Assert.Contains(AppHarness.MainMenuScene, AppHarness.LoadedScenes);
+    }
+
+    [Fact]
+    public void OnAFreshProfileCoinsThemesAndBestScoreComeFromTheDefaults() {
+        AppHarness.StartUp();
+        string fresh = Path.Combine(Path.GetTempPath(), "unlucky13-fresh-" + Guid.NewGuid().ToString("N"));
+        try {
+            Relaunch(fresh);
+
+            Assert.Equal(0, Helper.GetPlayerCoins());
+            Assert.Equal(0, Helper.GetBestScore());
+            Assert.Equal(Helper.THEME_SHOP_ORDER.Select(_t => _t + "Theme"), Helper.GetThemeShopItems().Select(_r => _r.Name));
+            Assert.True(Helper.IsFeatureUnlocked("PlainTheme"));
+            Assert.False(Helper.IsFeatureUnlocked("Patterned1Theme"));
+            Assert.Equal(10000, Helper.GetUnlockCost("Patterned1Theme"));
+        } finally {
+            Relaunch(AppHarness.DataPath);
+            Directory.Delete(fresh, true);
+        }
+    }
+
+    [Fact]
+    public void UnlockItemIsRefusedWithoutTheCoinsAndTakesThemWhenTheyCover() {
+        AppHarness.StartUp();
+        string theme = UnownedBuyableTheme();
+        int cost = Helper.GetUnlockCost(theme);
+        int coins = Helper.GetPlayerCoins();
+        Store store = new Store();
+        List<Event> events = new List<Event>();
+        store.AddListener(new EventReceiver(events.Add));
+        try {
+            store.UnlockItem(theme);
+            UnlockNotEnoughResources refused = Assert.IsType<UnlockNotEnoughResources>(events.Single());
+            Assert.Equal(cost - coins, refused.MissingResources.GetResourceCount("coins"));
+            Assert.False(Helper.IsFeatureUnlocked(theme));
+
+            Assert.True(SendResults(cost, 0));
+            store.UnlockItem(theme);
+            Assert.True(AppHarness.RunUntil(() => events.Any(_e => _e.type == "UnlockSuccess" || _e.type == "UnlockFailure")));
+            Assert.Contains(events, _e => _e.type == "UnlockSuccess");
+            Assert.Equal(coins, Helper.GetPlayerCoins());
+            Assert.True(Helper.IsFeatureUnlocked(theme));
+        } finally {
+            store.Destroy();
+        }
+    }
+
+    [Fact]
+    public void GameResultsGrantCoinsAndRaiseTheBestScoreOnly() {
+        AppHarness.StartUp();
+        int coins = Helper.GetPlayerCoins();
+        int best = Helper.GetBestScore();
+
+        Assert.True(SendResults(12, best + 100));
+        Assert.Equal(coins + 12, Helper.GetPlayerCoins());
+        Assert.Equal(best + 100, Helper.GetBestScore());
+
+        Assert.True(SendResults(0, best + 50));
+        Assert.Equal(best + 100, Helper.GetBestScore());
+    }
+
+    [Fact]
+    public void WhatARunEarnedAndBoughtIsThereAfterARestart() {
+        AppHarness.StartUp();
+        string theme = UnownedBuyableTheme();
+        int coins = Helper.GetPlayerCoins();
+        int best = Helper.GetBestScore();
+        Assert.True(SendResults(Helper.GetUnlockCost(theme) + 7, best + 10));
+        Assert.True(Run(() => Helper.UnlockResource(theme)).Success);
+
+        Relaunch(AppHarness.DataPath);
+
+        Assert.Equal(coins + 7, Helper.GetPlayerCoins());
+        Assert.Equal(best + 10, Helper.GetBestScore());
+        Assert.True(Helper.IsFeatureUnlocked(theme));
+    }
+
+    [Fact]
+    public void BuyIsRefusedWithoutTheCostAndForAnOwnedTheme() {
+        AppHarness.StartUp();
+        string theme = UnownedBuyableTheme();
+        int coins = Helper.GetPlayerCoins();
+        int stored = StoredCommands().Length;
+
+        TransactionComplete refused = Run(() => RuleHelper.ExecuteRule("buy", new List<string> { theme }, null));
+        Assert.False(refused.Success);
+        Assert.Equal(ServerResponseStatus.FAIL, refused.Results.Result.status);
+        Assert.Equal(coins, Helper.GetPlayerCoins());
+        Assert.False(Helper.IsFeatureUnlocked(theme));
+        Assert.Equal(stored, StoredCommands().Length);
+
+        // the rule the game's buys run through: an owned theme is not sold again, whatever the coins
+        UserState owner = Luminus.Instance.UserStateMgr.GetUserState().Clone();
+        owner.AddResourceCount(theme, 1);
+        owner.AddResourceCount("coins", Helper.GetUnlockCost(theme));
+        TransactionParams buy = new TransactionParams("buy", new List<string> { theme }, new Dictionary<string, string>());
+        Assert.False(Luminus.Instance.RuleManager.ExecuteTransaction(buy, owner, Luminus.Instance.GameMetricsMgr.Metrics).Success);
+    }
+
+    [Fact]
+    public void BuyIapOfflineIsNotSupportedAndChangesNothing() {
+        AppHarness.StartUp();
+        int stored = StoredCommands().Length;
+
+        TransactionComplete iap = Run(() => Helper.ExecuteBuyIAPRule("com.fendenor.unlucky13.removeads", "receipt", 0.99f, "en", "USD"));
+        Assert.False(iap.Success);
+        Assert.Equal(ServerResponseStatus.NOT_SUPPORTED_OFFLINE, iap.Results.Result.status);
+        Assert.False(Helper.IsFeatureUnlocked("RemoveAds"));
+        Assert.Equal(stored, StoredCommands().Length);
+    }
+
+    [Fact]
+    public void StateChangingCommandsAreStoredForSyncAndReadBack() {
+        AppHarness.StartUp();
+        string[] before = StoredCommands();
+        int metric = Luminus.Instance.GameMetricsMgr.GetMetric<int>("offline_test_counter", 0);
+
+        Luminus.Instance.RequestUserState();
+        Assert.True(SendResults(3, 0));
+        Helper.UpdateMetric(MetricModifyAction.ADD, "offline_test_counter", "2");
+        Assert.True(AppHarness.RunUntil(() => Luminus.Instance.GameMetricsMgr.GetMetric<int>("offline_test_counter", 0) == metric + 2));
+
+        Assert.Equal(before.Length + 2, StoredCommands().Length);
+        CommandParser parser = new CommandParser(new SimpleParametersParserFactory());
+        BasicCommand[] added = StoredCommands().Except(before).OrderBy(_f => _f)
+            .Select(_f => parser.ParseCommand(File.ReadAllText(_f))).ToArray();
+        Assert.Equal(new[] { "execute_transaction", "update_user_metric" }, added.Select(_c => _c.Name));
+        Assert.Equal("game_results", added[0].GetParamsData()["rule"]);
+    }
+
+    private static string UnownedBuyableTheme() {
+        string theme = Helper.GetThemeShopItems().Select(_r => _r.Name).First(_n => Helper.GetUnlockCost(_n) > 0 && !Helper.IsFeatureUnlocked(_n));
+        Assert.True(Helper.GetPlayerCoins() < Helper.GetUnlockCost(theme), "the test needs fewer coins than a theme costs");
+        return theme;
+    }
+
+    /// <summary>Sends a game's results as PlaySession does; the coins earned are blocks placed plus tiles removed.</summary>
+    private static bool SendResults(int _coins, int _score) {
+        bool? success = null;
+        BackendHelper.Instance.SendResults(new GameResults(new EventAwareGameStats(_coins, 0, 0), _score), (_success, _diff) => success = _success);
+        Assert.True(AppHarness.RunUntil(() => success.HasValue), "the game_results rule did not complete");
+        return success.Value;
+    }
+
+    private static TransactionComplete Run(Action _send) {
+        TransactionComplete complete = null;
+        EventReceiver<TransactionComplete>.ListenOnce(Luminus.Instance, _e => complete = _e);
+        _send();
+        Assert.True(AppHarness.RunUntil(() => complete != null), "no TransactionComplete");
+        return complete;
+    }
+
+    /// <summary>Sets Luminus up again on the path as BrimenexInitHelper does, until its content is loaded.</summary>
+    private static void Relaunch(string _path) {
+        Luminus.Reset();
+        bool loaded = false;
+        EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _e => loaded = true);
+        Luminus.Instance.Setup(U13BrimenexConfig.GetStandardConfig(_path));
+        Luminus.Instance.StartSynchronization();
+        Luminus.Instance.Login();
+        Assert.True(AppHarness.RunUntil(() => loaded), "Luminus did not load its content again");
+    }
+
+    private static string[] StoredCommands() {
+        string folder = Path.Combine(Paths.GetProfilePath(Luminus.Instance.GetWritablePath()), "commands");
+        return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+    }
+}
