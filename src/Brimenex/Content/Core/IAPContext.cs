@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Brimenex.Resources;
-using ValleRia.Serialization;
 
 namespace Brimenex.Content.Core
 {
@@ -8,32 +7,23 @@ namespace Brimenex.Content.Core
     /// A resource sold for real money as the store product IapID; the server grants Worth for a
     /// valid receipt.
     /// </summary>
-    public class IAPContext : AbstractResourceContextInfo
+    public class IAPContext : ValuableContext
     {
         private string m_iapID;
-        private ResourceCollection m_worth;
-        private ResourceCollection m_requirements;
 
         public IAPContext(string _iapID, ResourceCollection _worth, ResourceCollection _requirements)
-            : base(ContextConsts.kTraitIAP)
+            : base(ContextConsts.kTraitIAP, _worth, _requirements)
         {
             m_iapID = _iapID;
-            m_worth = _worth;
-            m_requirements = _requirements;
         }
 
         public string IapID { get { return m_iapID; } }
-        public ResourceCollection Worth { get { return m_worth; } }
-        public ResourceCollection Requirements { get { return m_requirements; } }
 
-        public override SerializationData GetSerializationData()
+        protected override Dictionary<string, object> GetData()
         {
-            return new SerializationData(new Dictionary<string, object>
-            {
-                {"iap_id", m_iapID},
-                {"worth", m_worth.ToCountMap()},
-                {"requirements", m_requirements.ToCountMap()}
-            });
+            Dictionary<string, object> data = base.GetData();
+            data["iap_id"] = m_iapID;
+            return data;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Brimenex.Content.Core
 {
     /// <summary>
     /// A resource the user may collect for free once the Requirements are held: CollectRule
-    /// gives Worth.
+    /// gives Worth. The contexts that give Worth for a price (buyable, iap) build on it.
     /// </summary>
     public class ValuableContext : AbstractResourceContextInfo
     {
@@ -14,7 +14,12 @@ namespace Brimenex.Content.Core
         private ResourceCollection m_requirements;
 
         public ValuableContext(ResourceCollection _worth, ResourceCollection _requirements)
-            : base(ContextConsts.kTraitValuable)
+            : this(ContextConsts.kTraitValuable, _worth, _requirements)
+        {
+        }
+
+        protected ValuableContext(string _trait, ResourceCollection _worth, ResourceCollection _requirements)
+            : base(_trait)
         {
             m_worth = _worth;
             m_requirements = _requirements;
@@ -25,11 +30,19 @@ namespace Brimenex.Content.Core
 
         public override SerializationData GetSerializationData()
         {
-            return new SerializationData(new Dictionary<string, object>
+            return new SerializationData(GetData());
+        }
+
+        /// <summary>
+        /// The object the trait's parser reads.
+        /// </summary>
+        protected virtual Dictionary<string, object> GetData()
+        {
+            return new Dictionary<string, object>
             {
                 {"worth", m_worth.ToCountMap()},
                 {"requirements", m_requirements.ToCountMap()}
-            });
+            };
         }
     }
 }

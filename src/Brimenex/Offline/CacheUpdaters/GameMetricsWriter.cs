@@ -9,31 +9,17 @@ using Brimenex.Servercomm;
 
 namespace Brimenex.Offline.CacheUpdaters
 {
-	public class GameMetricsWriter : ICacheWriter
+	public class GameMetricsWriter : AbstractCacheWriter
 	{
-		public const string CacheKey = "get_user_metrics";
-
-		private CacheCoordinator m_cache;
-		private ISerializer m_serializer;
-
 		public GameMetricsWriter(CacheCoordinator _cache, ISerializer _serializer)
+			: base("get_user_metrics", GameMetricsUpdate.EVENT_ID, _cache, _serializer)
 		{
-			m_cache = _cache;
-			m_serializer = _serializer;
 		}
 
-		public void Write(Event _event)
+		protected override object GetAnswer(Event _event)
 		{
-			if(_event.type != GameMetricsUpdate.EVENT_ID)
-			{
-				return;
-			}
 			GameMetricsUpdate update = _event as GameMetricsUpdate;
-			if(update.Metrics == null)
-			{
-				return;
-			}
-			m_cache.Store(CacheKey, m_serializer.Serialize(new ServerResponseGameMetrics(ServerResponseStatus.OK, update.Metrics)));
+			return update.Metrics != null ? new ServerResponseGameMetrics(ServerResponseStatus.OK, update.Metrics) : null;
 		}
 	}
 }

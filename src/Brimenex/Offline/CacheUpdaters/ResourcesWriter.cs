@@ -10,31 +10,17 @@ using Brimenex.Servercomm;
 
 namespace Brimenex.Offline.CacheUpdaters
 {
-	public class ResourcesWriter : ICacheWriter
+	public class ResourcesWriter : AbstractCacheWriter
 	{
-		public const string CacheKey = "get_resource_list";
-
-		private CacheCoordinator m_cache;
-		private ISerializer m_serializer;
-
 		public ResourcesWriter(CacheCoordinator _cache, ISerializer _serializer)
+			: base("get_resource_list", ResourcesChange.EVENT_ID, _cache, _serializer)
 		{
-			m_cache = _cache;
-			m_serializer = _serializer;
 		}
 
-		public void Write(Event _event)
+		protected override object GetAnswer(Event _event)
 		{
-			if(_event.type != ResourcesChange.EVENT_ID)
-			{
-				return;
-			}
 			ResourcesChange change = _event as ResourcesChange;
-			if(!change.Online || change.Resources == null)
-			{
-				return;
-			}
-			m_cache.Store(CacheKey, m_serializer.Serialize(new ServerResponseResources(ServerResponseStatus.OK, change.Resources)));
+			return change.Online && change.Resources != null ? new ServerResponseResources(ServerResponseStatus.OK, change.Resources) : null;
 		}
 	}
 }

@@ -12,39 +12,29 @@ using Brimenex.State;
 
 namespace Brimenex.Offline.CacheUpdaters
 {
-	public class UserStateWriter : ICacheWriter
+	public class UserStateWriter : AbstractCacheWriter
 	{
-		public const string CacheKey = "get_game_state";
-
-		private CacheCoordinator m_cache;
-		private ISerializer m_serializer;
 		private IRuntimeEnvMgr m_runtimeEnv;
 
 		public UserStateWriter(CacheCoordinator _cache, ISerializer _serializer, IRuntimeEnvMgr _runtimeEnv)
+			: base("get_game_state", UserStateChange.EVENT_ID, _cache, _serializer)
 		{
-			m_cache = _cache;
-			m_serializer = _serializer;
 			m_runtimeEnv = _runtimeEnv;
 		}
 
-		public void Write(Event _event)
+		protected override object GetAnswer(Event _event)
 		{
-			if(_event.type != UserStateChange.EVENT_ID)
-			{
-				return;
-			}
 			UserStateChange change = _event as UserStateChange;
 			if(change.State == null)
 			{
-				return;
+				return null;
 			}
 			IDictionary<string, string> vars = change.Vars;
 			if(vars == null && m_runtimeEnv != null)
 			{
 				vars = m_runtimeEnv.Vars;
 			}
-			ServerResponseUserState answer = new ServerResponseUserState(ServerResponseStatus.OK, change.State, vars);
-			m_cache.Store(CacheKey, m_serializer.Serialize(answer));
+			return new ServerResponseUserState(ServerResponseStatus.OK, change.State, vars);
 		}
 	}
 }

@@ -1,10 +1,6 @@
-using System.Collections.Generic;
-
-using Brimenex.Commands;
 using Brimenex.Content.Core;
 using Brimenex.GameMetrics;
 using Brimenex.Resources;
-using Brimenex.Servercomm;
 using Brimenex.State;
 using Brimenex.Transactions;
 
@@ -17,63 +13,25 @@ namespace Brimenex.Offline.Transactions
 	/// not buyable, a non-consumable one is already owned, or the user lacks the requirements or
 	/// the cost. Counts each purchase in the metric brimenex_resources_bought_with_virtual_currency.
 	/// </summary>
-	public class BuyRule : AbstractRuleExecutor
+	public class BuyRule : CollectRule
 	{
 		const string kBoughtWithVirtualCurrency = "brimenex_resources_bought_with_virtual_currency";
 
 		public BuyRule(IResourceMgr _resourceMgr, IRuntimeEnvMgr _runtimeEnvironment, MetricModifyHelper _metricModHelper)
-			: base(new List<string> { "buy" }, _resourceMgr, _runtimeEnvironment, _metricModHelper)
+			: base("buy", ContextConsts.kTraitBuyable, "cannot be bought with virtual currency", _resourceMgr, _runtimeEnvironment, _metricModHelper)
 		{
 		}
 
-		public override RuleExecutionResult ExecuteTransaction(TransactionParams _params, IResourceCollection _selectedState, IResourceCollection _diffState, MetricsContainer _metrics)
+		protected override RuleExecutionResult Pay(ValuableContext _context, IResourceCollection _selectedState, IResourceCollection _diffState, MetricsContainer _metrics)
 		{
-			if(_params.resourceList.Count == 0)
+			ResourceCollection cost = (_context as BuyableContext).Cost;
+			RuleExecutionResult check = RuleUtils.HasEnoughResources(_selectedState, cost);
+			if(check.success)
 			{
-				return RuleUtils.Fail("No resource to buy");
-			}
-
-			foreach(string resourceID in _params.resourceList)
-			{
-				GameResource resource = GetResourceMgr().GetResource(resourceID);
-				if(resource == null)
-				{
-					return RuleUtils.Fail("There is no registered resource by the name " + resourceID);
-				}
-				BuyableContext buyable = resource.GetContext<BuyableContext>(ContextConsts.kTraitBuyable);
-				if(buyable == null)
-				{
-					return RuleUtils.Fail(resourceID + " cannot be bought with virtual currency");
-				}
-				if(resource.HasTrait(ContextConsts.kTraitNonConsumable) && _selectedState.HasResource(resourceID))
-				{
-					return RuleUtils.Fail(resourceID + " is already owned");
-				}
-
-				RuleExecutionResult check = RuleUtils.HasEnoughResources(_selectedState, buyable.Requirements);
-				if(!check.success)
-				{
-					return check;
-				}
-				check = RuleUtils.HasEnoughResources(_selectedState, buyable.Cost);
-				if(!check.success)
-				{
-					return check;
-				}
-
-				RuleUtils.ApplyResources(_selectedState, _diffState, buyable.Cost, -1);
-				if(buyable.Worth.IsEmpty())
-				{
-					_selectedState.AddResourceCount(resourceID, 1);
-					_diffState.AddResourceCount(resourceID, 1);
-				}
-				else
-				{
-					RuleUtils.ApplyResources(_selectedState, _diffState, buyable.Worth, 1);
-				}
+				RuleUtils.ApplyResources(_selectedState, _diffState, cost, -1);
 				GetMetricsModificationHelper().ModifyMetrics(_metrics, new MetricModificationData(MetricModifyAction.ADD, kBoughtWithVirtualCurrency, "1"));
 			}
-			return new RuleExecutionResult(true, ServerResponseStatus.OK, string.Empty, RuleExecutionResult.AdditionalDirective.DIR_NONE);
+			return check;
 		}
 	}
 }

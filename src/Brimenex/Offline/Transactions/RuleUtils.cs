@@ -32,7 +32,7 @@ namespace Brimenex.Offline.Transactions
 			{
 				return Fail("Not enough resources: " + string.Join(", ", missing.ToArray()));
 			}
-			return new RuleExecutionResult(true, ServerResponseStatus.OK, string.Empty, RuleExecutionResult.AdditionalDirective.DIR_NONE);
+			return Succeed();
 		}
 
 		/// <summary>
@@ -47,6 +47,11 @@ namespace Brimenex.Offline.Transactions
 				_state.AddResourceCount(name, amount);
 				_diff.AddResourceCount(name, amount);
 			}
+		}
+
+		public static RuleExecutionResult Succeed()
+		{
+			return new RuleExecutionResult(true, ServerResponseStatus.OK, string.Empty, RuleExecutionResult.AdditionalDirective.DIR_NONE);
 		}
 
 		public static RuleExecutionResult Fail(string _message)

@@ -13,6 +13,8 @@ namespace Brimenex.Servercomm.Json
 {
 	public static class JsonDataReader
 	{
+		private static readonly ValleRia.Serialization.Json.JsonSerializer s_serializer = new ValleRia.Serialization.Json.JsonSerializer();
+
 		/// <summary>
 		/// Returns the data of the JSON text; throws a FormatException when it is no valid JSON.
 		/// </summary>
@@ -20,50 +22,11 @@ namespace Brimenex.Servercomm.Json
 		{
 			try
 			{
-				using(JsonDocument doc = JsonDocument.Parse(_json))
-				{
-					return Convert(doc.RootElement);
-				}
+				return s_serializer.Deserialize(_json);
 			}
 			catch(JsonException e)
 			{
 				throw new FormatException("Invalid JSON: " + e.Message, e);
-			}
-		}
-
-		private static object Convert(JsonElement _element)
-		{
-			switch(_element.ValueKind)
-			{
-				case JsonValueKind.Object:
-					Dictionary<string, object> obj = new Dictionary<string, object>();
-					foreach(JsonProperty property in _element.EnumerateObject())
-					{
-						obj[property.Name] = Convert(property.Value);
-					}
-					return obj;
-				case JsonValueKind.Array:
-					List<object> list = new List<object>();
-					foreach(JsonElement item in _element.EnumerateArray())
-					{
-						list.Add(Convert(item));
-					}
-					return list;
-				case JsonValueKind.String:
-					return _element.GetString();
-				case JsonValueKind.Number:
-					long whole;
-					if(_element.TryGetInt64(out whole))
-					{
-						return whole;
-					}
-					return _element.GetDouble();
-				case JsonValueKind.True:
-					return true;
-				case JsonValueKind.False:
-					return false;
-				default:
-					return null;
 			}
 		}
 
