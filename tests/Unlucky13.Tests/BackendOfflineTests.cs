@@ -15,6 +15,8 @@ using Brimenex.Servercomm;
 using Brimenex.State;
 using Brimenex.Transactions;
 using ValleRia.Events;
+using ValleRia.Network.Connectivity;
+using ValleRia.Network.Connectivity.Events;
 using Xunit;
 
 public class BackendOfflineTests
@@ -180,19 +182,28 @@ public class BackendOfflineTests
         return complete;
     }
 
-    /// <summary>Sets Luminus up again on the path as BrimenexInitHelper does, until its content is loaded.</summary>
+    /// <summary>
+    /// Sets Luminus up again on the path as BrimenexInitHelper does, until its content is loaded and
+    /// the backend detector has answered the new client (a detection still running would answer a
+    /// backend started next as unreachable).
+    /// </summary>
     private static void Relaunch(string _path) {
         Luminus.Reset();
-        bool loaded = false;
+        bool loaded = false, detected = false;
         EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _e => loaded = true);
+        IBroadcastingDetector detector = DetectorLocator.Instance.GetBackendDetector();
+        EventReceiver<ConnectivityResult> detection = new EventReceiver<ConnectivityResult>(_r => detected = true);
+        detector.AddListener(detection);
         Luminus.Instance.Setup(U13BrimenexConfig.GetStandardConfig(_path));
         Luminus.Instance.StartSynchronization();
         Luminus.Instance.Login();
-        Assert.True(AppHarness.RunUntil(() => loaded), "Luminus did not load its content again");
+        Assert.True(AppHarness.RunUntil(() => loaded && detected), "Luminus did not load its content again");
+        detector.RemoveListener(detection);
     }
 
+    /// <summary>The command storage's files: a folder of the last used token (none before the first).</summary>
     private static string[] StoredCommands() {
-        string folder = Path.Combine(Paths.GetProfilePath(Luminus.Instance.GetWritablePath()), "commands");
+        string folder = Path.Combine(Paths.GetProfilePath(Luminus.Instance.GetWritablePath()), "commands", Luminus.Instance.UserTokenOrLastUsed ?? "");
         return Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
     }
 }
