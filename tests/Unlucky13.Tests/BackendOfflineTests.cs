@@ -1,5 +1,6 @@
 // The backend client offline (issue 3): start-up, the bundled catalogue, coin rules, game results,
 // a restart on the same writable path, and the client's refusals and stored commands.
+extern alias backend;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +19,7 @@ using ValleRia.Events;
 using ValleRia.Network.Connectivity;
 using ValleRia.Network.Connectivity.Events;
 using Xunit;
+using backend::BackendStandIn;
 
 public class BackendOfflineTests
 {
@@ -158,6 +160,31 @@ public class BackendOfflineTests
             .Select(_f => parser.ParseCommand(File.ReadAllText(_f))).ToArray();
         Assert.Equal(new[] { "execute_transaction", "update_user_metric" }, added.Select(_c => _c.Name));
         Assert.Equal("game_results", added[0].GetParamsData()["rule"]);
+    }
+
+    [Fact]
+    public void AClientReplacedByARestartStaysOfflineWhenTheBackendReturns() {
+        AppHarness.StartUp();
+        Assert.True(SendResults(40, 0));
+        Luminus replaced = Luminus.Instance;
+        Relaunch(AppHarness.DataPath);
+        // the new client syncs the stored game, then reads its state and metrics again
+        bool synced = false, refreshed = false;
+        EventReceiver receiver = new EventReceiver(_e => {
+            refreshed = refreshed || synced && _e.type == "MetricsUpdated";
+            synced = synced || _e.type == "Sync" && (_e as Sync).SyncType == Sync.Type.End;
+        });
+        LuminusDispatchProxy.Instance.AddListener(receiver);
+
+        BackendServer server = OnlineBackend.Start();
+        try {
+            Assert.Equal(AbstractConnectionMode.Mode.Offline, replaced.ConnectionMode);
+            Assert.True(AppHarness.RunUntil(() => refreshed), "the new client did not sync");
+            Assert.Empty(StoredCommands());
+        } finally {
+            LuminusDispatchProxy.Instance.RemoveListener(receiver);
+            OnlineBackend.Stop(server);
+        }
     }
 
     private static string UnownedBuyableTheme() {
