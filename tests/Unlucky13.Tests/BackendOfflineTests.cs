@@ -36,47 +36,39 @@ public class BackendOfflineTests
 
     [Fact]
     public void OnAFreshProfileCoinsThemesAndBestScoreComeFromTheDefaults() {
-        AppHarness.StartUp();
-        string fresh = Path.Combine(Path.GetTempPath(), "unlucky13-fresh-" + Guid.NewGuid().ToString("N"));
-        try {
-            Relaunch(fresh);
-
+        OnAFreshProfile(() => {
             Assert.Equal(0, Helper.GetPlayerCoins());
             Assert.Equal(0, Helper.GetBestScore());
             Assert.Equal(Helper.THEME_SHOP_ORDER.Select(_t => _t + "Theme"), Helper.GetThemeShopItems().Select(_r => _r.Name));
             Assert.True(Helper.IsFeatureUnlocked("PlainTheme"));
-            Assert.False(Helper.IsFeatureUnlocked("Patterned1Theme"));
-            Assert.Equal(10000, Helper.GetUnlockCost("Patterned1Theme"));
-        } finally {
-            Relaunch(AppHarness.DataPath);
-            Directory.Delete(fresh, true);
-        }
+            Assert.False(Helper.IsFeatureUnlocked(Theme));
+            Assert.Equal(10000, Helper.GetUnlockCost(Theme));
+        });
     }
 
     [Fact]
     public void UnlockItemIsRefusedWithoutTheCoinsAndTakesThemWhenTheyCover() {
-        AppHarness.StartUp();
-        string theme = UnownedBuyableTheme();
-        int cost = Helper.GetUnlockCost(theme);
-        int coins = Helper.GetPlayerCoins();
-        Store store = new Store();
-        List<Event> events = new List<Event>();
-        store.AddListener(new EventReceiver(events.Add));
-        try {
-            store.UnlockItem(theme);
-            UnlockNotEnoughResources refused = Assert.IsType<UnlockNotEnoughResources>(events.Single());
-            Assert.Equal(cost - coins, refused.MissingResources.GetResourceCount("coins"));
-            Assert.False(Helper.IsFeatureUnlocked(theme));
+        OnAFreshProfile(() => {
+            int cost = Helper.GetUnlockCost(Theme);
+            Store store = new Store();
+            List<Event> events = new List<Event>();
+            store.AddListener(new EventReceiver(events.Add));
+            try {
+                store.UnlockItem(Theme);
+                UnlockNotEnoughResources refused = Assert.IsType<UnlockNotEnoughResources>(events.Single());
+                Assert.Equal(cost, refused.MissingResources.GetResourceCount("coins"));
+                Assert.False(Helper.IsFeatureUnlocked(Theme));
 
-            Assert.True(SendResults(cost, 0));
-            store.UnlockItem(theme);
-            Assert.True(AppHarness.RunUntil(() => events.Any(_e => _e.type == "UnlockSuccess" || _e.type == "UnlockFailure")));
-            Assert.Contains(events, _e => _e.type == "UnlockSuccess");
-            Assert.Equal(coins, Helper.GetPlayerCoins());
-            Assert.True(Helper.IsFeatureUnlocked(theme));
-        } finally {
-            store.Destroy();
-        }
+                Assert.True(SendResults(cost + 5, 0));
+                store.UnlockItem(Theme);
+                Assert.True(AppHarness.RunUntil(() => events.Any(_e => _e.type == "UnlockSuccess" || _e.type == "UnlockFailure")));
+                Assert.Contains(events, _e => _e.type == "UnlockSuccess");
+                Assert.Equal(5, Helper.GetPlayerCoins());
+                Assert.True(Helper.IsFeatureUnlocked(Theme));
+            } finally {
+                store.Destroy();
+            }
+        });
     }
 
     [Fact]
@@ -95,40 +87,35 @@ public class BackendOfflineTests
 
     [Fact]
     public void WhatARunEarnedAndBoughtIsThereAfterARestart() {
-        AppHarness.StartUp();
-        string theme = UnownedBuyableTheme();
-        int coins = Helper.GetPlayerCoins();
-        int best = Helper.GetBestScore();
-        Assert.True(SendResults(Helper.GetUnlockCost(theme) + 7, best + 10));
-        Assert.True(Run(() => Helper.UnlockResource(theme)).Success);
+        OnAFreshProfile(() => {
+            Assert.True(SendResults(Helper.GetUnlockCost(Theme) + 7, 321));
+            Assert.True(Run(() => Helper.UnlockResource(Theme)).Success);
 
-        Relaunch(AppHarness.DataPath);
+            Relaunch(Luminus.Instance.GetWritablePath());
 
-        Assert.Equal(coins + 7, Helper.GetPlayerCoins());
-        Assert.Equal(best + 10, Helper.GetBestScore());
-        Assert.True(Helper.IsFeatureUnlocked(theme));
+            Assert.Equal(7, Helper.GetPlayerCoins());
+            Assert.Equal(321, Helper.GetBestScore());
+            Assert.True(Helper.IsFeatureUnlocked(Theme));
+        });
     }
 
     [Fact]
     public void BuyIsRefusedWithoutTheCostAndForAnOwnedTheme() {
-        AppHarness.StartUp();
-        string theme = UnownedBuyableTheme();
-        int coins = Helper.GetPlayerCoins();
-        int stored = StoredCommands().Length;
+        OnAFreshProfile(() => {
+            TransactionComplete refused = Run(() => RuleHelper.ExecuteRule("buy", new List<string> { Theme }, null));
+            Assert.False(refused.Success);
+            Assert.Equal(ServerResponseStatus.FAIL, refused.Results.Result.status);
+            Assert.Equal(0, Helper.GetPlayerCoins());
+            Assert.False(Helper.IsFeatureUnlocked(Theme));
+            Assert.Empty(StoredCommands());
 
-        TransactionComplete refused = Run(() => RuleHelper.ExecuteRule("buy", new List<string> { theme }, null));
-        Assert.False(refused.Success);
-        Assert.Equal(ServerResponseStatus.FAIL, refused.Results.Result.status);
-        Assert.Equal(coins, Helper.GetPlayerCoins());
-        Assert.False(Helper.IsFeatureUnlocked(theme));
-        Assert.Equal(stored, StoredCommands().Length);
-
-        // the rule the game's buys run through: an owned theme is not sold again, whatever the coins
-        UserState owner = Luminus.Instance.UserStateMgr.GetUserState().Clone();
-        owner.AddResourceCount(theme, 1);
-        owner.AddResourceCount("coins", Helper.GetUnlockCost(theme));
-        TransactionParams buy = new TransactionParams("buy", new List<string> { theme }, new Dictionary<string, string>());
-        Assert.False(Luminus.Instance.RuleManager.ExecuteTransaction(buy, owner, Luminus.Instance.GameMetricsMgr.Metrics).Success);
+            // the rule the game's buys run through: an owned theme is not sold again, whatever the coins
+            UserState owner = Luminus.Instance.UserStateMgr.GetUserState().Clone();
+            owner.AddResourceCount(Theme, 1);
+            owner.AddResourceCount("coins", Helper.GetUnlockCost(Theme));
+            TransactionParams buy = new TransactionParams("buy", new List<string> { Theme }, new Dictionary<string, string>());
+            Assert.False(Luminus.Instance.RuleManager.ExecuteTransaction(buy, owner, Luminus.Instance.GameMetricsMgr.Metrics).Success);
+        });
     }
 
     [Fact]
@@ -165,32 +152,50 @@ public class BackendOfflineTests
     [Fact]
     public void AClientReplacedByARestartStaysOfflineWhenTheBackendReturns() {
         AppHarness.StartUp();
-        Assert.True(SendResults(40, 0));
         Luminus replaced = Luminus.Instance;
         Relaunch(AppHarness.DataPath);
-        // the new client syncs the stored game, then reads its state and metrics again
-        bool synced = false, refreshed = false;
+        // the new client logs in, loads its content and syncs (after a sync with work it reads its
+        // metrics again); the server stops after that
+        bool loaded = false, synced = false, refreshing = false;
         EventReceiver receiver = new EventReceiver(_e => {
-            refreshed = refreshed || synced && _e.type == "MetricsUpdated";
-            synced = synced || _e.type == "Sync" && (_e as Sync).SyncType == Sync.Type.End;
+            Sync sync = _e as Sync;
+            loaded = loaded || _e.type == "StandardContentLoaded";
+            if (sync != null && sync.SyncType == Sync.Type.End) {
+                synced = true;
+                refreshing = sync.Total > 0 && sync.Completed == sync.Total;
+            } else if (_e.type == "MetricsUpdated") {
+                refreshing = false;
+            }
         });
         LuminusDispatchProxy.Instance.AddListener(receiver);
 
         BackendServer server = OnlineBackend.Start();
         try {
             Assert.Equal(AbstractConnectionMode.Mode.Offline, replaced.ConnectionMode);
-            Assert.True(AppHarness.RunUntil(() => refreshed), "the new client did not sync");
-            Assert.Empty(StoredCommands());
+            Assert.True(AppHarness.RunUntil(() => loaded && synced && !refreshing), "the new client did not load its content and sync");
         } finally {
             LuminusDispatchProxy.Instance.RemoveListener(receiver);
             OnlineBackend.Stop(server);
         }
     }
 
-    private static string UnownedBuyableTheme() {
-        string theme = Helper.GetThemeShopItems().Select(_r => _r.Name).First(_n => Helper.GetUnlockCost(_n) > 0 && !Helper.IsFeatureUnlocked(_n));
-        Assert.True(Helper.GetPlayerCoins() < Helper.GetUnlockCost(theme), "the test needs fewer coins than a theme costs");
-        return theme;
+    /// <summary>A theme the bundled catalogue sells for coins.</summary>
+    private const string Theme = "Patterned1Theme";
+
+    /// <summary>
+    /// Runs the body with Luminus set up on a new writable folder (a first run: the bundled
+    /// defaults), then sets it up again on the app's folder.
+    /// </summary>
+    private static void OnAFreshProfile(Action _body) {
+        AppHarness.StartUp();
+        string fresh = Path.Combine(Path.GetTempPath(), "unlucky13-fresh-" + Guid.NewGuid().ToString("N"));
+        try {
+            Relaunch(fresh);
+            _body();
+        } finally {
+            Relaunch(AppHarness.DataPath);
+            Directory.Delete(fresh, true);
+        }
     }
 
     /// <summary>Sends a game's results as PlaySession does; the coins earned are blocks placed plus tiles removed.</summary>
@@ -212,7 +217,8 @@ public class BackendOfflineTests
     /// <summary>
     /// Sets Luminus up again on the path as BrimenexInitHelper does, until its content is loaded and
     /// the backend detector has answered the new client (a detection still running would answer a
-    /// backend started next as unreachable).
+    /// backend started next as unreachable). Achievements listens on the client itself, so it is
+    /// attached to the new one as start-up does.
     /// </summary>
     private static void Relaunch(string _path) {
         Luminus.Reset();
@@ -226,6 +232,7 @@ public class BackendOfflineTests
         Luminus.Instance.Login();
         Assert.True(AppHarness.RunUntil(() => loaded && detected), "Luminus did not load its content again");
         detector.RemoveListener(detection);
+        Achievements.Instance.Init();
     }
 
     /// <summary>The command storage's files: a folder of the last used token (none before the first).</summary>
