@@ -19,6 +19,12 @@ public static class AppHarness
     public static readonly List<string> LoadedScenes = new List<string>();
     public static readonly List<AppSetupProgress> Progress = new List<AppSetupProgress>();
 
+    /// <summary>
+    /// Called with a loaded scene's name before the app looks for its objects: a test adds there the
+    /// objects the unwritten scene would bring.
+    /// </summary>
+    public static Action<string> AddSceneObjects;
+
     private static bool s_started;
 
     static AppHarness() {
@@ -26,6 +32,9 @@ public static class AppHarness
         Environment.SetEnvironmentVariable("UNLUCKY13_DATA", DataPath);
         SceneManager.sceneLoaded += (Scene _scene, LoadSceneMode _mode) => {
             LoadedScenes.Add(_scene.name);
+            if (AddSceneObjects != null) {
+                AddSceneObjects(_scene.name);
+            }
             if (_scene.name == "PreloaderScene") {
                 AppSetup.Instance.AddListener(new EventReceiver<AppSetupProgress>(_progress => Progress.Add(_progress)));
                 new GameObject("AppInitializer").AddComponent<AppInitializer>();
