@@ -311,37 +311,51 @@ public class GameplayTests
 
     [Fact]
     public void ResultsHoldScoreAndCoinsTheBestScoreRisesAndAllTimeStatsGrowOnce() {
-        using (Play play = new Play()) {
-            int coins = U13BrimenexHelper.Instance.GetPlayerCoins();
-            IReadOnlyAppStats before = new StorageBasedStats().ReadAll();
-            ClearRowAndColumn(play);
-            play.SetBoard(s_noDoubleFits);
-            play.Place(play.Offer("1", "11")[0], 2, 2);
-            Assert.True(AppHarness.RunUntil(() => play.View.ResultsShown));
-
-            GameResults results = play.View.ViewModel.GetResults();
-            Assert.Equal(12845, results.Score);
-            int earned = new CoinCalculator(Brimenex.Core.Luminus.Instance.RuntimeEnvMgr).CalculateEarnedTokens(results);
-            Assert.Equal(12 + 2, earned);
-            Assert.True(AppHarness.RunUntil(() => U13BrimenexHelper.Instance.GetPlayerCoins() == coins + earned), "coins");
-            Assert.Equal(12845, U13BrimenexHelper.Instance.GetBestScore());
-            IReadOnlyAppStats after = new StorageBasedStats().ReadAll();
-            Assert.Equal(new[] { 1, 2, 2, 12 }, new[] { after.GamesPlayed - before.GamesPlayed, after.BlocksPlaced - before.BlocksPlaced,
-                after.LinesRemoved - before.LinesRemoved, after.TilesRemoved - before.TilesRemoved });
-
-            // the results panel's replay (with an extra life owned, so none is offered): the game is not
-            // counted again; a lower score keeps the best
-            ServicesByType.GetService<IPowerupStateProvider>().Add(PowerUpType.ExtraLife);
-            PanelMgr.Instance.notify(new ReplayGameEvent(false));
-            Assert.True(AppHarness.RunUntil(() => play.View.Significant.Contains(SignificantEvent.GameStarted)));
-            Assert.Equal(after.BlocksPlaced, new StorageBasedStats().BlocksPlaced);
-            for (int i = 0; i < 2; i++) {
+        U13BrimenexHelper backend = U13BrimenexHelper.Instance;
+        AppHarness.StartUp();
+        int best = backend.GetBestScore();
+        backend.UpdateMetric(Brimenex.GameMetrics.MetricModifyAction.REPLACE, "best_score", "0");
+        try {
+            Assert.True(AppHarness.RunUntil(() => backend.GetBestScore() == 0));
+            using (Play play = new Play()) {
+                int coins = backend.GetPlayerCoins();
+                IReadOnlyAppStats before = new StorageBasedStats().ReadAll();
+                int mark = AppHarness.Log.Mark;
+                ClearRowAndColumn(play);
                 play.SetBoard(s_noDoubleFits);
                 play.Place(play.Offer("1", "11")[0], 2, 2);
-                Assert.True(AppHarness.RunUntil(() => !play.Game.IsGameOver() || play.View.ResultsShown));
+                Assert.True(AppHarness.RunUntil(() => play.View.ResultsShown));
+
+                GameResults results = play.View.ViewModel.GetResults();
+                Assert.Equal(12845, results.Score);
+                int earned = new CoinCalculator(Brimenex.Core.Luminus.Instance.RuntimeEnvMgr).CalculateEarnedTokens(results);
+                Assert.Equal(12 + 2, earned);
+                Assert.True(AppHarness.RunUntil(() => backend.GetPlayerCoins() == coins + earned), "coins");
+                // a new best score: the leaderboard gets it
+                Assert.Equal(12845, backend.GetBestScore());
+                Assert.Contains("score 12845 submitted to leaderboard_high_score", AppHarness.Log.Since(mark));
+                IReadOnlyAppStats after = new StorageBasedStats().ReadAll();
+                Assert.Equal(new[] { 1, 2, 2, 12 }, new[] { after.GamesPlayed - before.GamesPlayed, after.BlocksPlaced - before.BlocksPlaced,
+                    after.LinesRemoved - before.LinesRemoved, after.TilesRemoved - before.TilesRemoved });
+
+                // the results panel's replay (with an extra life owned, so none is offered): the game is not
+                // counted again; a lower score keeps the best and is not sent
+                ServicesByType.GetService<IPowerupStateProvider>().Add(PowerUpType.ExtraLife);
+                PanelMgr.Instance.notify(new ReplayGameEvent(false));
+                Assert.True(AppHarness.RunUntil(() => play.View.Significant.Contains(SignificantEvent.GameStarted)));
+                Assert.Equal(after.BlocksPlaced, new StorageBasedStats().BlocksPlaced);
+                mark = AppHarness.Log.Mark;
+                for (int i = 0; i < 2; i++) {
+                    play.SetBoard(s_noDoubleFits);
+                    play.Place(play.Offer("1", "11")[0], 2, 2);
+                    Assert.True(AppHarness.RunUntil(() => !play.Game.IsGameOver() || play.View.ResultsShown));
+                }
+                Assert.True(AppHarness.RunUntil(() => backend.GetPlayerCoins() == coins + earned + 2), "coins");
+                Assert.Equal(12845, backend.GetBestScore());
+                Assert.DoesNotContain("submitted to leaderboard_high_score", AppHarness.Log.Since(mark));
             }
-            Assert.True(AppHarness.RunUntil(() => U13BrimenexHelper.Instance.GetPlayerCoins() == coins + earned + 2), "coins");
-            Assert.Equal(12845, U13BrimenexHelper.Instance.GetBestScore());
+        } finally {
+            backend.UpdateMetric(Brimenex.GameMetrics.MetricModifyAction.REPLACE_GT, "best_score", best.ToString());
         }
     }
 
