@@ -43,10 +43,11 @@ namespace BackendStandIn
 
         public void Start()
         {
-            m_listener = new HttpListener();
-            m_listener.Prefixes.Add(m_url);
-            m_listener.Start();
-            new Thread(Serve) { IsBackground = true, Name = "BackendStandIn" }.Start();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(m_url);
+            listener.Start();
+            m_listener = listener;
+            new Thread(() => Serve(listener)) { IsBackground = true, Name = "BackendStandIn" }.Start();
         }
 
         public void Stop()
@@ -64,45 +65,52 @@ namespace BackendStandIn
             }
         }
 
-        private void Serve()
+        /// <summary>Answers the requests one by one until the listener is closed.</summary>
+        private void Serve(HttpListener _listener)
         {
-            while (true)
+            while (_listener.IsListening)
             {
-                HttpListenerContext context;
                 try
                 {
-                    context = m_listener.GetContext();
+                    Answer(_listener.GetContext());
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
-                    return;
-                }
-                string text = "OK";
-                if (context.Request.HttpMethod == "POST")
-                {
-                    string command = context.Request.Url.AbsolutePath.Trim('/');
-                    JsonObject answer;
-                    try
+                    if (_listener.IsListening)
                     {
-                        JsonObject request = JsonNode.Parse(new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd()).AsObject();
-                        lock (m_lock)
-                        {
-                            answer = Handle(command, request);
-                        }
+                        Console.WriteLine("[backend] " + e.Message);
                     }
-                    catch (Exception e)
-                    {
-                        answer = Status(ServerResponseStatus.INVALID_REQUEST, e.Message);
-                    }
-                    Console.WriteLine("[backend] " + command + " -> " + answer["status"]);
-                    text = answer.ToJsonString();
-                    context.Response.ContentType = "application/json";
                 }
-                byte[] body = Encoding.UTF8.GetBytes(text);
-                context.Response.ContentLength64 = body.Length;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
             }
+        }
+
+        private void Answer(HttpListenerContext _context)
+        {
+            string text = "OK";
+            if (_context.Request.HttpMethod == "POST")
+            {
+                string command = _context.Request.Url.AbsolutePath.Trim('/');
+                JsonObject answer;
+                try
+                {
+                    JsonObject request = JsonNode.Parse(new StreamReader(_context.Request.InputStream, Encoding.UTF8).ReadToEnd()).AsObject();
+                    lock (m_lock)
+                    {
+                        answer = Handle(command, request);
+                    }
+                }
+                catch (Exception e)
+                {
+                    answer = Status(ServerResponseStatus.INVALID_REQUEST, e.Message);
+                }
+                Console.WriteLine("[backend] " + command + " -> " + answer["status"]);
+                text = answer.ToJsonString();
+                _context.Response.ContentType = "application/json";
+            }
+            byte[] body = Encoding.UTF8.GetBytes(text);
+            _context.Response.ContentLength64 = body.Length;
+            _context.Response.OutputStream.Write(body, 0, body.Length);
+            _context.Response.Close();
         }
 
         private JsonObject Handle(string _command, JsonObject _request)

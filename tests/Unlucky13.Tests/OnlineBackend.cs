@@ -43,24 +43,35 @@ public static class OnlineBackend
     public static void Connect(BackendServer _server) {
         AppHarness.StartUp();
         _server.Start();
-        U13Connection.Instance.EnteringStore();
-        Redetect();
-        Assert.True(AppHarness.RunUntil(() => IsOnline, 10f), "the app did not go online");
+        if (!Redetect(true)) {
+            _server.Stop();
+            Assert.Fail("the app did not go online");
+        }
     }
 
     /// <summary>Takes the server down and waits until the app is offline again.</summary>
     public static void Stop(BackendServer _server) {
         _server.Stop();
-        Redetect();
-        Assert.True(AppHarness.RunUntil(() => !IsOnline, 10f), "the app did not go offline");
+        Assert.True(Redetect(false), "the app did not go offline");
     }
 
     public static bool IsOnline {
         get { return Luminus.Instance.ConnectionMode == AbstractConnectionMode.Mode.Online; }
     }
 
-    private static void Redetect() {
-        PlayerLoopRunner.SetApplicationFocus(false);
-        PlayerLoopRunner.SetApplicationFocus(true);
+    /// <summary>
+    /// Brings the app to the foreground until it is in the wanted mode; a check still running when
+    /// the server changed answers for the old one, and the store lets the client go online for 3 s.
+    /// </summary>
+    private static bool Redetect(bool _online) {
+        for (int i = 0; i < 4; i++) {
+            U13Connection.Instance.EnteringStore();
+            PlayerLoopRunner.SetApplicationFocus(false);
+            PlayerLoopRunner.SetApplicationFocus(true);
+            if (AppHarness.RunUntil(() => IsOnline == _online, 2.5f)) {
+                return true;
+            }
+        }
+        return false;
     }
 }
