@@ -131,19 +131,19 @@ namespace BackendStandIn
             {
                 case "send_auth_method":
                     string owner;
-                    string key = Text(parameters["method"]) + ":" + Text(parameters["id"]);
-                    if (m_authLinks.TryGetValue(key, out owner) && owner != token)
+                    if (m_authLinks.TryGetValue(AuthKey(parameters), out owner) && owner != token)
                     {
                         return Status(ServerResponseStatus.FAIL, "the auth method belongs to another user");
                     }
-                    m_authLinks[key] = token;
+                    m_authLinks[AuthKey(parameters)] = token;
                     break;
                 case "get_resource_list":
                     answer["resources"] = m_resources.DeepClone();
                     break;
                 case "get_game_state":
-                    answer["game_state"] = user.GameState();
-                    answer["runtime_environment"] = new JsonObject { { "brimenex_game_state_version", user.GameState()["version"].ToString() } };
+                    JsonObject state = user.GameState();
+                    answer["game_state"] = state;
+                    answer["runtime_environment"] = new JsonObject { { "brimenex_game_state_version", state["version"].ToString() } };
                     break;
                 case "update_user_metric":
                     user.ModifyMetric((MetricModifyAction)Enum.Parse(typeof(MetricModifyAction), Text(parameters["action"])), Text(parameters["metric"]), Text(parameters["value"]));
@@ -182,11 +182,11 @@ namespace BackendStandIn
             else if (_params["create_new"] != null && _params["create_new"].GetValue<bool>())
             {
                 token = NewUser();
-                m_authLinks[Text(auth["method"]) + ":" + Text(auth["id"])] = token;
+                m_authLinks[AuthKey(auth)] = token;
             }
             else
             {
-                m_authLinks.TryGetValue(Text(auth["method"]) + ":" + Text(auth["id"]), out token);
+                m_authLinks.TryGetValue(AuthKey(auth), out token);
             }
             JsonObject answer = Status(ServerResponseStatus.OK, null);
             answer["tokens"] = token != null ? new JsonArray(token) : new JsonArray();
@@ -376,6 +376,11 @@ namespace BackendStandIn
                 answer["message"] = _message;
             }
             return answer;
+        }
+
+        private static string AuthKey(JsonObject _auth)
+        {
+            return Text(_auth["method"]) + ":" + Text(_auth["id"]);
         }
 
         private static string Text(JsonNode _node)

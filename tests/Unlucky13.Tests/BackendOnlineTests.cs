@@ -47,10 +47,12 @@ public class BackendOnlineTests
         Assert.False(OnlineBackend.IsOnline);
         int coins = Helper.GetPlayerCoins();
         Helper.ExecuteGameResultsRule(new GameResults(new EventAwareGameStats(1500, 10, 1000), 900));
-        Helper.UnlockResource("SwapBlocks");
-        Assert.True(AppHarness.RunUntil(() => Helper.GetPlayerCoins() == coins + 2500 - 2000), "the offline game and purchase did not run");
-        coins = Helper.GetPlayerCoins();
+        Assert.True(AppHarness.RunUntil(() => Helper.GetPlayerCoins() == coins + 2500), "the offline game did not run");
         int swaps = Luminus.Instance.GetResourceCount("SwapBlocks");
+        Helper.UnlockResource("SwapBlocks");
+        Assert.True(AppHarness.RunUntil(() => Luminus.Instance.GetResourceCount("SwapBlocks") == swaps + 1), "the offline purchase did not run");
+        coins = Helper.GetPlayerCoins();
+        swaps++;
 
         List<Sync> syncs = new List<Sync>();
         EventReceiver<Sync> receiver = new EventReceiver<Sync>(_sync => syncs.Add(_sync));

@@ -10,11 +10,16 @@ using backend::BackendStandIn;
 using Brimenex.ConnectionMode;
 using Brimenex.Core;
 using UnityEngine;
+using ValleRia.Network.Connectivity;
 using Xunit;
 
 public static class OnlineBackend
 {
-    public static readonly BackendServer Server = new BackendServer(AppHarness.BackendPort);
+    private static BackendServer s_server;
+
+    public static BackendServer Server {
+        get { return s_server ?? (s_server = new BackendServer(AppHarness.BackendPort)); }
+    }
 
     public static int FreePort() {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -60,15 +65,16 @@ public static class OnlineBackend
     }
 
     /// <summary>
-    /// Brings the app to the foreground until it is in the wanted mode; a check still running when
-    /// the server changed answers for the old one, and the store lets the client go online for 3 s.
+    /// Brings the app to the foreground until it and its last backend check are in the wanted mode; a
+    /// check still running when the server changed answers for the old one, and the store lets the
+    /// client go online for 3 s.
     /// </summary>
     private static bool Redetect(bool _online) {
         for (int i = 0; i < 4; i++) {
             U13Connection.Instance.EnteringStore();
             PlayerLoopRunner.SetApplicationFocus(false);
             PlayerLoopRunner.SetApplicationFocus(true);
-            if (AppHarness.RunUntil(() => IsOnline == _online, 2.5f)) {
+            if (AppHarness.RunUntil(() => IsOnline == _online && (DetectorLocator.Instance.GetBackendDetector().Status == ConnectionStatus.Online) == _online, 2.5f)) {
                 return true;
             }
         }
