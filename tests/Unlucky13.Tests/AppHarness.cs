@@ -20,12 +20,14 @@ public static class AppHarness
     public static readonly int BackendPort = OnlineBackend.FreePort();
     public static readonly List<string> LoadedScenes = new List<string>();
     public static readonly List<AppSetupProgress> Progress = new List<AppSetupProgress>();
+    public static readonly ConsoleRecorder Log = new ConsoleRecorder(Console.Out);
 
     private static bool s_started;
 
     static AppHarness() {
         DataPath = Path.Combine(Path.GetTempPath(), "unlucky13-tests-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("UNLUCKY13_DATA", DataPath);
+        Console.SetOut(Log);
         Environment.SetEnvironmentVariable("LUMINUS_SERVER_URL", "http://127.0.0.1:" + BackendPort + "/");
         SceneManager.sceneLoaded += (Scene _scene, LoadSceneMode _mode) => {
             LoadedScenes.Add(_scene.name);
