@@ -11,6 +11,7 @@ using Brimenex.Core;
 using Brimenex.Events;
 using Brimenex.GameMetrics;
 using Brimenex.Leaderboards;
+using GooglePlayGames;
 using ValleRia.Events;
 using Xunit;
 
@@ -91,14 +92,15 @@ public class BackendOnlineTests
             Assert.Null(Luminus.Instance.GetActiveAuthMethodInfo(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN));
         } finally {
             SetUpBackendClient(UnityEngine.Application.persistentDataPath);
-            AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken));
+            PlayGamesPlatform.Instance.Authenticate(_success => { });
             OnlineBackend.Stop(server);
         }
     }
 
     [Fact]
     public void CommandsQueuedBeforeTheFirstLoginGoToTheNewUser() {
-        AppHarness.StartUp();
+        // nothing stays queued in the install that is put aside (its synchronizer would still send it)
+        OnlineBackend.Stop(OnlineBackend.Start());
         try {
             // a fresh install, offline: an empty folder and no user token used before
             ValleRia.Core.SW.Storage.Remove(LuminusConsts.kSaveLastUserToken);
@@ -164,11 +166,19 @@ public class BackendOnlineTests
         Assert.True(AppHarness.RunUntil(() => signedIn), "the Google sign-in did not reach the backend");
     }
 
-    /// <summary>The backend client set up again on a folder, as start-up does, and logged in.</summary>
+    /// <summary>
+    /// The backend client set up again on a folder and logged in, as start-up does, which also joins
+    /// the achievements to it. The instance put aside still follows the backend check and syncs what
+    /// it has queued: call this when it has none.
+    /// </summary>
     private static void SetUpBackendClient(string _path) {
         Luminus.Reset();
         Luminus.Instance.Setup(U13BrimenexConfig.GetStandardConfig(_path));
+        Achievements.Instance.Init();
+        bool loaded = false;
+        EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _event => loaded = true);
         Luminus.Instance.Login();
+        Assert.True(AppHarness.RunUntil(() => loaded), "the backend client did not load its content");
     }
 
     /// <summary>Runs a program of the test's folder with dotnet, its output lines going to _log.</summary>

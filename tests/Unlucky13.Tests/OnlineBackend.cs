@@ -4,12 +4,16 @@
 // go online (U13Connection.EnteringStore) and, back in the foreground, it checks its connections.
 // Server is the one backend of the test process: it keeps its users while it is down.
 extern alias backend;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using backend::BackendStandIn;
 using Brimenex.ConnectionMode;
 using Brimenex.Core;
+using Brimenex.Events;
 using UnityEngine;
+using ValleRia.Events;
 using ValleRia.Network.Connectivity;
 using Xunit;
 
@@ -30,17 +34,25 @@ public static class OnlineBackend
     }
 
     /// <summary>
-    /// Brings Server up and waits until the app is logged in there. A token it doesn't know (one of
-    /// another server) the client mends itself: its next request is answered INVALID_USER_ID, and it
-    /// logs in again.
+    /// Brings Server up and waits until the app is logged in there and its stored commands are
+    /// synced. A token it doesn't know (one of another server) the client mends itself: its next
+    /// request is answered INVALID_USER_ID, and it logs in again.
     /// </summary>
     public static BackendServer Start() {
-        Connect(Server);
-        Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken), 10f), "no login");
-        if (Server.GetUser(Luminus.Instance.UserToken) == null) {
-            Luminus.Instance.RequestUserState();
+        List<Sync> syncs = new List<Sync>();
+        EventReceiver<Sync> receiver = new EventReceiver<Sync>(_sync => syncs.Add(_sync));
+        LuminusDispatchProxy.Instance.AddListener(receiver);
+        try {
+            Connect(Server);
+            Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken), 10f), "no login");
+            if (Server.GetUser(Luminus.Instance.UserToken) == null) {
+                Luminus.Instance.RequestUserState();
+            }
+            Assert.True(AppHarness.RunUntil(() => Server.GetUser(Luminus.Instance.UserToken) != null, 10f), "not logged in at the backend");
+            Assert.True(AppHarness.RunUntil(() => syncs.Count > 0 && syncs.Last().SyncType == Sync.Type.End && syncs.Last().Completed == syncs.Last().Total, 20f), "the stored commands were not synced");
+        } finally {
+            LuminusDispatchProxy.Instance.RemoveListener(receiver);
         }
-        Assert.True(AppHarness.RunUntil(() => Server.GetUser(Luminus.Instance.UserToken) != null, 10f), "not logged in at the backend");
         return Server;
     }
 
