@@ -22,6 +22,12 @@ public static class AppHarness
     public static readonly List<AppSetupProgress> Progress = new List<AppSetupProgress>();
     public static readonly ConsoleRecorder Log = new ConsoleRecorder(Console.Out);
 
+    /// <summary>
+    /// Called with a loaded scene's name before the app looks for its objects: a test adds there the
+    /// objects the unwritten scene would bring.
+    /// </summary>
+    public static Action<string> AddSceneObjects;
+
     private static bool s_started;
 
     static AppHarness() {
@@ -31,6 +37,9 @@ public static class AppHarness
         Environment.SetEnvironmentVariable("LUMINUS_SERVER_URL", "http://127.0.0.1:" + BackendPort + "/");
         SceneManager.sceneLoaded += (Scene _scene, LoadSceneMode _mode) => {
             LoadedScenes.Add(_scene.name);
+            if (AddSceneObjects != null) {
+                AddSceneObjects(_scene.name);
+            }
             if (_scene.name == "PreloaderScene") {
                 AppSetup.Instance.AddListener(new EventReceiver<AppSetupProgress>(_progress => Progress.Add(_progress)));
                 new GameObject("AppInitializer").AddComponent<AppInitializer>();
