@@ -4,17 +4,26 @@
 // go online (U13Connection.EnteringStore) and, back in the foreground, it checks its connections.
 // Server is the one backend of the test process: it keeps its users while it is down.
 extern alias backend;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using backend::BackendStandIn;
 using Brimenex.ConnectionMode;
 using Brimenex.Core;
+using Brimenex.Events;
 using UnityEngine;
+using ValleRia.Events;
+using ValleRia.Network.Connectivity;
 using Xunit;
 
 public static class OnlineBackend
 {
-    public static readonly BackendServer Server = new BackendServer(AppHarness.BackendPort);
+    private static BackendServer s_server;
+
+    public static BackendServer Server {
+        get { return s_server ?? (s_server = new BackendServer(AppHarness.BackendPort)); }
+    }
 
     public static int FreePort() {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -25,17 +34,25 @@ public static class OnlineBackend
     }
 
     /// <summary>
-    /// Brings Server up and waits until the app is logged in there. A token it doesn't know (one of
-    /// another server) the client mends itself: its next request is answered INVALID_USER_ID, and it
-    /// logs in again.
+    /// Brings Server up and waits until the app is logged in there and its stored commands are
+    /// synced. A token it doesn't know (one of another server) the client mends itself: its next
+    /// request is answered INVALID_USER_ID, and it logs in again.
     /// </summary>
     public static BackendServer Start() {
-        Connect(Server);
-        Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken), 10f), "no login");
-        if (Server.GetUser(Luminus.Instance.UserToken) == null) {
-            Luminus.Instance.RequestUserState();
+        List<Sync> syncs = new List<Sync>();
+        EventReceiver<Sync> receiver = new EventReceiver<Sync>(_sync => syncs.Add(_sync));
+        LuminusDispatchProxy.Instance.AddListener(receiver);
+        try {
+            Connect(Server);
+            Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken), 10f), "no login");
+            if (Server.GetUser(Luminus.Instance.UserToken) == null) {
+                Luminus.Instance.RequestUserState();
+            }
+            Assert.True(AppHarness.RunUntil(() => Server.GetUser(Luminus.Instance.UserToken) != null, 10f), "not logged in at the backend");
+            Assert.True(AppHarness.RunUntil(() => syncs.Count > 0 && syncs.Last().SyncType == Sync.Type.End && syncs.Last().Completed == syncs.Last().Total, 20f), "the stored commands were not synced");
+        } finally {
+            LuminusDispatchProxy.Instance.RemoveListener(receiver);
         }
-        Assert.True(AppHarness.RunUntil(() => Server.GetUser(Luminus.Instance.UserToken) != null, 10f), "not logged in at the backend");
         return Server;
     }
 
@@ -43,14 +60,16 @@ public static class OnlineBackend
     public static void Connect(BackendServer _server) {
         AppHarness.StartUp();
         _server.Start();
-        U13Connection.Instance.EnteringStore();
-        Assert.True(RedetectUntil(true), "the app did not go online");
+        if (!Redetect(true)) {
+            _server.Stop();
+            Assert.Fail("the app did not go online");
+        }
     }
 
     /// <summary>Takes the server down and waits until the app is offline again.</summary>
     public static void Stop(BackendServer _server) {
         _server.Stop();
-        Assert.True(RedetectUntil(false), "the app did not go offline");
+        Assert.True(Redetect(false), "the app did not go offline");
     }
 
     public static bool IsOnline {
@@ -58,26 +77,19 @@ public static class OnlineBackend
     }
 
     /// <summary>
-    /// Runs frames until the app is online (or offline), asking for a detection each second: one asked
-    /// for while another runs gets that one's answer, from before the server went up or down. The
-    /// store's check 3 s after an earlier EnteringStore may keep the app offline: it enters again.
+    /// Brings the app to the foreground until it and its last backend check are in the wanted mode; a
+    /// check still running when the server changed answers for the old one, and the store lets the
+    /// client go online for 3 s.
     /// </summary>
-    private static bool RedetectUntil(bool _online) {
-        float next = 0f;
-        return AppHarness.RunUntil(() => {
-            if (Time.realtimeSinceStartup >= next) {
-                next = Time.realtimeSinceStartup + 1f;
-                if (_online && !U13Connection.Instance.ShouldSwitchToOnline(null)) {
-                    U13Connection.Instance.EnteringStore();
-                }
-                Redetect();
+    private static bool Redetect(bool _online) {
+        for (int i = 0; i < 4; i++) {
+            U13Connection.Instance.EnteringStore();
+            PlayerLoopRunner.SetApplicationFocus(false);
+            PlayerLoopRunner.SetApplicationFocus(true);
+            if (AppHarness.RunUntil(() => IsOnline == _online && (DetectorLocator.Instance.GetBackendDetector().Status == ConnectionStatus.Online) == _online, 2.5f)) {
+                return true;
             }
-            return IsOnline == _online;
-        }, 10f);
-    }
-
-    private static void Redetect() {
-        PlayerLoopRunner.SetApplicationFocus(false);
-        PlayerLoopRunner.SetApplicationFocus(true);
+        }
+        return false;
     }
 }
