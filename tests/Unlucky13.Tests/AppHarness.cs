@@ -29,6 +29,7 @@ public static class AppHarness
     public static Action<string> AddSceneObjects;
 
     private static bool s_started;
+    private static volatile bool s_syncing;
 
     static AppHarness() {
         DataPath = Path.Combine(Path.GetTempPath(), "unlucky13-tests-" + Guid.NewGuid().ToString("N"));
@@ -57,6 +58,17 @@ public static class AppHarness
         s_started = true;
         new GameObject("InitialScene").AddComponent<InitialScene>();
         Assert.True(RunUntil(() => LoadedScenes.Contains(MainMenuScene), 60f), "start-up did not reach the main menu");
+        Brimenex.Core.LuminusDispatchProxy.Instance.AddListener(new EventReceiver<Brimenex.Events.Sync>(_sync => s_syncing = _sync.SyncType != Brimenex.Events.Sync.Type.End));
+    }
+
+    /// <summary>
+    /// Luminus.Reset once the client's sync thread has ended: the client set up next reads the same
+    /// command folder, whose files the old thread would still take away.
+    /// </summary>
+    public static void ResetBackendClient() {
+        Brimenex.Core.Luminus.Instance.StopSynchronization();
+        Assert.True(RunUntil(() => !s_syncing), "the backend client did not stop syncing");
+        Brimenex.Core.Luminus.Reset();
     }
 
     /// <summary>Runs frames until the condition holds or the timeout (seconds) passes.</summary>

@@ -186,7 +186,7 @@ public class BackendOfflineTests
     /// Runs the body with Luminus set up on a new writable folder (a first run: the bundled
     /// defaults), then sets it up again on the app's folder.
     /// </summary>
-    private static void OnAFreshProfile(Action _body) {
+    internal static void OnAFreshProfile(Action _body) {
         AppHarness.StartUp();
         string fresh = Path.Combine(Path.GetTempPath(), "unlucky13-fresh-" + Guid.NewGuid().ToString("N"));
         try {
@@ -221,7 +221,7 @@ public class BackendOfflineTests
     /// attached to the new one as start-up does.
     /// </summary>
     private static void Relaunch(string _path) {
-        Luminus.Reset();
+        AppHarness.ResetBackendClient();
         bool loaded = false, detected = false;
         EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _e => loaded = true);
         IBroadcastingDetector detector = DetectorLocator.Instance.GetBackendDetector();

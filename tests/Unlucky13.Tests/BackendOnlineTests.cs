@@ -76,12 +76,15 @@ public class BackendOnlineTests
     public void SignInGetsTheSameUserBackOnAFreshInstallAndLogOutLeavesIt() {
         BackendServer server = OnlineBackend.Start();
         try {
+            // on installs with nothing queued: a sign-in switches the token, and with it the folder of
+            // the commands a running sync takes
+            SetUpBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
             SignInWithGoogle();
             string user = Luminus.Instance.UserToken;
             Assert.NotNull(Luminus.Instance.GetActiveAuthMethodInfo(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN));
 
             // a fresh install: the backend client set up on an empty folder logs in as a new user
-            SetUpBackendClient(Path.Combine(AppHarness.DataPath, "fresh-install"));
+            SetUpBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
             Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken)), "no login on the fresh install");
             Assert.NotEqual(user, Luminus.Instance.UserToken);
             SignInWithGoogle();
@@ -172,7 +175,7 @@ public class BackendOnlineTests
     /// it has queued: call this when it has none.
     /// </summary>
     private static void SetUpBackendClient(string _path) {
-        Luminus.Reset();
+        AppHarness.ResetBackendClient();
         Luminus.Instance.Setup(U13BrimenexConfig.GetStandardConfig(_path));
         Achievements.Instance.Init();
         bool loaded = false;

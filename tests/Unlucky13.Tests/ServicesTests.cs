@@ -201,25 +201,3 @@ public class ServicesTests
         public void SignOut() { }
     }
 }
-public class ServicesOnlineTests
-{
-    [Fact]
-    public void GoogleSignInLinksTheBackendUserAndSignOutReturnsToTheAnonymousUser() {
-        AppHarness.StartUp();
-        OnlineBackend.Start();
-        try {
-            bool signedIn = false;
-            U13GoogleAccountHelper.Instance.Login(() => signedIn = true, _e => { });
-            Assert.True(AppHarness.RunUntil(() => signedIn, 12f), "no Google sign-in");
-            Assert.True(Luminus.Instance.IsAuthMethodActive("google"));
-            bool loggedOut = false;
-            U13SocialUtils.SignOut(PrimarySocialConnection.Google, () => loggedOut = true);
-            Assert.True(loggedOut);
-            Assert.True(AppHarness.RunUntil(() => !Luminus.Instance.IsAuthMethodActive("google"), 10f), "still the Google user");
-        }
-        finally {
-            PlayGamesPlatform.Instance.Authenticate(_success => { });
-            OnlineBackend.Stop(OnlineBackend.Server);
-        }
-    }
-}

@@ -152,71 +152,76 @@ public class StoreTests : IDisposable
         Assert.False(U13BrimenexHelper.Instance.IsFeatureUnlocked("RemoveAds"));
     }
 
+    // The coin tests run on a fresh profile: other tests' games still syncing would change the count.
     [Fact]
     public void UnlockThemeWithCoins() {
-        const string theme = "FamousPaintings2Theme";
-        StoreClient client = NewClient(new ThemeShopActions());
-        List<Event> events = Record(client);
-        int cost = U13BrimenexHelper.Instance.GetUnlockCost(theme);
-        int coins = U13BrimenexHelper.Instance.GetPlayerCoins();
-        Assert.True(coins < cost, "the test needs fewer coins than the theme costs");
+        BackendOfflineTests.OnAFreshProfile(() => {
+            const string theme = "FamousPaintings2Theme";
+            StoreClient client = NewClient(new ThemeShopActions());
+            List<Event> events = Record(client);
+            int cost = U13BrimenexHelper.Instance.GetUnlockCost(theme);
+            int coins = U13BrimenexHelper.Instance.GetPlayerCoins();
+            Assert.True(coins < cost, "the test needs fewer coins than the theme costs");
 
-        client.UnlockItem(theme);
-        UnlockNotEnoughResources notEnough = Assert.IsType<UnlockNotEnoughResources>(events.Single());
-        Assert.Equal(cost - coins, notEnough.MissingResources.GetResourceCount("coins"));
+            client.UnlockItem(theme);
+            UnlockNotEnoughResources notEnough = Assert.IsType<UnlockNotEnoughResources>(events.Single());
+            Assert.Equal(cost - coins, notEnough.MissingResources.GetResourceCount("coins"));
 
-        EarnCoins(cost - coins);
-        Assert.Equal(cost, U13BrimenexHelper.Instance.GetPlayerCoins());
-        events.Clear();
-        client.UnlockItem(theme);
-        Assert.True(AppHarness.RunUntil(() => events.Any(_e => _e.type == "UnlockSuccessFullyComplete")));
-        Assert.Equal(new[] { "UnlockInProgress", "UnlockSuccessFullyComplete", "UnlockSuccess" }, events.Select(_e => _e.type));
-        Assert.True(U13BrimenexHelper.Instance.IsFeatureUnlocked(theme));
-        Assert.Equal(0, U13BrimenexHelper.Instance.GetPlayerCoins());
+            EarnCoins(cost - coins);
+            Assert.Equal(cost, U13BrimenexHelper.Instance.GetPlayerCoins());
+            events.Clear();
+            client.UnlockItem(theme);
+            Assert.True(AppHarness.RunUntil(() => events.Any(_e => _e.type == "UnlockSuccessFullyComplete")));
+            Assert.Equal(new[] { "UnlockInProgress", "UnlockSuccessFullyComplete", "UnlockSuccess" }, events.Select(_e => _e.type));
+            Assert.True(U13BrimenexHelper.Instance.IsFeatureUnlocked(theme));
+            Assert.Equal(0, U13BrimenexHelper.Instance.GetPlayerCoins());
 
-        // owned: neither coins nor an IAP buy it again
-        events.Clear();
-        client.UnlockItem(theme);
-        Store store = new Store();
-        List<Event> storeEvents = Record(store);
-        store.BuyIAP(U13IAPHelper.Instance.GetProductFromResourceID(theme));
-        Assert.Equal("UnlockNotAllowed", events.Single().type);
-        Assert.Equal("UnlockNotAllowed", storeEvents.Single().type);
-        Assert.Equal(0, U13BrimenexHelper.Instance.GetPlayerCoins());
-        store.Destroy();
-        client.Destroy();
+            // owned: neither coins nor an IAP buy it again
+            events.Clear();
+            client.UnlockItem(theme);
+            Store store = new Store();
+            List<Event> storeEvents = Record(store);
+            store.BuyIAP(U13IAPHelper.Instance.GetProductFromResourceID(theme));
+            Assert.Equal("UnlockNotAllowed", events.Single().type);
+            Assert.Equal("UnlockNotAllowed", storeEvents.Single().type);
+            Assert.Equal(0, U13BrimenexHelper.Instance.GetPlayerCoins());
+            store.Destroy();
+            client.Destroy();
+        });
     }
 
     [Fact]
     public void BlockSwapPaidWithCoins() {
-        GenericPanel prefab = PanelPrefabs.Add<GenericPanel>("GenericPanel");
-        foreach (UIButton buy in new[] { prefab.m_buyWithCoinsButton, prefab.m_buyWithIAPButton }) {
-            new GameObject("Price").AddComponent<TMPro.TextMeshPro>().transform.parent = buy.transform;
-        }
-        PanelPrefabs.Add<CoinBalancePanel>("CoinBalancePanel");
-        int cost = new FriendlyGameResource(Luminus.Instance.GetResource("SwapBlocks")).VirtualCost.GetResourceCount("coins");
-        EarnCoins(cost);
-        int coins = U13BrimenexHelper.Instance.GetPlayerCoins();
-        int swapped = 0;
-        BlockSwapPurchaseMgr swaps = new BlockSwapPurchaseMgr(3, () => swapped++);
-        // a resumed game that swapped once with an ad: the next swap offers coins and the IAP
-        swaps.SetUsedMethods(new[] { BlockSwapPurchaseMgr.Method.Ad });
+        BackendOfflineTests.OnAFreshProfile(() => {
+            GenericPanel prefab = PanelPrefabs.Add<GenericPanel>("GenericPanel");
+            foreach (UIButton buy in new[] { prefab.m_buyWithCoinsButton, prefab.m_buyWithIAPButton }) {
+                new GameObject("Price").AddComponent<TMPro.TextMeshPro>().transform.parent = buy.transform;
+            }
+            PanelPrefabs.Add<CoinBalancePanel>("CoinBalancePanel");
+            int cost = new FriendlyGameResource(Luminus.Instance.GetResource("SwapBlocks")).VirtualCost.GetResourceCount("coins");
+            EarnCoins(cost);
+            int coins = U13BrimenexHelper.Instance.GetPlayerCoins();
+            int swapped = 0;
+            BlockSwapPurchaseMgr swaps = new BlockSwapPurchaseMgr(3, () => swapped++);
+            // a resumed game that swapped once with an ad: the next swap offers coins and the IAP
+            swaps.SetUsedMethods(new[] { BlockSwapPurchaseMgr.Method.Ad });
 
-        try {
-            // the player asks for a swap, then picks "buy with coins" on the panel it opens
-            swaps.HandlePurchaseRequest("SwapButton");
-            GenericPanel panel = GameObject.Find("GenericPanel").GetComponent<GenericPanel>();
-            Assert.Equal("BlockSwap", panel.Context);
-            panel.OnButtonClicked(panel.m_buyWithCoinsButton);
-            Assert.True(AppHarness.RunUntil(() => swapped > 0));
-            Assert.Equal(1, swapped);
-            Assert.Equal(coins - cost, U13BrimenexHelper.Instance.GetPlayerCoins());
-            Assert.Equal(new[] { BlockSwapPurchaseMgr.Method.Ad, BlockSwapPurchaseMgr.Method.Coins }, swaps.GetUsedMethods());
-            Assert.Null(GameObject.Find("CoinBalancePanel"));
-        } finally {
-            swaps.Destroy();
-            PanelPrefabs.Remove();
-        }
+            try {
+                // the player asks for a swap, then picks "buy with coins" on the panel it opens
+                swaps.HandlePurchaseRequest("SwapButton");
+                GenericPanel panel = GameObject.Find("GenericPanel").GetComponent<GenericPanel>();
+                Assert.Equal("BlockSwap", panel.Context);
+                panel.OnButtonClicked(panel.m_buyWithCoinsButton);
+                Assert.True(AppHarness.RunUntil(() => swapped > 0));
+                Assert.Equal(1, swapped);
+                Assert.Equal(coins - cost, U13BrimenexHelper.Instance.GetPlayerCoins());
+                Assert.Equal(new[] { BlockSwapPurchaseMgr.Method.Ad, BlockSwapPurchaseMgr.Method.Coins }, swaps.GetUsedMethods());
+                Assert.Null(GameObject.Find("CoinBalancePanel"));
+            } finally {
+                swaps.Destroy();
+                PanelPrefabs.Remove();
+            }
+        });
     }
 
     /// <summary>
