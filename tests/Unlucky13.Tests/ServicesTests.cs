@@ -166,6 +166,57 @@ public class ServicesTests
         Assert.Equal(ShareEvent.ShareResult.Success, results.Single().Result);
     }
 
+    [Fact]
+    public void RateAppIsAskedOnceTheGamesCountEnoughAndNotAgainAfterARatingOrARefusal() {
+        AppHarness.StartUp();
+        TestScene.Open();
+        PanelPrefabs.Add<GenericPanel>("GenericPanel");
+        try {
+            // rated: a plain game counts too little, a 300K one enough; enjoying it, the user rates
+            FreshRateAppValues();
+            Assert.False(CheckRateAfterAGame(1000));
+            Assert.True(CheckRateAfterAGame(300001));
+            string log = ServicesParts.Logged(() => {
+                Answer(PanelButtonType.ThumbsUp);
+                Answer(PanelButtonType.Rate);
+            });
+            Assert.Contains("Application.OpenURL: ", log);
+            Assert.True(U13RateApp.Instance.HasRatedAnyVersion());
+            Assert.False(CheckRateAfterAGame(300001));
+
+            // refused: not enjoying it, the user declines to send feedback
+            FreshRateAppValues();
+            Assert.True(CheckRateAfterAGame(300001));
+            Answer(PanelButtonType.ThumbsDown);
+            Answer(PanelButtonType.No);
+            Assert.False(U13RateApp.Instance.HasRatedAnyVersion());
+            Assert.False(CheckRateAfterAGame(300001));
+        } finally {
+            PanelPrefabs.Remove();
+            TestScene.Close();
+        }
+    }
+
+    private static void FreshRateAppValues() {
+        foreach (string key in new[] { "rateapp_total_prompts", "rateapp_significance_points", "rateapp_rated_versions", "rateapp_last_prompt_ticks" }) {
+            SW.Storage.Remove(key);
+        }
+    }
+
+    /// <summary>A game's end as PlaySession tells the rate-app rules: the results, then the check.</summary>
+    private static bool CheckRateAfterAGame(int _score) {
+        U13RateApp.Instance.HandleUserCompletedGame(new GameResults(new EventAwareGameStats(10, 0, 0), _score));
+        return U13RateApp.Instance.CheckRateNow();
+    }
+
+    /// <summary>Presses the button of that type on the latest panel.</summary>
+    private static void Answer(PanelButtonType _button) {
+        GenericPanel panel = (GenericPanel)PanelMgr.Instance.LatestPanel;
+        panel.OnButtonClicked(_button == PanelButtonType.ThumbsUp ? panel.m_thumbsUpButton : _button == PanelButtonType.ThumbsDown ? panel.m_thumbsDownButton
+                              : _button == PanelButtonType.Rate ? panel.m_rateButton : panel.m_noButton);
+        AppHarness.RunUntil(() => PanelMgr.Instance.LatestPanel != panel, 1f);
+    }
+
     private static void WithClient(IGameService _client, Action _body) {
         IGameService standIn = SW.GameServices.GetManagerByID(GooglePlayClientID);
         SW.GameServices.AddManager(_client);
