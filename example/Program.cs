@@ -31,6 +31,9 @@ public static class Program
         PlayerLoopRunner.Paced = true;
         PlayerLoopRunner.RunUntil(() => mainMenuRequested, timeLimit);
 
+        // the player quits as it ends: the scripts get OnApplicationQuit and the preferences are saved
+        Application.Quit();
+        PlayerLoopRunner.Tick();
         if (mainMenuRequested) {
             Console.WriteLine("[host] the main menu was requested: start-up complete");
             return 0;
