@@ -278,8 +278,8 @@ public class AdsTests
 
         /// <summary>Plays until the game is lost, then sends what GameScene sends after its lose sequences.</summary>
         public void LoseAndAskForResults() {
-            for (int i = 0; i < 200 && !ViewModel.IsGameOver(); i++) {
-                if (i % 25 == 0) {
+            for (int i = 0; i < 1000 && !ViewModel.IsGameOver(); i++) {
+                if (i % 10 == 0) {
                     ViewModel.ApplyCheat(CheatMethod.FillBoard, 0.9f);
                 }
                 Block block = ViewModel.AvailableBlocks.FirstOrDefault();

@@ -90,7 +90,9 @@ public class BackendOnlineTests
             SignInWithGoogle();
             Assert.Equal(user, Luminus.Instance.UserToken);
 
-            U13GoogleAccountHelper.Instance.SignOut();
+            bool loggedOut = false;
+            U13SocialUtils.SignOut(PrimarySocialConnection.Google, () => loggedOut = true);
+            Assert.True(loggedOut);
             Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken) && Luminus.Instance.UserToken != user), "log-out kept the user");
             Assert.Null(Luminus.Instance.GetActiveAuthMethodInfo(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN));
         } finally {
