@@ -11,7 +11,6 @@ using ValleRia.Events;
 using ValleRia.Network.Connectivity;
 
 public abstract class AbstractShopPanel : AbstractPanel, IEventReceiver {
-    private const string kConnectivityDetectorID = "brimenex_connectivity_detector";
 
     private StoreClient m_storeClient;
 
@@ -29,7 +28,7 @@ public abstract class AbstractShopPanel : AbstractPanel, IEventReceiver {
 
     protected override void EnableCustom() {
         m_storeClient = new StoreClient(StoreActionProvider, new SimpleStoreIAPPolicy(true, !AppConfig.LuminusOfflineOnly),
-                                        ServicesByID.GetService<IBroadcastingDetector>(kConnectivityDetectorID));
+                                        ServicesByID.GetService<IBroadcastingDetector>(ServicesConsts.kDradatiaConnectivityDetector));
         m_storeClient.AddListener(this);
         EnableShopCustom();
     }

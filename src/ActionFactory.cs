@@ -9,7 +9,6 @@ using ValleRia.Localization;
 using ValleRia.Network.Connectivity;
 
 public static class ActionFactory {
-    private const string kConnectivityDetectorID = "brimenex_connectivity_detector";
     private const string kNoConnectionMessage = "msgLuminusServerUnavailable";
     private const string kInfoPanelPrefab = "Prefabs/Panels/GenericPanel";
 
@@ -39,7 +38,7 @@ public static class ActionFactory {
     /// connectivity detector.
     /// </summary>
     public static IAction GetConnectionBasedAction(IAction _onConnection, IAction _onNoConnection, IBroadcastingDetector _detector) {
-        IBroadcastingDetector detector = _detector ?? ServicesByID.GetService<IBroadcastingDetector>(kConnectivityDetectorID);
+        IBroadcastingDetector detector = _detector ?? ServicesByID.GetService<IBroadcastingDetector>(ServicesConsts.kDradatiaConnectivityDetector);
         IAction onNoConnection = _onNoConnection ?? GetShowInfoPanel(Localizer.GetText(kNoConnectionMessage), null);
         return new ConnectorBasedDualAction(detector, _onConnection, onNoConnection);
     }

@@ -121,9 +121,7 @@ namespace Brimenex.Commands
 			}
 
 			m_dispatcher.DispatchEvent(new CommandExecution(next.Command, CommandExecution.Status.Started));
-			Thread worker = new Thread(() => Process(next.Command));
-			worker.IsBackground = true;
-			worker.Start();
+			ValleRia.StlAbstraction.Thread.Create(_thread => Process(next.Command)).Start();
 		}
 
 		private void Process(BasicCommand _cmd)

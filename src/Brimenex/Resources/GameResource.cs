@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using ValleRia.Serialization;
+using ValleRia.Utils.Date;
 
 using Brimenex.Content.Core;
 
@@ -16,8 +17,6 @@ namespace Brimenex.Resources
 	/// </summary>
 	public class GameResource : IResource, ISerializable
 	{
-		static readonly DateTime s_epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-
 		string m_name;
 		int m_version;
 		DateTime m_dateCreated;
@@ -32,9 +31,9 @@ namespace Brimenex.Resources
 		{
 			m_name = _name;
 			m_version = _version;
-			m_dateCreated = s_epoch;
-			m_dateModified = s_epoch;
-			m_dateAvailable = s_epoch;
+			m_dateCreated = DateUtils.getUNIXEpoch();
+			m_dateModified = DateUtils.getUNIXEpoch();
+			m_dateAvailable = DateUtils.getUNIXEpoch();
 			m_traits = new List<ResourceTrait>();
 			m_context = new ResourceContext();
 			m_metadata = new Dictionary<string, object>();
@@ -132,12 +131,7 @@ namespace Brimenex.Resources
 
 		public static DateTime DateFromTimestamp(object _seconds)
 		{
-			return _seconds == null ? s_epoch : s_epoch.AddSeconds(Convert.ToDouble(_seconds));
-		}
-
-		public static long TimestampFromDate(DateTime _date)
-		{
-			return (long)(_date.ToUniversalTime() - s_epoch).TotalSeconds;
+			return _seconds == null ? DateUtils.getUNIXEpoch() : DateUtils.getUNIXEpoch().AddSeconds(Convert.ToDouble(_seconds));
 		}
 
 		public SerializationData GetSerializationData()
@@ -146,9 +140,9 @@ namespace Brimenex.Resources
 			{
 				{"name", Name},
 				{"version", Version},
-				{"created", TimestampFromDate(DateCreated)},
-				{"modified", TimestampFromDate(DateModified)},
-				{"available", TimestampFromDate(DateAvailable)},
+				{"created", DateUtils.GetUNIXTimestamp(DateCreated)},
+				{"modified", DateUtils.GetUNIXTimestamp(DateModified)},
+				{"available", DateUtils.GetUNIXTimestamp(DateAvailable)},
 				{"traits", AllTraits.ConvertAll(trait => trait.Name)},
 				{"context", GetContextFull()},
 				{"metadata", m_metadata}

@@ -121,7 +121,7 @@ namespace Brimenex.Servercomm
 			TransactionParams transactionParams = _cmd.Parameters as TransactionParams;
 			if(transactionParams != null)
 			{
-				RuleExecutionResult result = new RuleExecutionResult(true, ServerResponseStatus.OK, string.Empty, RuleExecutionResult.AdditionalDirective.DIR_NONE);
+				RuleExecutionResult result = Brimenex.Offline.Transactions.RuleUtils.Succeed();
 				TransactionResults results = new TransactionResults(result, transactionParams, _response.userState, _response.diffState, _metrics != null ? _metrics : new MetricsContainer());
 				m_dispatcher.DispatchEvent(new TransactionComplete(results));
 			}

@@ -58,7 +58,7 @@ namespace Brimenex.Transactions
 			catch(Exception e)
 			{
 				Logger.Error("Rule '" + _params.rule + "' failed: " + e);
-				result = new RuleExecutionResult(false, ServerResponseStatus.FAIL, e.Message, RuleExecutionResult.AdditionalDirective.DIR_NONE);
+				result = RuleUtils.Fail(e.Message);
 			}
 
 			if(!result.success)

@@ -67,6 +67,12 @@ namespace ValleRia.Ads
 
 		public AdType AdType { get { return m_adType; } }
 
+		/// <summary>The net configs of the network (of any network where null) whose ad type the provider supports.</summary>
+		public List<NetworkConfigForPlacement> GetSupportedConfigs(IAdTypeSupportProvider _provider, string _networkID)
+		{
+			return AllNetConfigs.FindAll(_config => (_networkID == null || _config.NetworkID == _networkID) && _provider.SupportsAdType(_config.NetworkID, AdType));
+		}
+
 		public virtual void HandleAdShow(AdShowResult _adShow) {}
 
 		public virtual void HandleAdHide(AdHide _adHide) {}

@@ -158,9 +158,7 @@ namespace ValleRia.Ads
 				Logger.Warning("AdPublisher:: unknown placement: " + _placementID);
 				return new List<NetworkConfigForPlacement>();
 			}
-			return placement.AllNetConfigs.FindAll(delegate(NetworkConfigForPlacement _config) {
-				return (_networkID == null || _config.NetworkID == _networkID) && SupportsAdType(_config.NetworkID, placement.AdType);
-			});
+			return placement.GetSupportedConfigs(this, _networkID);
 		}
 
 		private AdDisplayDetails Display(string _placementID, string _rewardID, string _networkID, int _failures)

@@ -73,9 +73,7 @@ namespace ValleRia.Ads
 
 		public override NetworkConfigForPlacement GetNetworkConfig(IAdTypeSupportProvider _provider, string _networkID = null)
 		{
-			List<NetworkConfigForPlacement> candidates = AllNetConfigs.FindAll(delegate(NetworkConfigForPlacement _config) {
-				return (_networkID == null || _config.NetworkID == _networkID) && _provider.SupportsAdType(_config.NetworkID, AdType);
-			});
+			List<NetworkConfigForPlacement> candidates = GetSupportedConfigs(_provider, _networkID);
 			List<NetworkConfigForPlacement> ready = candidates.FindAll(_provider.HasAvailableAd);
 			if (ready.Count > 0)
 				candidates = ready;

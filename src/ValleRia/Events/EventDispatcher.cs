@@ -13,6 +13,7 @@ namespace ValleRia.Events {
 		private class Entry {
 			public IEventReceiver Receiver;
 			public int Priority;
+			public volatile bool Removed;
 		}
 
 		private readonly List<Entry> m_listeners = new List<Entry>();
@@ -39,6 +40,7 @@ namespace ValleRia.Events {
 			lock (m_listeners) {
 				int index = IndexOf(_listener);
 				if (index >= 0) {
+					m_listeners[index].Removed = true;
 					m_listeners.RemoveAt(index);
 				}
 			}
@@ -56,11 +58,7 @@ namespace ValleRia.Events {
 				snapshot = m_listeners.ToArray();
 			}
 			foreach (var entry in snapshot) {
-				bool stillListening;
-				lock (m_listeners) {
-					stillListening = m_listeners.Contains(entry);
-				}
-				if (stillListening) {
+				if (!entry.Removed) {
 					entry.Receiver.notify(_event);
 				}
 			}

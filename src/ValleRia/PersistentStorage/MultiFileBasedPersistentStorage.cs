@@ -35,7 +35,8 @@ namespace ValleRia.PersistentStorage
 
 		public T Get<T>(string _key, T _default)
 		{
-			return Exists(_key) ? Get<T>(_key) : _default;
+			string path = GetPath(_key);
+			return File.Exists(path) ? Parse<T>(File.ReadAllText(path)) : _default;
 		}
 
 		public bool Exists(string _key)

@@ -32,9 +32,10 @@ namespace ValleRia.PushNotifications
                 return;
             }
             m_provider.EventDispatcher.AddListener(this);
-            if (!string.IsNullOrEmpty(m_provider.Token))
+            string token = m_provider.Token;
+            if (!string.IsNullOrEmpty(token))
             {
-                m_dispatcher.DispatchEvent(new TokenReceived(m_provider.Token));
+                m_dispatcher.DispatchEvent(new TokenReceived(token));
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 
+using Brimenex.Content.Core.Parser;
 using Brimenex.Resources;
 
 
@@ -20,34 +21,28 @@ namespace Brimenex.State.Factories
 				return state;
 			}
 
-			IDictionary<string, object> resources = Get(_gameState, "state") as IDictionary<string, object>;
+			IDictionary<string, object> resources = ContextParserUtils.Get(_gameState, "state") as IDictionary<string, object>;
 			if(resources != null)
 			{
 				foreach(KeyValuePair<string, object> entry in resources)
 				{
 					IDictionary<string, object> snip = entry.Value as IDictionary<string, object>;
-					object count = Get(snip, "count");
-					state.AddResource(new UserResourceSnip(entry.Key, count != null ? Convert.ToInt32(count) : 0, ReadUserData(Get(snip, "user_data") as IDictionary<string, object>)));
+					object count = ContextParserUtils.Get(snip, "count");
+					state.AddResource(new UserResourceSnip(entry.Key, count != null ? Convert.ToInt32(count) : 0, ReadUserData(ContextParserUtils.Get(snip, "user_data") as IDictionary<string, object>)));
 				}
 			}
 
-			object modified = Get(_gameState, "modified");
+			object modified = ContextParserUtils.Get(_gameState, "modified");
 			if(modified != null)
 			{
 				state.SetDateModified(GameResource.DateFromTimestamp(modified));
 			}
-			object version = Get(_gameState, "version");
+			object version = ContextParserUtils.Get(_gameState, "version");
 			if(version != null)
 			{
 				state.SetVersion(Convert.ToInt32(version));
 			}
 			return state;
-		}
-
-		static object Get(IDictionary<string, object> _data, string _key)
-		{
-			object value;
-			return _data != null && _data.TryGetValue(_key, out value) ? value : null;
 		}
 
 		/// <summary>
