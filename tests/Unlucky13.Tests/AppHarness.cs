@@ -4,9 +4,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Brimenex.Core;
+using Brimenex.Events;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using ValleRia.Events;
+using ValleRia.Network.Connectivity;
+using ValleRia.Network.Connectivity.Events;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -58,17 +62,31 @@ public static class AppHarness
         s_started = true;
         new GameObject("InitialScene").AddComponent<InitialScene>();
         Assert.True(RunUntil(() => LoadedScenes.Contains(MainMenuScene), 60f), "start-up did not reach the main menu");
-        Brimenex.Core.LuminusDispatchProxy.Instance.AddListener(new EventReceiver<Brimenex.Events.Sync>(_sync => s_syncing = _sync.SyncType != Brimenex.Events.Sync.Type.End));
+        LuminusDispatchProxy.Instance.AddListener(new EventReceiver<Sync>(_sync => s_syncing = _sync.SyncType != Sync.Type.End));
     }
 
     /// <summary>
-    /// Luminus.Reset once the client's sync thread has ended: the client set up next reads the same
-    /// command folder, whose files the old thread would still take away.
+    /// Sets Luminus up again on the path as BrimenexInitHelper does, until its content is loaded and
+    /// the backend detector has answered the new client (a detection still running would answer a
+    /// backend started next as unreachable). The old client is reset once its sync thread has ended:
+    /// the new one reads the same command folder, whose files the old thread would still take away.
+    /// Achievements listens on the client itself, so it is attached to the new one as start-up does.
     /// </summary>
-    public static void ResetBackendClient() {
-        Brimenex.Core.Luminus.Instance.StopSynchronization();
+    public static void RelaunchBackendClient(string _path) {
+        Luminus.Instance.StopSynchronization();
         Assert.True(RunUntil(() => !s_syncing), "the backend client did not stop syncing");
-        Brimenex.Core.Luminus.Reset();
+        Luminus.Reset();
+        bool loaded = false, detected = false;
+        EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _e => loaded = true);
+        IBroadcastingDetector detector = DetectorLocator.Instance.GetBackendDetector();
+        EventReceiver<ConnectivityResult> detection = new EventReceiver<ConnectivityResult>(_r => detected = true);
+        detector.AddListener(detection);
+        Luminus.Instance.Setup(U13BrimenexConfig.GetStandardConfig(_path));
+        Luminus.Instance.StartSynchronization();
+        Luminus.Instance.Login();
+        Assert.True(RunUntil(() => loaded && detected), "Luminus did not load its content again");
+        detector.RemoveListener(detection);
+        Achievements.Instance.Init();
     }
 
     /// <summary>Runs frames until the condition holds or the timeout (seconds) passes.</summary>

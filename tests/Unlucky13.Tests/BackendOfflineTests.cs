@@ -91,7 +91,7 @@ public class BackendOfflineTests
             Assert.True(SendResults(Helper.GetUnlockCost(Theme) + 7, 321));
             Assert.True(Run(() => Helper.UnlockResource(Theme)).Success);
 
-            Relaunch(Luminus.Instance.GetWritablePath());
+            AppHarness.RelaunchBackendClient(Luminus.Instance.GetWritablePath());
 
             Assert.Equal(7, Helper.GetPlayerCoins());
             Assert.Equal(321, Helper.GetBestScore());
@@ -153,7 +153,7 @@ public class BackendOfflineTests
     public void AClientReplacedByARestartStaysOfflineWhenTheBackendReturns() {
         AppHarness.StartUp();
         Luminus replaced = Luminus.Instance;
-        Relaunch(AppHarness.DataPath);
+        AppHarness.RelaunchBackendClient(AppHarness.DataPath);
         // the new client logs in, loads its content and syncs (after a sync with work it reads its
         // metrics again); the server stops after that
         bool loaded = false, synced = false, refreshing = false;
@@ -190,16 +190,16 @@ public class BackendOfflineTests
         AppHarness.StartUp();
         string fresh = Path.Combine(Path.GetTempPath(), "unlucky13-fresh-" + Guid.NewGuid().ToString("N"));
         try {
-            Relaunch(fresh);
+            AppHarness.RelaunchBackendClient(fresh);
             _body();
         } finally {
-            Relaunch(AppHarness.DataPath);
+            AppHarness.RelaunchBackendClient(AppHarness.DataPath);
             Directory.Delete(fresh, true);
         }
     }
 
     /// <summary>Sends a game's results as PlaySession does; the coins earned are blocks placed plus tiles removed.</summary>
-    private static bool SendResults(int _coins, int _score) {
+    internal static bool SendResults(int _coins, int _score) {
         bool? success = null;
         BackendHelper.Instance.SendResults(new GameResults(new EventAwareGameStats(_coins, 0, 0), _score), (_success, _diff) => success = _success);
         Assert.True(AppHarness.RunUntil(() => success.HasValue), "the game_results rule did not complete");
@@ -212,27 +212,6 @@ public class BackendOfflineTests
         _send();
         Assert.True(AppHarness.RunUntil(() => complete != null), "no TransactionComplete");
         return complete;
-    }
-
-    /// <summary>
-    /// Sets Luminus up again on the path as BrimenexInitHelper does, until its content is loaded and
-    /// the backend detector has answered the new client (a detection still running would answer a
-    /// backend started next as unreachable). Achievements listens on the client itself, so it is
-    /// attached to the new one as start-up does.
-    /// </summary>
-    private static void Relaunch(string _path) {
-        AppHarness.ResetBackendClient();
-        bool loaded = false, detected = false;
-        EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _e => loaded = true);
-        IBroadcastingDetector detector = DetectorLocator.Instance.GetBackendDetector();
-        EventReceiver<ConnectivityResult> detection = new EventReceiver<ConnectivityResult>(_r => detected = true);
-        detector.AddListener(detection);
-        Luminus.Instance.Setup(U13BrimenexConfig.GetStandardConfig(_path));
-        Luminus.Instance.StartSynchronization();
-        Luminus.Instance.Login();
-        Assert.True(AppHarness.RunUntil(() => loaded && detected), "Luminus did not load its content again");
-        detector.RemoveListener(detection);
-        Achievements.Instance.Init();
     }
 
     /// <summary>The command storage's files: a folder of the last used token (none before the first).</summary>

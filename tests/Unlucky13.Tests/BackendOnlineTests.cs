@@ -78,13 +78,13 @@ public class BackendOnlineTests
         try {
             // on installs with nothing queued: a sign-in switches the token, and with it the folder of
             // the commands a running sync takes
-            SetUpBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
+            AppHarness.RelaunchBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
             SignInWithGoogle();
             string user = Luminus.Instance.UserToken;
             Assert.NotNull(Luminus.Instance.GetActiveAuthMethodInfo(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN));
 
             // a fresh install: the backend client set up on an empty folder logs in as a new user
-            SetUpBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
+            AppHarness.RelaunchBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
             Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken)), "no login on the fresh install");
             Assert.NotEqual(user, Luminus.Instance.UserToken);
             SignInWithGoogle();
@@ -96,7 +96,7 @@ public class BackendOnlineTests
             Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken) && Luminus.Instance.UserToken != user), "log-out kept the user");
             Assert.Null(Luminus.Instance.GetActiveAuthMethodInfo(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN));
         } finally {
-            SetUpBackendClient(UnityEngine.Application.persistentDataPath);
+            AppHarness.RelaunchBackendClient(UnityEngine.Application.persistentDataPath);
             PlayGamesPlatform.Instance.Authenticate(_success => { });
             OnlineBackend.Stop(server);
         }
@@ -109,7 +109,7 @@ public class BackendOnlineTests
         try {
             // a fresh install, offline: an empty folder and no user token used before
             ValleRia.Core.SW.Storage.Remove(LuminusConsts.kSaveLastUserToken);
-            SetUpBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
+            AppHarness.RelaunchBackendClient(Path.Combine(AppHarness.DataPath, "install-" + Guid.NewGuid().ToString("N")));
             Assert.True(AppHarness.RunUntil(() => !OnlineBackend.IsOnline), "the fresh install did not go offline");
             Helper.ExecuteGameResultsRule(new GameResults(new EventAwareGameStats(30, 2, 20), 987654));
             Assert.True(AppHarness.RunUntil(() => Helper.GetBestScore() == 987654), "the offline game did not run");
@@ -122,7 +122,7 @@ public class BackendOnlineTests
                 OnlineBackend.Stop(server);
             }
         } finally {
-            SetUpBackendClient(UnityEngine.Application.persistentDataPath);
+            AppHarness.RelaunchBackendClient(UnityEngine.Application.persistentDataPath);
         }
     }
 
@@ -169,21 +169,6 @@ public class BackendOnlineTests
         bool signedIn = false;
         U13GoogleAccountHelper.Instance.Login(() => signedIn = true, _error => Assert.Fail(_error));
         Assert.True(AppHarness.RunUntil(() => signedIn), "the Google sign-in did not reach the backend");
-    }
-
-    /// <summary>
-    /// The backend client set up again on a folder and logged in, as start-up does, which also joins
-    /// the achievements to it. The instance put aside still follows the backend check and syncs what
-    /// it has queued: call this when it has none.
-    /// </summary>
-    private static void SetUpBackendClient(string _path) {
-        AppHarness.ResetBackendClient();
-        Luminus.Instance.Setup(U13BrimenexConfig.GetStandardConfig(_path));
-        Achievements.Instance.Init();
-        bool loaded = false;
-        EventReceiver<StandardContentLoaded>.ListenOnce(Luminus.Instance, _event => loaded = true);
-        Luminus.Instance.Login();
-        Assert.True(AppHarness.RunUntil(() => loaded), "the backend client did not load its content");
     }
 
     /// <summary>Runs a program of the test's folder with dotnet, its output lines going to _log.</summary>

@@ -66,20 +66,6 @@ public static class ScreenParts
         }
     }
 
-    /// <summary>What the code writes to the log while it runs.</summary>
-    public static string Log(Action _code) {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try {
-            _code();
-        }
-        finally {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     /// <summary>
     /// Saves the preferences as quitting does and reads them back from their file, as the next start
     /// does: after this they hold only what was written there.

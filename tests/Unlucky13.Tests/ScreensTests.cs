@@ -101,9 +101,9 @@ public class ScreensTests
         AppHarness.StartUp();
         float sound = SoundMgr.GetSoundVolume();
         try {
-            Assert.Contains("play sound " + SoundConsts.BlockPlaced, ScreenParts.Log(() => SoundMgr.Play(SoundIDs.BlockPlaced(null))));
+            Assert.Contains("play sound " + SoundConsts.BlockPlaced, ServicesParts.Logged(() => SoundMgr.Play(SoundIDs.BlockPlaced(null))));
             SoundMgr.SetSoundVolume(0f);
-            Assert.DoesNotContain("play sound", ScreenParts.Log(() => SoundMgr.Play(SoundConsts.ButtonClicked)));
+            Assert.DoesNotContain("play sound", ServicesParts.Logged(() => SoundMgr.Play(SoundConsts.ButtonClicked)));
         }
         finally {
             SoundMgr.SetSoundVolume(sound);

@@ -32,7 +32,7 @@ public class ServicesTests
         AppInitHelper helper = new AppInitHelper();
         helper.Setup(new AppLoadingStateProvider());
         helper.AddListener(new EventReceiver<AppSetupProgress>(_p => steps.Add(_p.Context)));
-        WithClient(new TestClient(null), () => {
+        WithClient(new TestClient(), () => {
             typeof(AppInitHelper).GetMethod("CheckLoginGameNetwork", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, null);
             Assert.True(AppHarness.RunUntil(() => steps.Contains("GameServiceTimeout"), 12f));
         });
@@ -168,7 +168,6 @@ public class ServicesTests
 
     [Fact]
     public void RateAppIsAskedOnceTheGamesCountEnoughAndNotAgainAfterARatingOrARefusal() {
-        AppHarness.StartUp();
         TestScene.Open();
         PanelPrefabs.Add<GenericPanel>("GenericPanel");
         try {
@@ -230,24 +229,14 @@ public class ServicesTests
 
     private const string GooglePlayClientID = "GooglePlayServices";
 
-    /// <summary>A sign-in client that answers with the given result, or never (null).</summary>
+    /// <summary>A sign-in client that never answers.</summary>
     private class TestClient : EventDispatcher, IGameService
     {
-        private readonly bool? m_answer;
-
-        public TestClient(bool? _answer) {
-            m_answer = _answer;
-        }
-
         public string ID { get { return GooglePlayClientID; } }
 
         public bool IsAuthenticated() { return false; }
 
-        public void AuthenticatePlayer() {
-            if (m_answer.HasValue) {
-                DispatchEvent(new GameServiceAuthResult(ID, m_answer.Value));
-            }
-        }
+        public void AuthenticatePlayer() { }
 
         public void SignOut() { }
     }

@@ -167,7 +167,7 @@ public class StoreTests : IDisposable
             UnlockNotEnoughResources notEnough = Assert.IsType<UnlockNotEnoughResources>(events.Single());
             Assert.Equal(cost - coins, notEnough.MissingResources.GetResourceCount("coins"));
 
-            EarnCoins(cost - coins);
+            Assert.True(BackendOfflineTests.SendResults(cost - coins, 0));
             Assert.Equal(cost, U13BrimenexHelper.Instance.GetPlayerCoins());
             events.Clear();
             client.UnlockItem(theme);
@@ -199,7 +199,7 @@ public class StoreTests : IDisposable
             }
             PanelPrefabs.Add<CoinBalancePanel>("CoinBalancePanel");
             int cost = new FriendlyGameResource(Luminus.Instance.GetResource("SwapBlocks")).VirtualCost.GetResourceCount("coins");
-            EarnCoins(cost);
+            Assert.True(BackendOfflineTests.SendResults(cost, 0));
             int coins = U13BrimenexHelper.Instance.GetPlayerCoins();
             int swapped = 0;
             BlockSwapPurchaseMgr swaps = new BlockSwapPurchaseMgr(3, () => swapped++);
@@ -284,16 +284,6 @@ public class StoreTests : IDisposable
             }
         }));
         return events;
-    }
-
-    /// <summary>Earns coins through the game_results rule: a game placing that many blocks.</summary>
-    private static void EarnCoins(int _coins) {
-        bool earned = false;
-        EventReceiver<TransactionComplete> receiver = new EventReceiver<TransactionComplete>(_e => earned |= _e.MatchesTransactionRule("game_results") && _e.Success);
-        LuminusDispatchProxy.Instance.AddListener(receiver);
-        U13BrimenexHelper.Instance.ExecuteGameResultsRule(new GameResults(new EventAwareGameStats(_coins, 0, 0), 0));
-        Assert.True(AppHarness.RunUntil(() => earned), "no coins earned");
-        LuminusDispatchProxy.Instance.RemoveListener(receiver);
     }
 
     /// <summary>
