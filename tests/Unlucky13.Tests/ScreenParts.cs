@@ -46,24 +46,7 @@ public static class ScreenParts
     /// takes the app back to the main menu.
     /// </summary>
     public static void InAdTestScene(Action<AdTestScene> _body, IEventReceiver _sceneListener = null) {
-        GameObject root = new GameObject("UI Root");
-        UnityEngine.Object.DontDestroyOnLoad(root);
-        AdTestScene scene = root.AddComponent<AdTestScene>();
-        if (_sceneListener != null) {
-            Scenes.Instance.LoadSceneAndStartListening(SceneName.AdTesting, _sceneListener);
-        } else {
-            Scenes.Instance.GoToScene(SceneName.AdTesting);
-        }
-        try {
-            Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentScene == scene), "the ad test scene did not open");
-            _body(scene);
-        }
-        finally {
-            UnityEngine.Object.Destroy(root);
-            AppHarness.RunUntil(() => root == null);
-            scene.OnExitButtonPressed();
-            Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentLevelName == AppHarness.MainMenuScene && AppHarness.LoadedScenes.Last() == AppHarness.MainMenuScene));
-        }
+        ServicesParts.InScene(SceneName.AdTesting, _body, _scene => _scene.OnExitButtonPressed(), _sceneListener);
     }
 
     /// <summary>

@@ -35,23 +35,28 @@ public static class ServicesParts
 
     /// <summary>
     /// Runs the body with a scene's script under "UI Root" (as its loaded scene holds it), opened
-    /// through Scenes where a name is given, then leaves it (by default through Scenes) for the main menu.
+    /// through Scenes where a name is given (with a listener, through LoadSceneAndStartListening),
+    /// then leaves it (by default through Scenes) for the main menu.
     /// </summary>
-    public static void InScene<T>(string _sceneName, Action<T> _body, Action _leave = null) where T : AbstractScene {
+    public static void InScene<T>(string _sceneName, Action<T> _body, Action<T> _leave = null, IEventReceiver _sceneListener = null) where T : AbstractScene {
         GameObject root = new GameObject("UI Root");
         UnityEngine.Object.DontDestroyOnLoad(root);
         T scene = root.AddComponent<T>();
         try {
-            if (_sceneName != null) {
+            if (_sceneListener != null) {
+                Scenes.Instance.LoadSceneAndStartListening(_sceneName, _sceneListener);
+            } else if (_sceneName != null) {
                 Scenes.Instance.GoToScene(_sceneName);
-                Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentScene == scene));
+            }
+            if (_sceneName != null) {
+                Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentScene == scene), "the scene did not open");
             }
             _body(scene);
         }
         finally {
             UnityEngine.Object.Destroy(root);
             Assert.True(AppHarness.RunUntil(() => root == null));
-            (_leave ?? (() => Scenes.Instance.GoToScene(SceneName.MainMenu)))();
+            (_leave ?? (_s => Scenes.Instance.GoToScene(SceneName.MainMenu)))(scene);
             Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentLevelName == AppHarness.MainMenuScene && AppHarness.LoadedScenes.Last() == AppHarness.MainMenuScene));
         }
     }
@@ -90,7 +95,7 @@ public static class ServicesParts
                 Assert.True(model.IsGameOver(), "the game did not end");
                 Assert.True(AppHarness.RunUntil(() => _scene.ResultsShown), "the results did not show");
                 _atResults(_scene.Results);
-            }, () => PanelMgr.Instance.notify(new QuitGameEvent()));
+            }, _scene => PanelMgr.Instance.notify(new QuitGameEvent()));
         }
         finally {
             new StorageBasedStats().WriteAll(stats);
