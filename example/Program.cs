@@ -33,7 +33,6 @@ public static class Program
 
         // the player quits as it ends: the scripts get OnApplicationQuit and the preferences are saved
         Application.Quit();
-        PlayerLoopRunner.Tick();
         if (mainMenuRequested) {
             Console.WriteLine("[host] the main menu was requested: start-up complete");
             return 0;

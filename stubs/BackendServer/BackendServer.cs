@@ -130,12 +130,12 @@ namespace BackendStandIn
             switch (_command)
             {
                 case "send_auth_method":
-                    string owner;
-                    if (m_authLinks.TryGetValue(AuthKey(parameters), out owner) && owner != token)
+                    string owner, authKey = AuthKey(parameters);
+                    if (m_authLinks.TryGetValue(authKey, out owner) && owner != token)
                     {
                         return Status(ServerResponseStatus.FAIL, "the auth method belongs to another user");
                     }
-                    m_authLinks[AuthKey(parameters)] = token;
+                    m_authLinks[authKey] = token;
                     break;
                 case "get_resource_list":
                     answer["resources"] = m_resources.DeepClone();
@@ -337,6 +337,12 @@ namespace BackendStandIn
         /// Each is ranked among the other users' best scores. A leaderboard "x_score" reads the metric
         /// "x_best_score", as the client's config names it.
         /// </summary>
+        /// <summary>The metric holding a leaderboard's best score.</summary>
+        private static string BestScoreMetric(string _leaderboard)
+        {
+            return _leaderboard.Replace("_score", "_best_score");
+        }
+
         private JsonArray Rankings(BackendUser _user, JsonObject _params)
         {
             Dictionary<string, double> scores = new Dictionary<string, double>();
@@ -344,7 +350,7 @@ namespace BackendStandIn
             {
                 foreach (JsonNode leaderboard in _params["leaderboards"].AsArray())
                 {
-                    double? best = _user.Score(Text(leaderboard).Replace("_score", "_best_score"));
+                    double? best = _user.Score(BestScoreMetric(Text(leaderboard)));
                     if (best != null)
                     {
                         scores[Text(leaderboard)] = best.Value;
@@ -361,8 +367,8 @@ namespace BackendStandIn
             JsonArray data = new JsonArray();
             foreach (KeyValuePair<string, double> score in scores)
             {
-                string metric = score.Key.Replace("_score", "_best_score");
-                List<double> others = m_users.Values.Where(_u => _u.Token != _user.Token && _u.Score(metric) != null).Select(_u => _u.Score(metric).Value).ToList();
+                string metric = BestScoreMetric(score.Key);
+                List<double> others = m_users.Values.Where(_u => _u.Token != _user.Token).Select(_u => _u.Score(metric)).Where(_s => _s != null).Select(_s => _s.Value).ToList();
                 data.Add(new JsonObject { { "leaderboard", score.Key }, { "score", score.Value }, { "rank", 1 + others.Count(_s => _s > score.Value) }, { "total", others.Count + 1 } });
             }
             return data;

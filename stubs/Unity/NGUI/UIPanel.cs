@@ -18,7 +18,7 @@ public class UIPanel : UIRect
     public override float alpha
     {
         get { return m_alpha; }
-        set { m_alpha = Math.Max(0f, Math.Min(value, 1f)); }
+        set { m_alpha = Mathf.Clamp01(value); }
     }
 
     /// <summary>Centre (x, y) and size (z, w) of the clipped area; setting it makes the panel clip.</summary>

@@ -18,6 +18,6 @@ public class UISlider : MonoBehaviour
 
     public void Set(float _value)
     {
-        m_value = Math.Max(0f, Math.Min(_value, 1f));
+        m_value = Mathf.Clamp01(_value);
     }
 }

@@ -11,6 +11,6 @@ public class UISprite : UIWidget
     public float fillAmount
     {
         get { return m_fillAmount; }
-        set { m_fillAmount = Math.Max(0f, Math.Min(value, 1f)); }
+        set { m_fillAmount = UnityEngine.Mathf.Clamp01(value); }
     }
 }

@@ -72,7 +72,7 @@ public abstract class UITweener : MonoBehaviour
     /// <summary>Applies the value at the given point (0 to 1) of the tween, eased by its method.</summary>
     public void Sample(float _factor, bool _isFinished)
     {
-        float f = Math.Max(0f, Math.Min(_factor, 1f));
+        float f = Mathf.Clamp01(_factor);
         switch (method)
         {
             case Method.EaseIn:

@@ -12,7 +12,6 @@ public static class Pollfish
 
     private static string s_eventObjectName;
     private static bool s_surveyPresent;
-    private static bool s_visible;
 
     public static void SetEventObjectPollfish(string _objectName)
     {
@@ -30,7 +29,6 @@ public static class Pollfish
     public static void PollfishInitFunction(int _position, int _padding, string _apiKey, bool _debugMode, bool _customMode)
     {
         ApiKey = _apiKey;
-        s_visible = !_customMode;
         PollfishListener listener = FindListener();
         if (listener != null)
         {
@@ -40,7 +38,6 @@ public static class Pollfish
 
     public static void ShowPollfish()
     {
-        s_visible = true;
         PollfishListener listener = FindListener();
         if (!s_surveyPresent || listener == null)
         {
@@ -53,7 +50,6 @@ public static class Pollfish
 
     public static void HidePollfish()
     {
-        s_visible = false;
     }
 
     private static PollfishListener FindListener()

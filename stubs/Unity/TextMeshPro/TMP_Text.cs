@@ -106,7 +106,7 @@ namespace TMPro
             m_textInfo.lineInfo = lines.ToArray();
             Mesh mesh = m_textInfo.meshInfo.Length > 0 && m_textInfo.meshInfo[0].mesh != null ? m_textInfo.meshInfo[0].mesh : new Mesh();
             Vector3[] verts = vertices.ToArray();
-            mesh.vertices = (Vector3[])verts.Clone();
+            mesh.vertices = verts;
             m_textInfo.meshInfo = new TMP_MeshInfo[] { new TMP_MeshInfo { mesh = mesh, vertices = verts } };
             m_bounds = new Bounds((min + max) * 0.5f, max - min);
 

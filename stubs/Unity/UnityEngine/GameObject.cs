@@ -103,12 +103,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() {
-            foreach (Component _c in m_components) {
-                if (_c is T && !_c.m_destroyed) {
-                    return (T)(object)_c;
-                }
-            }
-            return default(T);
+            return (T)(object)FindComponent(typeof(T));
         }
 
         private Component FindComponent(Type _type) {

@@ -14,7 +14,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        private static readonly Dictionary<Tuple<Type, string>, MethodInfo> s_messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> s_messages = new Dictionary<(Type, string), MethodInfo>();
 
         private readonly List<Coroutine> m_coroutines = new List<Coroutine>();
         private readonly List<InvokeCall> m_invokes = new List<InvokeCall>();
@@ -88,7 +88,7 @@ namespace UnityEngine
         }
 
         private static MethodInfo FindMessage(Type _type, string _message, int _argCount) {
-            Tuple<Type, string> _key = Tuple.Create(_type, _message);
+            (Type, string) _key = (_type, _message);
             MethodInfo _found;
             lock (s_messages) {
                 if (s_messages.TryGetValue(_key, out _found)) {

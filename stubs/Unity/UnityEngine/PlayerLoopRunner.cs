@@ -35,11 +35,7 @@ namespace UnityEngine
                 Time.BeginFrame();
                 SceneManagement.SceneManager.LoadPendingScene();
                 StartNewScripts();
-                foreach (MonoBehaviour _script in s_scripts.ToArray()) {
-                    if (_script.m_started && IsRunning(_script)) {
-                        _script.SendMessageToSelf("Update");
-                    }
-                }
+                SendToRunning(true, "Update");
                 foreach (MonoBehaviour _script in s_scripts.ToArray()) {
                     if (!_script.m_destroyed) {
                         _script.ResumeCoroutines();
@@ -50,11 +46,7 @@ namespace UnityEngine
                         _script.RunDueInvokes();
                     }
                 }
-                foreach (MonoBehaviour _script in s_scripts.ToArray()) {
-                    if (_script.m_started && IsRunning(_script)) {
-                        _script.SendMessageToSelf("LateUpdate");
-                    }
-                }
+                SendToRunning(true, "LateUpdate");
                 DestroyPending();
             }
             finally {
@@ -110,8 +102,8 @@ namespace UnityEngine
 
         /// <summary>The app going to the background (false) or coming back (true), as the OS reports it.</summary>
         public static void SetApplicationFocus(bool _focused) {
-            SendToAll("OnApplicationPause", !_focused);
-            SendToAll("OnApplicationFocus", _focused);
+            SendToRunning(false, "OnApplicationPause", !_focused);
+            SendToRunning(false, "OnApplicationFocus", _focused);
         }
 
         private static void TickPaced() {
@@ -142,9 +134,10 @@ namespace UnityEngine
             return !_script.m_destroyed && _script.isActiveAndEnabled;
         }
 
-        private static void SendToAll(string _message, params object[] _args) {
+        /// <summary>Sends the message to every running script (only to the started ones where asked).</summary>
+        private static void SendToRunning(bool _startedOnly, string _message, params object[] _args) {
             foreach (MonoBehaviour _script in s_scripts.ToArray()) {
-                if (IsRunning(_script)) {
+                if ((!_startedOnly || _script.m_started) && IsRunning(_script)) {
                     _script.SendMessageToSelf(_message, _args);
                 }
             }
@@ -161,7 +154,7 @@ namespace UnityEngine
         private static void HandleQuit() {
             if (!s_quitHandled) {
                 s_quitHandled = true;
-                SendToAll("OnApplicationQuit");
+                SendToRunning(false, "OnApplicationQuit");
                 PlayerPrefs.Save();
             }
         }
