@@ -29,7 +29,7 @@ public static class ActionFactory {
     }
 
     public static IAction GetCloseProgressPanel() {
-        return new CloseProgressPanel();
+        return new ClosePanelByName(PanelName.Progress);
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 /*
  * Opens the progress panel with a message (and the context it belongs to) and finishes at once; the
- * panel stays until CloseProgressPanel. Without a scene to show it in, it only logs the message.
+ * panel stays until ActionFactory.GetCloseProgressPanel closes it. Without a scene to show it in, it only logs the message.
  */
 using ValleRia.Actions;
 using Logger = ValleRia.Logging.Logger;

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.Json;
+using Brimenex.Content.Core.Parser;
 
 namespace Brimenex.Servercomm.Json
 {
@@ -32,22 +33,12 @@ namespace Brimenex.Servercomm.Json
 
 		public static IDictionary<string, object> GetObject(IDictionary<string, object> _data, string _key)
 		{
-			object value;
-			if(_data != null && _data.TryGetValue(_key, out value))
-			{
-				return value as IDictionary<string, object>;
-			}
-			return null;
+			return ContextParserUtils.Get(_data, _key) as IDictionary<string, object>;
 		}
 
 		public static IList<object> GetList(IDictionary<string, object> _data, string _key)
 		{
-			object value;
-			if(_data != null && _data.TryGetValue(_key, out value))
-			{
-				return value as IList<object>;
-			}
-			return null;
+			return ContextParserUtils.Get(_data, _key) as IList<object>;
 		}
 
 		/// <summary>

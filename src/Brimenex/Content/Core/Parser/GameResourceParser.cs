@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Brimenex.Resources;
+using Brimenex.Servercomm.Json;
 
 namespace Brimenex.Content.Core.Parser
 {
@@ -18,7 +19,7 @@ namespace Brimenex.Content.Core.Parser
             resource.DateModified = GameResource.DateFromTimestamp(ContextParserUtils.Get(_data, "modified"));
             resource.DateAvailable = GameResource.DateFromTimestamp(ContextParserUtils.Get(_data, "available"));
 
-            IList<object> traits = ContextParserUtils.Get(_data, "traits") as IList<object>;
+            IList<object> traits = JsonDataReader.GetList(_data, "traits");
             if (traits != null)
             {
                 foreach (object trait in traits)
@@ -27,7 +28,7 @@ namespace Brimenex.Content.Core.Parser
                 }
             }
 
-            IDictionary<string, object> contexts = ContextParserUtils.Get(_data, "context") as IDictionary<string, object>;
+            IDictionary<string, object> contexts = JsonDataReader.GetObject(_data, "context");
             if (contexts != null)
             {
                 foreach (KeyValuePair<string, object> entry in contexts)
@@ -40,7 +41,7 @@ namespace Brimenex.Content.Core.Parser
                 }
             }
 
-            IDictionary<string, object> metadata = ContextParserUtils.Get(_data, "metadata") as IDictionary<string, object>;
+            IDictionary<string, object> metadata = JsonDataReader.GetObject(_data, "metadata");
             if (metadata != null)
             {
                 foreach (KeyValuePair<string, object> entry in metadata)
