@@ -159,13 +159,13 @@ public class AdsTests
             // the swap button's request caches the video and asks with the swap panel, which can't be
             // made here: the test gives the request a panel built as its prefab would be
             Assert.Throws<ArgumentException>(() => game.Scene.DispatchEvent(new SwapBlocksButtonClickedEvent()));
-            object purchases = Field(game.Session, "m_blockSwapProvider");
+            object purchases = Private.Field(game.Session, "m_blockSwapProvider");
             GenericPanel panel = ScreenParts.Make<GenericPanel>();
             panel.Init("BlockSwapPanel", PanelButtonType.Video | PanelButtonType.BuyWithCoins, "msgGetBlockRefresh", null, "BlockSwap");
             purchases.GetType().GetField("m_panel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(purchases, panel);
             Assert.True(AppHarness.RunUntil(() => Ads.GetAvailableAdsAtPlacement("BlockSwapReward") > 0, 2f));
             Block[] before = game.ViewModel.AvailableBlocks.ToArray();
-            Call(purchases, "OnUserAccept", PanelButtonType.Video); // the panel's video button
+            Private.Call(purchases, "OnUserAccept", PanelButtonType.Video); // the panel's video button
             Assert.True(AppHarness.RunUntil(() => game.AdEvents.Contains("AdShowResult BlockSwapReward fyber True SwapBlocks"), 3f));
             Assert.Contains(game.Scene.Received, _e => _e.type == PrepareForBlockSwapEvent.EVENT_ID);
             Assert.True(AppHarness.RunUntil(() => !game.ViewModel.AvailableBlocks.Intersect(before).Any(), 2f), "the blocks were not swapped");
@@ -256,7 +256,7 @@ public class AdsTests
             Scenes.Instance.notify(new StartGameEvent());
             Assert.True(AppHarness.RunUntil(() => Scene != null, 2f), "the game scene was not loaded");
             m_musicMuted = DarkTonic.MasterAudio.PersistentAudioSettings.MusicMuted;
-            Session = (PlaySession)Field(Field(GameObject.Find("AppInitializer").GetComponent<AppInitializer>(), "m_coordinator"), "m_session");
+            Session = (PlaySession)Private.Field(Private.Field(GameObject.Find("AppInitializer").GetComponent<AppInitializer>(), "m_coordinator"), "m_session");
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ public class AdsTests
         public void AnswerExtraLifePanel(ContentType _content) {
             AppHarness.RunUntil(() => false, 1.5f); // the panel comes 1.3 s after the scene is ready
             AdEvents.Clear();
-            Call(Session, "HandleExtraLifeUserResponse", true, _content);
+            Private.Call(Session, "HandleExtraLifeUserResponse", true, _content);
         }
 
         /// <summary>What PlaySession sends the scene when GameScene reports the game's lose sequence.</summary>
@@ -340,14 +340,6 @@ public class AdsTests
             + (stopped != null ? " " + stopped.Placement : string.Empty);
     }
 
-    private static object Call(object _owner, string _name, params object[] _args) {
-        return _owner.GetType().GetMethod(_name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_owner, _args);
-    }
-
-    private static object Field(object _owner, string _name) {
-        return _owner.GetType().GetField(_name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_owner);
-    }
-
     /// <summary>
     /// Stands in for the script of GameScene or MainMenuScene: keeps the events the scene is sent and
     /// dispatches what the test makes it dispatch; a game scene takes the view model as GameScene does
@@ -365,7 +357,7 @@ public class AdsTests
             if (Name != SceneName.Game) return;
             ViewModel = ServicesByType.GetService<VolatileObjectStorage>().ExtractObject<GameSceneViewModel>();
             // Initialize without the views, which need prefabs: only its joining of the game to the view model
-            Call(ViewModel, "AddDelegates");
+            Private.Call(ViewModel, "AddDelegates");
             ViewModel.onNewBlocksCreated += () => { };
             ViewModel.onScoreChanged += (_score, _bonuses) => { };
             ViewModel.onBlockPlacedOnBoardSuccess += _placement => { };

@@ -94,3 +94,15 @@ public static class AppHarness
         return PlayerLoopRunner.RunUntil(_condition, _timeoutSeconds);
     }
 }
+
+/// <summary>Test helper: reaches a private instance method or field of the program's code.</summary>
+public static class Private
+{
+    public static object Call(object _owner, string _name, params object[] _args) {
+        return _owner.GetType().GetMethod(_name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(_owner, _args);
+    }
+
+    public static object Field(object _owner, string _name) {
+        return _owner.GetType().GetField(_name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(_owner);
+    }
+}

@@ -6,7 +6,6 @@
 // animations would: lost -> LoseReasonSeqCompleted after ViewConsts.DelayOnLose, ApplyExtraLife ->
 // ExtraLifeAnimCompleted, ApplyGameOver -> LoseFullSeqCompleted.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using ValleRia.Actions;
 using ValleRia.Application;
@@ -39,7 +38,7 @@ public class GameSceneStandIn : MonoBehaviour, IScene
     }
 
     public Game Game {
-        get { return (Game)typeof(GameSceneViewModel).GetField("m_game", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ViewModel); }
+        get { return (Game)Private.Field(ViewModel, "m_game"); }
     }
 
     public string Name { get { return "Game"; } }
@@ -51,7 +50,7 @@ public class GameSceneStandIn : MonoBehaviour, IScene
         Significant = new List<SignificantEvent>();
         ResultsShown = false;
         ViewModel = ServicesByType.GetService<VolatileObjectStorage>().ExtractObject<GameSceneViewModel>(null);
-        typeof(GameSceneViewModel).GetMethod("AddDelegates", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ViewModel, null);
+        Private.Call(ViewModel, "AddDelegates");
         ViewModel.onNewBlocksCreated += () => Batches++;
         ViewModel.onBlockPlacedOnBoardSuccess += _p => { };
         ViewModel.onBlockPlacedOnBoardFailure += _p => Refused.Add(_p);

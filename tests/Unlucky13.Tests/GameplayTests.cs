@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using ValleRia.Application;
 using ValleRia.Events;
 using ValleRia.Games.Flags;
@@ -413,7 +412,7 @@ public class GameplayTests
     // What a tutorial panel does when the player closes it: the callbacks TutorialFactory hands it.
     private static void CloseTutorialPanel(TutorialMgr _tutorial, string _section) {
         foreach (string callback in new[] { "HandleTutorialPanelClosed", "HandleTutorialPanelDestroyed" }) {
-            typeof(TutorialMgr).GetMethod(callback, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_tutorial, new object[] { _section });
+            Private.Call(_tutorial, callback, _section);
         }
     }
 

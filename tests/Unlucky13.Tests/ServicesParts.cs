@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using ValleRia.Actions;
 using ValleRia.Ads;
@@ -120,7 +119,7 @@ public static class ServicesParts
 
         protected override void OnReadyCustom() {
             Model = ServicesByType.GetService<VolatileObjectStorage>().ExtractObject<GameSceneViewModel>(null);
-            typeof(GameSceneViewModel).GetMethod("AddDelegates", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Model, null);
+            Private.Call(Model, "AddDelegates");
             Model.onNewBlocksCreated += () => { };
             Model.onBlockPlacedOnBoardSuccess += _p => { };
             Model.onBlockPlacedOnBoardFailure += _p => { };

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Brimenex.Core;
 using GooglePlayGames;
 using ValleRia.Application;
@@ -33,7 +32,7 @@ public class ServicesTests
         helper.Setup(new AppLoadingStateProvider());
         helper.AddListener(new EventReceiver<AppSetupProgress>(_p => steps.Add(_p.Context)));
         WithClient(new TestClient(), () => {
-            typeof(AppInitHelper).GetMethod("CheckLoginGameNetwork", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(helper, null);
+            Private.Call(helper, "CheckLoginGameNetwork");
             Assert.True(AppHarness.RunUntil(() => steps.Contains("GameServiceTimeout"), 12f));
         });
         Assert.Equal(new[] { "GameService", "GameServiceTimeout" }, steps);
