@@ -14,7 +14,7 @@ public class GameplayTests
     /// played yet, so PlaySession offers no extra life: that offer and the tutorial's sections open panels,
     /// which need prefabs) and puts it all back on Dispose.
     /// </summary>
-    private sealed class Play : IDisposable
+    internal sealed class Play : IDisposable
     {
         private readonly IReadOnlyAppStats m_stats;
         private readonly Dictionary<string, bool> m_flags;

@@ -1,17 +1,15 @@
 // Test helpers for the services: what the code logs at every level, a scene to run in (screens
 // read the current scene's name for analytics), and a game played from the main menu's play button
-// to its results with the game scene's least part (its objects are not written).
+// to its results with the game scene's stand-in (GameplayTests.Play).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ValleRia.Actions;
 using ValleRia.Ads;
 using ValleRia.Ads.Events;
 using ValleRia.Application;
 using ValleRia.Events;
 using ValleRia.Core;
-using ValleRia.Games.Flags;
 using ValleRia.Logging;
 using Xunit;
 
@@ -62,25 +60,22 @@ public static class ServicesParts
 
     /// <summary>
     /// Plays one game as a player past the tutorial who has played none yet (so no extra-life
-    /// question, whose panel is not written): started by the play button, one block placed, then
-    /// lost, as the game scene reports it. The body runs at the results; the player's stats and
-    /// flags are put back afterwards.
+    /// question, whose panel is not written): started by the play button, blocks placed until it is
+    /// lost, as the game scene reports it. The body runs at the results, once the interstitial before
+    /// them ended; the player's stats and flags are put back afterwards.
     /// </summary>
     public static void PlayOneGame(Action<GameResults> _atResults) {
-        AppHarness.StartUp();
-        IFlagMgr flags = ServicesByType.GetService<IFlagMgr>();
-        IReadOnlyAppStats stats = new StorageBasedStats().ReadAll();
-        Dictionary<string, bool> saved = TutorialConsts.AllTutorialSections.ToDictionary(_s => _s, _s => flags.GetFlag(_s));
-        new StorageBasedStats().WriteAll(new MemoizedAppStats { BlocksPlaced = 6 });
-        ServicesByType.GetService<ISavegameStorage>().Delete();
-        foreach (string section in TutorialConsts.AllTutorialSections) {
-            flags.SetFlagValue(section, true);
-        }
-        try {
-            InScene<GameStub>(null, _scene => {
-                Scenes.Instance.notify(new StartGameEvent());
-                Assert.True(AppHarness.RunUntil(() => _scene.Model != null && _scene.Model.AvailableBlocks.Count > 0), "the game did not start");
-                GameSceneViewModel model = _scene.Model;
+        using (GameplayTests.Play play = new GameplayTests.Play()) {
+            bool resultsShown = false;
+            IAdPublisher publisher = ServicesByType.GetService<IAdPublisher>();
+            EventReceiver interstitialEnd = new EventReceiver(_e => {
+                AdShowResult shown = _e as AdShowResult;
+                AdShowAttemptStopped stopped = _e as AdShowAttemptStopped;
+                resultsShown |= (shown != null && shown.Placement == "ResultsInterstitial") || (stopped != null && stopped.Placement == "ResultsInterstitial");
+            });
+            publisher.AddListener(interstitialEnd);
+            try {
+                GameSceneViewModel model = play.View.ViewModel;
                 int side = model.Board.Rows + 8;
                 List<Point> cells = Enumerable.Range(0, side * side).Select(_i => new Point(_i % side - 4, _i / side - 4)).ToList();
                 // the first block that fits, turned as the player turns it (a quarter each time);
@@ -92,54 +87,10 @@ public static class ServicesParts
                     model.PlaceBlock(block, cells.First(_p => model.CanPlaceBlock(block, _p)));
                 }
                 Assert.True(model.IsGameOver(), "the game did not end");
-                Assert.True(AppHarness.RunUntil(() => _scene.ResultsShown), "the results did not show");
-                _atResults(_scene.Results);
-            }, _scene => PanelMgr.Instance.notify(new QuitGameEvent()));
-        }
-        finally {
-            new StorageBasedStats().WriteAll(stats);
-            foreach (KeyValuePair<string, bool> flag in saved) {
-                flags.SetFlagValue(flag.Key, flag.Value);
-            }
-        }
-    }
-
-    /// <summary>
-    /// The game scene's part: joins the session's view model to the game (GameScene.Initialize's
-    /// AddDelegates; the rest builds views), notes when the results show, and ends the lose
-    /// sequence as its animations would.
-    /// </summary>
-    public class GameStub : AbstractScene
-    {
-        public GameSceneViewModel Model;
-        public GameResults Results;
-        public bool ResultsShown;
-
-        public override string Name { get { return "Game"; } }
-
-        protected override void OnReadyCustom() {
-            Model = ServicesByType.GetService<VolatileObjectStorage>().ExtractObject<GameSceneViewModel>(null);
-            Private.Call(Model, "AddDelegates");
-            Model.onNewBlocksCreated += () => { };
-            Model.onBlockPlacedOnBoardSuccess += _p => { };
-            Model.onBlockPlacedOnBoardFailure += _p => { };
-            Model.onScoreChanged += (_score, _bonuses) => { };
-            Model.onSignificantEvent += (_event, _info) => { };
-            Model.onGameLost += _conditions => DelayedActions.Execute(() => DispatchEvent(new LoseReasonSeqCompletedEvent()), ViewConsts.DelayOnLose);
-            Model.onResultsWillShow += () => {
-                Results = Model.GetResults();
-                // the results show once the interstitial before them ends
-                ServicesByType.GetService<IAdPublisher>().AddListener(new EventReceiver(_e => {
-                    AdShowResult shown = _e as AdShowResult;
-                    AdShowAttemptStopped stopped = _e as AdShowAttemptStopped;
-                    ResultsShown |= (shown != null && shown.Placement == "ResultsInterstitial") || (stopped != null && stopped.Placement == "ResultsInterstitial");
-                }));
-            };
-        }
-
-        protected override void OnNotifyCustom(ValleRia.Events.Event _event) {
-            if (_event.type == "ApplyGameOver") {
-                DispatchEvent(new LoseFullSeqCompletedEvent());
+                Assert.True(AppHarness.RunUntil(() => resultsShown), "the results did not show");
+                _atResults(model.GetResults());
+            } finally {
+                publisher.RemoveListener(interstitialEnd);
             }
         }
     }
