@@ -27,15 +27,12 @@ public class AdsTests
     /// <summary>From the process start: when (Time.time) the Fyber stand-in made each ad available, and when each scene first loaded.</summary>
     private static readonly List<KeyValuePair<float, AdFormat>> s_fetched = new List<KeyValuePair<float, AdFormat>>();
     private static readonly Dictionary<string, float> s_firstLoaded = new Dictionary<string, float>();
-    /// <summary>Whether a loaded game or main menu scene gets a stand-in scene script (while a PlayedGame runs).</summary>
-    private static bool s_standInScene;
 
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void RecordFromStart() {
         FyberCallback.AdAvailable += _ad => s_fetched.Add(new KeyValuePair<float, AdFormat>(Time.time, _ad.AdFormat));
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (_scene, _mode) => {
             if (!s_firstLoaded.ContainsKey(_scene.name)) s_firstLoaded[_scene.name] = Time.time;
-            if (s_standInScene) new GameObject("UI Root").AddComponent<StandInScene>().Name = _scene.name == "GameScene" ? SceneName.Game : SceneName.MainMenu;
         };
     }
 
@@ -252,7 +249,8 @@ public class AdsTests
 
             m_adListener = new EventReceiver(_e => AdEvents.Add(Describe(_e)));
             Ads.AddListener(m_adListener);
-            s_standInScene = true;
+            // a loaded game or main menu scene gets a stand-in scene script while the game runs
+            AppHarness.AddSceneObjects = _name => new GameObject("UI Root").AddComponent<StandInScene>().Name = _name == "GameScene" ? SceneName.Game : SceneName.MainMenu;
             Scenes.Instance.notify(new StartGameEvent());
             Assert.True(AppHarness.RunUntil(() => Scene != null, 2f), "the game scene was not loaded");
             m_musicMuted = DarkTonic.MasterAudio.PersistentAudioSettings.MusicMuted;
@@ -317,7 +315,7 @@ public class AdsTests
             if (Scene != null) {
                 QuitToMainMenu();
             }
-            s_standInScene = false;
+            AppHarness.AddSceneObjects = null;
             Scenes.Instance.GoToScene(SceneName.MainMenu); // as before: a main menu without a scene script
             Ads.RemoveListener(m_adListener);
             IFlagMgr flags = ServicesByType.GetService<IFlagMgr>();
