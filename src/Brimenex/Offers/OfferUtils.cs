@@ -99,17 +99,20 @@ namespace Brimenex.Offers
 			{
 				return 0f;
 			}
-			return GetAbsoluteDiscountIAP(_offer) / original.Price;
+			Product offered = GetProduct(GetOfferPurchasableResource(_offer));
+			return offered == null ? 0f : (original.Price - offered.Price) / original.Price;
 		}
 
 		private static float GetRelativeDiscount(Offer _offer)
 		{
-			if (GetOriginalResource(_offer).IsIAP())
+			FriendlyGameResource original = GetOriginalResource(_offer);
+			if (original.IsIAP())
 			{
 				return GetRelativeDiscountIAP(_offer);
 			}
-			string currency = GetMostSignificantResource(GetOriginalResource(_offer).VirtualCost, GetOfferPurchasableResource(_offer).VirtualCost);
-			return currency != null ? GetVirtualDiscountInfo(_offer).GetRelativeDiscount(currency) : 0f;
+			ResourceCollection offerCost = GetOfferPurchasableResource(_offer).VirtualCost;
+			string currency = GetMostSignificantResource(original.VirtualCost, offerCost);
+			return currency != null ? new VirtualDiscountInfo(original.VirtualCost, offerCost).GetRelativeDiscount(currency) : 0f;
 		}
 
 		private static Product GetProduct(FriendlyGameResource _resource)
