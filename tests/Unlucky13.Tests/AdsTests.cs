@@ -1,9 +1,8 @@
 // Ads (issue 6) through Ads and PlaySession as the program joins them: the app is started, a game is
 // started by the main menu's StartGameEvent, and the ads go through the Fyber and Pollfish stand-ins.
-// Scenes and panels are not written: a bare IScene under "UI Root" stands in for GameScene (it keeps
-// what PlaySession sends the scene and dispatches what GameScene would); where a panel's button
-// would answer, the test calls the handler that the button's callback calls, and a panel that the
-// code keeps is built with ScreenParts.Make.
+// Scenes and panels are not written: GameSceneStandIn stands in for GameScene (GameplayTests.Play);
+// where a panel's button would answer, the test calls the handler that the button's callback calls,
+// and a panel that the code keeps is built with ScreenParts.Make.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,8 +13,6 @@ using ValleRia.Ads;
 using ValleRia.Ads.Events;
 using ValleRia.Application;
 using ValleRia.Events;
-using ValleRia.Games.Flags;
-using ValleRia.Scenes;
 using ValleRia.Unity.Ads.Networks;
 using Xunit;
 using Event = ValleRia.Events.Event;
@@ -60,13 +57,13 @@ public class AdsTests
         try {
             // a game quit before its banner was due: none comes on the main menu
             using (PlayedGame game = new PlayedGame(0)) {
-                game.QuitToMainMenu();
+                game.Play.Quit();
                 Assert.False(AppHarness.RunUntil(() => banners.Any(_b => _b.Showing), 11f), "a banner on the main menu");
             }
             using (PlayedGame game = new PlayedGame(0)) {
                 Assert.True(AppHarness.RunUntil(() => banners.Any(_b => _b.Showing), 11f), "no banner in the game");
-                game.LoseAndAskForResults();
-                Assert.True(AppHarness.RunUntil(() => !banners.Any(_b => _b.Showing), 2f), "the banner stayed after the game");
+                game.PlayUntilLost();
+                Assert.True(AppHarness.RunUntil(() => !banners.Any(_b => _b.Showing), 5f), "the banner stayed after the game");
             }
         } finally {
             FyberCallback.AdAvailable -= onAvailable;
@@ -81,8 +78,8 @@ public class AdsTests
             int bannerDuringAd = -1;
             EventReceiver<VideoAdStarted> onStarted = new EventReceiver<VideoAdStarted>(_e => bannerDuringAd = Ads.GetAvailableAdsAtPlacement("InGameBanner"));
             Ads.AddListener(onStarted);
-            game.LoseAndAskForResults();
-            Assert.True(AppHarness.RunUntil(() => game.AdEvents.Contains("VideoAdClosed ResultsInterstitial fyber"), 2f));
+            game.PlayUntilLost();
+            Assert.True(AppHarness.RunUntil(() => game.AdEvents.Contains("VideoAdClosed ResultsInterstitial fyber"), 5f));
             Ads.RemoveListener(onStarted);
             Assert.Equal(new[] { "VideoAdStarted ResultsInterstitial fyber", "AdShowResult ResultsInterstitial fyber True" }, game.AdEvents.Take(2));
             Assert.Equal(1, bannerDuringAd);
@@ -103,9 +100,9 @@ public class AdsTests
                     interstitial.MinSession = ValleRia.Core.SW.AppHelper.SessionID + 1;
                 }
                 try {
-                    game.LoseAndAskForResults();
+                    game.PlayUntilLost();
                     // the results stop the banner, which drops it from the cache
-                    Assert.True(AppHarness.RunUntil(() => Ads.GetAvailableAdsAtPlacement("InGameBanner") == 0, 2f), "no results");
+                    Assert.True(AppHarness.RunUntil(() => Ads.GetAvailableAdsAtPlacement("InGameBanner") == 0, 5f), "no results");
                     AppHarness.RunUntil(() => false, 0.2f);
                     Assert.DoesNotContain(game.AdEvents, _e => _e.StartsWith("VideoAdStarted"));
                 } finally {
@@ -161,11 +158,11 @@ public class AdsTests
             panel.Init("BlockSwapPanel", PanelButtonType.Video | PanelButtonType.BuyWithCoins, "msgGetBlockRefresh", null, "BlockSwap");
             purchases.GetType().GetField("m_panel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(purchases, panel);
             Assert.True(AppHarness.RunUntil(() => Ads.GetAvailableAdsAtPlacement("BlockSwapReward") > 0, 2f));
-            Block[] before = game.ViewModel.AvailableBlocks.ToArray();
+            Block[] before = game.Scene.ViewModel.AvailableBlocks.ToArray();
             Private.Call(purchases, "OnUserAccept", PanelButtonType.Video); // the panel's video button
             Assert.True(AppHarness.RunUntil(() => game.AdEvents.Contains("AdShowResult BlockSwapReward fyber True SwapBlocks"), 3f));
-            Assert.Contains(game.Scene.Received, _e => _e.type == PrepareForBlockSwapEvent.EVENT_ID);
-            Assert.True(AppHarness.RunUntil(() => !game.ViewModel.AvailableBlocks.Intersect(before).Any(), 2f), "the blocks were not swapped");
+            Assert.Contains(PrepareForBlockSwapEvent.EVENT_ID, game.Scene.SceneEvents);
+            Assert.True(AppHarness.RunUntil(() => !game.Scene.ViewModel.AvailableBlocks.Intersect(before).Any(), 2f), "the blocks were not swapped");
             Assert.True(panel == null, "the swap panel stayed open");
         }
     }
@@ -222,37 +219,23 @@ public class AdsTests
     }
 
     /// <summary>
-    /// A game played with the tutorial done and the given number of games behind, started as the main
-    /// menu starts it; Dispose ends it as the pause panel's quit does and restores what it changed.
+    /// A game (GameplayTests.Play) with the given number of games behind, its ad events recorded;
+    /// Dispose ends it as the pause panel's quit does and restores what it changed.
     /// </summary>
     private sealed class PlayedGame : IDisposable
     {
         public readonly List<string> AdEvents = new List<string>();
-        public StandInScene Scene { get { return Scenes.Instance.CurrentSceneName == SceneName.Game ? (StandInScene)Scenes.Instance.CurrentScene : null; } }
+        public readonly GameplayTests.Play Play;
+        public GameSceneStandIn Scene { get { return Play.View; } }
         public readonly PlaySession Session;
-        public GameSceneViewModel ViewModel { get { return Scene.ViewModel; } }
-        private readonly Dictionary<string, bool> m_flags = new Dictionary<string, bool>();
-        private readonly IReadOnlyAppStats m_stats;
         private readonly EventReceiver m_adListener;
         private readonly bool m_musicMuted;
 
         public PlayedGame(int _gamesPlayed) {
             AppHarness.StartUp();
-            IFlagMgr flags = ServicesByType.GetService<IFlagMgr>();
-            foreach (string section in TutorialConsts.AllTutorialSections) {
-                m_flags[section] = flags.GetFlag(section);
-                flags.SetFlagValue(section, true);
-            }
-            StorageBasedStats stats = new StorageBasedStats();
-            m_stats = stats.ReadAll();
-            stats.GamesPlayed = _gamesPlayed;
-
             m_adListener = new EventReceiver(_e => AdEvents.Add(Describe(_e)));
             Ads.AddListener(m_adListener);
-            // a loaded game or main menu scene gets a stand-in scene script while the game runs
-            AppHarness.AddSceneObjects = _name => new GameObject("UI Root").AddComponent<StandInScene>().Name = _name == "GameScene" ? SceneName.Game : SceneName.MainMenu;
-            Scenes.Instance.notify(new StartGameEvent());
-            Assert.True(AppHarness.RunUntil(() => Scene != null, 2f), "the game scene was not loaded");
+            Play = new GameplayTests.Play(false, _gamesPlayed);
             m_musicMuted = DarkTonic.MasterAudio.PersistentAudioSettings.MusicMuted;
             Session = (PlaySession)Private.Field(Private.Field(GameObject.Find("AppInitializer").GetComponent<AppInitializer>(), "m_coordinator"), "m_session");
         }
@@ -267,65 +250,30 @@ public class AdsTests
             Private.Call(Session, "HandleExtraLifeUserResponse", true, _content);
         }
 
-        /// <summary>What PlaySession sends the scene when GameScene reports the game's lose sequence.</summary>
+        /// <summary>What PlaySession sends the scene when the game is lost and the scene's lose sequence is done.</summary>
         public string SceneAnswerToLoss() {
-            Scene.Received.Clear();
-            Scene.DispatchEvent(new LoseReasonSeqCompletedEvent());
-            return Scene.Received.Select(_e => _e.type).Single(_t => _t == ApplyExtraLifeEvent.EVENT_ID || _t == ApplyGameOverEvent.EVENT_ID);
+            if (!Scene.Significant.Contains(SignificantEvent.GameStarted)) {
+                // the info panel on an extra life's result can't be made here: its button's callback starts the game
+                Private.Call(Session, "DoStartGame");
+            }
+            Scene.SceneEvents.Clear();
+            PlayUntilLost();
+            Func<string, bool> answer = _t => _t == ApplyExtraLifeEvent.EVENT_ID || _t == ApplyGameOverEvent.EVENT_ID;
+            Assert.True(AppHarness.RunUntil(() => Scene.SceneEvents.Any(answer), 5f), "no answer to the loss");
+            return Scene.SceneEvents.Single(answer);
         }
 
-        /// <summary>Plays until the game is lost, then sends what GameScene sends after its lose sequences.</summary>
-        public void LoseAndAskForResults() {
-            for (int i = 0; i < 1000 && !ViewModel.IsGameOver(); i++) {
-                if (i % 10 == 0) {
-                    ViewModel.ApplyCheat(CheatMethod.FillBoard, 0.9f);
-                }
-                Block block = ViewModel.AvailableBlocks.FirstOrDefault();
-                Point[] fit = block == null ? new Point[0] : Fits(block).Take(1).ToArray();
-                if (fit.Length > 0) {
-                    ViewModel.PlaceBlock(block, fit[0]);
-                } else {
-                    ViewModel.ApplyCheat(CheatMethod.GenerateNewBlocks);
-                }
-            }
-            Assert.True(ViewModel.IsGameOver(), "the game was not lost");
+        /// <summary>Plays until the game is lost; the scene's stand-in ends the lose sequence ViewConsts.DelayOnLose later.</summary>
+        public void PlayUntilLost() {
+            Play.PlayUntilLost();
             AdEvents.Clear();
-            AppHarness.RunUntil(() => false, 0.5f); // GameScene's lose sequences
-            Scene.DispatchEvent(new LoseReasonSeqCompletedEvent());
-            Scene.DispatchEvent(new LoseFullSeqCompletedEvent());
-        }
-
-        private IEnumerable<Point> Fits(Block _block) {
-            for (int x = -4; x < 20; x++) {
-                for (int y = -4; y < 20; y++) {
-                    if (ViewModel.CanPlaceBlock(_block, new Point(x, y))) {
-                        yield return new Point(x, y);
-                    }
-                }
-            }
-        }
-
-        /// <summary>Quits as the pause panel does; the main menu gets a stand-in scene script too.</summary>
-        public void QuitToMainMenu() {
-            Scenes.Instance.notify(new QuitGameEvent());
-            Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentSceneName == SceneName.MainMenu, 2f));
         }
 
         public void Dispose() {
-            if (Scene != null) {
-                QuitToMainMenu();
-            }
-            AppHarness.AddSceneObjects = null;
-            Scenes.Instance.GoToScene(SceneName.MainMenu); // as before: a main menu without a scene script
+            Play.Dispose();
             Ads.RemoveListener(m_adListener);
-            IFlagMgr flags = ServicesByType.GetService<IFlagMgr>();
-            foreach (KeyValuePair<string, bool> flag in m_flags) {
-                flags.SetFlagValue(flag.Key, flag.Value);
-            }
-            new StorageBasedStats().WriteAll(m_stats);
-            // an extra life's info panel can't be made here: its exception ends the ad's report before VideoAdClosed
+            // an extra life's info panel can't be made here: its exception ends the ad's report before the music is on again
             DarkTonic.MasterAudio.PersistentAudioSettings.MusicMuted = m_musicMuted;
-            Assert.True(AppHarness.RunUntil(() => Scenes.Instance.CurrentLevelName == AppHarness.MainMenuScene && Scenes.Instance.CurrentScene == null, 2f));
         }
     }
 
@@ -336,41 +284,5 @@ public class AdsTests
         return _event.type + (adEvent != null ? " " + adEvent.Placement + " " + adEvent.Network : string.Empty)
             + (result != null ? " " + result.Success + (result.RewardID != null ? " " + result.RewardID : string.Empty) : string.Empty)
             + (stopped != null ? " " + stopped.Placement : string.Empty);
-    }
-
-    /// <summary>
-    /// Stands in for the script of GameScene or MainMenuScene: keeps the events the scene is sent and
-    /// dispatches what the test makes it dispatch; a game scene takes the view model as GameScene does
-    /// and hooks views that draw nothing to it.
-    /// </summary>
-    private class StandInScene : MonoBehaviour, IScene
-    {
-        public readonly List<Event> Received = new List<Event>();
-        public GameSceneViewModel ViewModel;
-        private readonly EventDispatcher m_dispatcher = new EventDispatcher();
-
-        public string Name { get; set; }
-
-        public void Ready() {
-            if (Name != SceneName.Game) return;
-            ViewModel = ServicesByType.GetService<VolatileObjectStorage>().ExtractObject<GameSceneViewModel>();
-            // Initialize without the views, which need prefabs: only its joining of the game to the view model
-            Private.Call(ViewModel, "AddDelegates");
-            ViewModel.onNewBlocksCreated += () => { };
-            ViewModel.onScoreChanged += (_score, _bonuses) => { };
-            ViewModel.onBlockPlacedOnBoardSuccess += _placement => { };
-            ViewModel.onBlockPlacedOnBoardFailure += _placement => { };
-            ViewModel.onGameLost += _conditions => { };
-            ViewModel.onResultsWillShow += () => { };
-            ViewModel.onSignificantEvent += (_event, _info) => { };
-        }
-
-        public void Cleanup() { }
-        public void notify(Event _event) { Received.Add(_event); }
-        public void AddListener(IEventReceiver _listener) { m_dispatcher.AddListener(_listener); }
-        public void AddListener(IEventReceiver _listener, int _priority) { m_dispatcher.AddListener(_listener, _priority); }
-        public void RemoveListener(IEventReceiver _listener) { m_dispatcher.RemoveListener(_listener); }
-        public bool HasListener(IEventReceiver _listener) { return m_dispatcher.HasListener(_listener); }
-        public void DispatchEvent(Event _event) { m_dispatcher.DispatchEvent(_event); }
     }
 }

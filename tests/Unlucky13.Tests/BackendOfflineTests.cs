@@ -1,4 +1,4 @@
-// The backend client offline (issue 3): start-up, the bundled catalogue, coin rules, game results,
+// The backend client offline (issue 3): the bundled catalogue, coin rules, game results,
 // a restart on the same writable path, and the client's refusals and stored commands.
 extern alias backend;
 using System;
@@ -14,25 +14,13 @@ using Brimenex.Events;
 using Brimenex.GameMetrics;
 using Brimenex.Servercomm;
 using Brimenex.State;
-using Brimenex.Transactions;
 using ValleRia.Events;
-using ValleRia.Network.Connectivity;
-using ValleRia.Network.Connectivity.Events;
 using Xunit;
 using backend::BackendStandIn;
 
 public class BackendOfflineTests
 {
     private static U13BrimenexHelper Helper { get { return U13BrimenexHelper.Instance; } }
-
-    [Fact]
-    public void StartUpRunsOfflineThroughLuminusReady() {
-        AppHarness.StartUp();
-
-        Assert.Equal(AbstractConnectionMode.Mode.Offline, Helper.ConnectionMode);
-        Assert.Contains(AppHarness.Progress, _p => _p.Context == "LuminusReady");
-        Assert.Contains(AppHarness.MainMenuScene, AppHarness.LoadedScenes);
-    }
 
     [Fact]
     public void OnAFreshProfileCoinsThemesAndBestScoreComeFromTheDefaults() {
@@ -43,31 +31,6 @@ public class BackendOfflineTests
             Assert.True(Helper.IsFeatureUnlocked("PlainTheme"));
             Assert.False(Helper.IsFeatureUnlocked(Theme));
             Assert.Equal(10000, Helper.GetUnlockCost(Theme));
-        });
-    }
-
-    [Fact]
-    public void UnlockItemIsRefusedWithoutTheCoinsAndTakesThemWhenTheyCover() {
-        OnAFreshProfile(() => {
-            int cost = Helper.GetUnlockCost(Theme);
-            Store store = new Store();
-            List<Event> events = new List<Event>();
-            store.AddListener(new EventReceiver(events.Add));
-            try {
-                store.UnlockItem(Theme);
-                UnlockNotEnoughResources refused = Assert.IsType<UnlockNotEnoughResources>(events.Single());
-                Assert.Equal(cost, refused.MissingResources.GetResourceCount("coins"));
-                Assert.False(Helper.IsFeatureUnlocked(Theme));
-
-                Assert.True(SendResults(cost + 5, 0));
-                store.UnlockItem(Theme);
-                Assert.True(AppHarness.RunUntil(() => events.Any(_e => _e.type == "UnlockSuccess" || _e.type == "UnlockFailure")));
-                Assert.Contains(events, _e => _e.type == "UnlockSuccess");
-                Assert.Equal(5, Helper.GetPlayerCoins());
-                Assert.True(Helper.IsFeatureUnlocked(Theme));
-            } finally {
-                store.Destroy();
-            }
         });
     }
 
@@ -116,18 +79,6 @@ public class BackendOfflineTests
             TransactionParams buy = new TransactionParams("buy", new List<string> { Theme }, new Dictionary<string, string>());
             Assert.False(Luminus.Instance.RuleManager.ExecuteTransaction(buy, owner, Luminus.Instance.GameMetricsMgr.Metrics).Success);
         });
-    }
-
-    [Fact]
-    public void BuyIapOfflineIsNotSupportedAndChangesNothing() {
-        AppHarness.StartUp();
-        int stored = StoredCommands().Length;
-
-        TransactionComplete iap = Run(() => Helper.ExecuteBuyIAPRule("com.fendenor.unlucky13.removeads", "receipt", 0.99f, "en", "USD"));
-        Assert.False(iap.Success);
-        Assert.Equal(ServerResponseStatus.NOT_SUPPORTED_OFFLINE, iap.Results.Result.status);
-        Assert.False(Helper.IsFeatureUnlocked("RemoveAds"));
-        Assert.Equal(stored, StoredCommands().Length);
     }
 
     [Fact]

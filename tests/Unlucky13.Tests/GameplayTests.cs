@@ -10,20 +10,22 @@ public class GameplayTests
 {
     /// <summary>
     /// A game started as the main menu starts it (StartGameEvent through Scenes), with the game scene's
-    /// stand-in. It sets the player's state the test asks for (the tutorial done or not yet begun; no game
-    /// played yet, so PlaySession offers no extra life: that offer and the tutorial's sections open panels,
-    /// which need prefabs) and puts it all back on Dispose.
+    /// stand-in. It sets the player's state the test asks for (the tutorial done or not yet begun; by
+    /// default no game played yet, so PlaySession offers no extra life: that offer and the tutorial's
+    /// sections open panels, which need prefabs) and puts it all back on Dispose.
     /// </summary>
     internal sealed class Play : IDisposable
     {
         private readonly IReadOnlyAppStats m_stats;
         private readonly Dictionary<string, bool> m_flags;
+        private readonly int m_gamesPlayed;
 
-        public Play(bool _tutorial = false) {
+        public Play(bool _tutorial = false, int _gamesPlayed = 0) {
             AppHarness.StartUp();
+            m_gamesPlayed = _gamesPlayed;
             m_stats = new StorageBasedStats().ReadAll();
             m_flags = TutorialConsts.AllTutorialSections.ToDictionary(_s => _s, _s => Flags.GetFlag(_s));
-            new StorageBasedStats().WriteAll(new MemoizedAppStats { BlocksPlaced = _tutorial ? 0 : 6 });
+            new StorageBasedStats().WriteAll(new MemoizedAppStats { BlocksPlaced = _tutorial ? 0 : 6, GamesPlayed = _gamesPlayed });
             foreach (string section in TutorialConsts.AllTutorialSections) {
                 Flags.SetFlagValue(section, !_tutorial);
             }
@@ -37,11 +39,11 @@ public class GameplayTests
         public GameSceneStandIn View { get { return GameSceneStandIn.Current; } }
         public Game Game { get { return View.Game; } }
 
-        /// <summary>What the main menu's play button does.</summary>
+        /// <summary>What the main menu's play button does (with games behind, the game waits for the extra-life question).</summary>
         public void Start() {
             GameSceneStandIn.Current = null;
             Scenes.Instance.notify(new StartGameEvent());
-            Assert.True(AppHarness.RunUntil(() => View != null && View.Significant.Contains(SignificantEvent.GameStarted)), "the game did not start");
+            Assert.True(AppHarness.RunUntil(() => View != null && (m_gamesPlayed > 0 || View.Significant.Contains(SignificantEvent.GameStarted))), "the game did not start");
         }
 
         /// <summary>What the pause panel's quit button does; the main menu is asked for.</summary>
@@ -71,6 +73,23 @@ public class GameplayTests
         }
 
         public string[] Table { get { return BoardUtils.ToTable(Game.Board).ToArray(); } }
+
+        /// <summary>
+        /// Places blocks until the game is lost: the first block that fits, turned as the player turns
+        /// it (a quarter each time); while full lines are being removed none may fit for a few frames.
+        /// </summary>
+        public void PlayUntilLost() {
+            GameSceneViewModel model = View.ViewModel;
+            int side = model.Board.Rows + 8;
+            List<Point> cells = Enumerable.Range(0, side * side).Select(_i => new Point(_i % side - 4, _i / side - 4)).ToList();
+            Func<Block, bool> fits = _b => cells.Any(_p => model.CanPlaceBlock(_b, _p));
+            Func<Block> fitting = () => model.AvailableBlocks.FirstOrDefault(_b => Enumerable.Range(0, 4).Any(_r => fits(_r == 0 ? _b : BlockUtils.RotateOnceCW(_b))));
+            Block block = null;
+            while (AppHarness.RunUntil(() => model.IsGameOver() || (block = fitting()) != null) && !model.IsGameOver()) {
+                model.PlaceBlock(block, cells.First(_p => model.CanPlaceBlock(block, _p)));
+            }
+            Assert.True(model.IsGameOver(), "the game did not end");
+        }
 
         public void Dispose() {
             if (Scenes.Instance.CurrentScene == View && View != null) {

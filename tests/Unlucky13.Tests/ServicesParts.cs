@@ -2,7 +2,6 @@
 // read the current scene's name for analytics), and a game played from the main menu's play button
 // to its results with the game scene's stand-in (GameplayTests.Play).
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using ValleRia.Ads;
@@ -75,20 +74,9 @@ public static class ServicesParts
             });
             publisher.AddListener(interstitialEnd);
             try {
-                GameSceneViewModel model = play.View.ViewModel;
-                int side = model.Board.Rows + 8;
-                List<Point> cells = Enumerable.Range(0, side * side).Select(_i => new Point(_i % side - 4, _i / side - 4)).ToList();
-                // the first block that fits, turned as the player turns it (a quarter each time);
-                // while full lines are being removed none may fit for a few frames
-                Func<Block, bool> fits = _b => cells.Any(_p => model.CanPlaceBlock(_b, _p));
-                Func<Block> fitting = () => model.AvailableBlocks.FirstOrDefault(_b => Enumerable.Range(0, 4).Any(_r => fits(_r == 0 ? _b : BlockUtils.RotateOnceCW(_b))));
-                Block block = null;
-                while (AppHarness.RunUntil(() => model.IsGameOver() || (block = fitting()) != null) && !model.IsGameOver()) {
-                    model.PlaceBlock(block, cells.First(_p => model.CanPlaceBlock(block, _p)));
-                }
-                Assert.True(model.IsGameOver(), "the game did not end");
+                play.PlayUntilLost();
                 Assert.True(AppHarness.RunUntil(() => resultsShown), "the results did not show");
-                _atResults(model.GetResults());
+                _atResults(play.View.ViewModel.GetResults());
             } finally {
                 publisher.RemoveListener(interstitialEnd);
             }

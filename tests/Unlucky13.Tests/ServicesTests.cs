@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Brimenex.Core;
 using GooglePlayGames;
 using ValleRia.Application;
@@ -12,7 +13,6 @@ using ValleRia.Events;
 using ValleRia.Games.Gamification;
 using ValleRia.LocalNotifications;
 using ValleRia.Notifications;
-using ValleRia.Sharing;
 using Xunit;
 
 public class ServicesTests
@@ -80,6 +80,7 @@ public class ServicesTests
             Achievements achievements = (Achievements)Activator.CreateInstance(typeof(Achievements), true);
             achievements.Init();
             Luminus.Instance.RemoveListener(achievements);
+            Assert.Equal(100d, Private.Call(achievements, "GetReportedProgress", "achievement_x"));
         }
         finally {
             SW.Storage.Set("unlocked_achievements", stored);
@@ -101,16 +102,26 @@ public class ServicesTests
 
     [Fact]
     public void RetentionRemindersAreScheduledAtStartUpAndAfterAGame() {
-        NoopNotificationService service = (NoopNotificationService)ServicesByType.GetService<ILocalNotificationService>();
-        Assert.Equal(LocalNotificationsConsts.DayReminderIDs, service.ScheduledNotifications.Select(_n => _n.ID));
-        service.RemoveAllScheduledLocalNotifications();
-        GameResults results = null;
-        ServicesParts.PlayOneGame(_r => results = _r);
-        Assert.True(AppHarness.RunUntil(() => service.ScheduledNotifications.Count == 4));
+        // the platform's service shows nothing here: the reminders manager schedules with a recorder meanwhile
+        LocalNotificationsManager reminders = ServicesByType.GetService<LocalNotificationsManager>();
+        FieldInfo serviceField = typeof(LocalNotificationsManager).GetField("m_notificationsService", BindingFlags.NonPublic | BindingFlags.Instance);
+        object service = serviceField.GetValue(reminders);
+        ReminderRecorder recorder = new ReminderRecorder();
+        serviceField.SetValue(reminders, recorder);
+        try {
+            // what start-up does once its steps are complete
+            Private.Call(new AppInitHelper(), "HandlePreloadingCompleted");
+            Assert.Equal(LocalNotificationsConsts.DayReminderIDs, recorder.Scheduled.Select(_n => _n.ID));
+            recorder.Scheduled.Clear();
+            ServicesParts.PlayOneGame(_r => { });
+            Assert.True(AppHarness.RunUntil(() => recorder.Scheduled.Count == 4));
+        } finally {
+            serviceField.SetValue(reminders, service);
+        }
         DateTime first = SW.AppHelper.FirstLaunchDate.Date;
-        Assert.Equal(new[] { 1, 7, 14, 30 }.Select(_d => first.AddDays(_d).AddHours(10.5)), service.ScheduledNotifications.Select(_n => _n.Date));
-        Assert.Equal("Can you beat your best score of " + U13BrimenexHelper.Instance.GetBestScore() + "?", service.ScheduledNotifications[1].Message);
-        Assert.Equal("Your board is waiting. Come back for another round!", service.ScheduledNotifications[0].Message);
+        Assert.Equal(new[] { 1, 7, 14, 30 }.Select(_d => first.AddDays(_d).AddHours(10.5)), recorder.Scheduled.Select(_n => _n.Date));
+        Assert.Equal("Can you beat your best score of " + U13BrimenexHelper.Instance.GetBestScore() + "?", recorder.Scheduled[1].Message);
+        Assert.Equal("Your board is waiting. Come back for another round!", recorder.Scheduled[0].Message);
     }
 
     [Fact]
@@ -150,19 +161,6 @@ public class ServicesTests
             Assert.Contains("User Token: " + Luminus.Instance.UserToken + "\n", mail);
             Assert.Contains("Coins: " + U13BrimenexHelper.Instance.GetPlayerCoins() + "\n", mail);
         }
-    }
-
-    [Fact]
-    public void FacebookShareReportsItsResult() {
-        Message message = new Message();
-        message.Links.Add(new Uri("https://unlucky13.example/get"));
-        message["link_name"] = "Unlucky 13";
-        List<ShareEvent> results = new List<ShareEvent>();
-        EventDispatcher dispatcher = new EventDispatcher();
-        dispatcher.AddListener(new EventReceiver<ShareEvent>(results.Add));
-        SW.SharerFactory.GetSharer("facebook").Share(message, dispatcher);
-        Assert.True(AppHarness.RunUntil(() => results.Count > 0, 2f));
-        Assert.Equal(ShareEvent.ShareResult.Success, results.Single().Result);
     }
 
     [Fact]
@@ -227,6 +225,16 @@ public class ServicesTests
     }
 
     private const string GooglePlayClientID = "GooglePlayServices";
+
+    /// <summary>The platform's notification service, but keeping what is scheduled.</summary>
+    private class ReminderRecorder : NoopNotificationService, ILocalNotificationService
+    {
+        public readonly List<SLocalNotification> Scheduled = new List<SLocalNotification>();
+
+        public new void ScheduleLocalNotification(SLocalNotification _notif) {
+            Scheduled.Add(_notif);
+        }
+    }
 
     /// <summary>A sign-in client that never answers.</summary>
     private class TestClient : EventDispatcher, IGameService

@@ -1,4 +1,5 @@
 using System.Linq;
+using Brimenex.ConnectionMode;
 using Xunit;
 
 public class StartUpTests
@@ -16,5 +17,7 @@ public class StartUpTests
         AppSetupProgress last = AppHarness.Progress.Last();
         Assert.True(last.IsComplete(), last.ToString());
         Assert.Contains(AppHarness.Progress, _p => _p.Context == "LuminusReady");
+        // with no backend to reach, the backend client runs offline
+        Assert.Equal(AbstractConnectionMode.Mode.Offline, U13BrimenexHelper.Instance.ConnectionMode);
     }
 }

@@ -1,13 +1,9 @@
-using System.Collections.Generic;
 using ValleRia.Logging;
 using ValleRia.Events;
 namespace ValleRia.LocalNotifications
 {
     public class NoopNotificationService : EventDispatcher, ILocalNotificationService
     {
-        // Nothing is shown on this platform; what is scheduled is kept here and logged.
-        private readonly List<SLocalNotification> m_scheduled = new List<SLocalNotification>();
-
         #region Properties : NoopNotificationService
 
         public NoopNotificationService()
@@ -30,9 +26,7 @@ namespace ValleRia.LocalNotifications
 
         public void ScheduleLocalNotification(SLocalNotification _notif)
         {
-            Logger.Info(this + ". Nothing is shown on this platform, ScheduleLocalNotification() records " + _notif);
-            m_scheduled.RemoveAll(_item => _item.ID == _notif.ID);
-            m_scheduled.Add(_notif);
+            Logger.Info(this + ". This is a dummy class, ScheduleLocalNotification() will do nothing");
         }
 
         public void UpdateLocalNotification(SLocalNotification _notif)
@@ -42,28 +36,19 @@ namespace ValleRia.LocalNotifications
 
         public void RemoveAllScheduledLocalNotifications()
         {
-            Logger.Info(this + ". Nothing is shown on this platform, RemoveAllScheduledLocalNotifications() clears the records");
-            m_scheduled.Clear();
+            Logger.Info(this + ". This is a dummy class, RemoveAllScheduledLocalNotifications() will do nothing");
         }
 
         public void RemoveScheduledLocalNotifications(string _id)
         {
-            Logger.Info(this + ". Nothing is shown on this platform, RemoveScheduledLocalNotifications() removes the record of " + _id);
-            m_scheduled.RemoveAll(_item => _item.ID == _id);
+            Logger.Info(this + ". This is a dummy class, RemoveScheduledLocalNotifications() will do nothing");
+
         }
 
         public ILocalNotificationIdProvider LocalNotificationIdProvider
         {
             get { return null; }
             set { }
-        }
-
-        /// <summary>
-        /// The notifications scheduled and not removed, in the order they were scheduled.
-        /// </summary>
-        public IList<SLocalNotification> ScheduledNotifications
-        {
-            get { return m_scheduled.AsReadOnly(); }
         }
 
         #endregion
