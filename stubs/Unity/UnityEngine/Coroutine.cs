@@ -11,21 +11,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         private readonly Stack<IEnumerator> m_routines = new Stack<IEnumerator>();
-        private readonly IEnumerator m_root;
         private object m_waitFor;
         private int m_waitFrame;
         private float m_waitUntil;
 
         internal Coroutine(IEnumerator _routine) {
-            m_root = _routine;
             m_routines.Push(_routine);
         }
 
         internal bool IsDone { get { return m_routines.Count == 0; } }
-
-        internal bool Runs(IEnumerator _routine) {
-            return m_root == _routine;
-        }
 
         internal void Stop() {
             m_routines.Clear();

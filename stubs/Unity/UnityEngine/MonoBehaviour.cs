@@ -3,8 +3,7 @@
 // methods of any visibility found by name, here by reflection; an exception in one is logged
 // and the loop goes on. Awake comes when the object is first active, OnEnable/OnDisable follow
 // the active-and-enabled state, Start comes before the first Update (PlayerLoopRunner). A script
-// also runs its coroutines and timed Invoke calls, which end with it or when its object is
-// deactivated (coroutines) or destroyed (both).
+// also runs its coroutines, which end when its object is deactivated or destroyed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +16,6 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> s_messages = new Dictionary<(Type, string), MethodInfo>();
 
         private readonly List<Coroutine> m_coroutines = new List<Coroutine>();
-        private readonly List<InvokeCall> m_invokes = new List<InvokeCall>();
         private bool m_awoken;
         private bool m_enableSent;
         private bool m_destroySent;
@@ -60,7 +58,6 @@ namespace UnityEngine
             }
             m_destroySent = true;
             StopAllCoroutines();
-            m_invokes.Clear();
             if (m_awoken) {
                 SendMessageToSelf("OnDestroy");
             }
@@ -119,20 +116,6 @@ namespace UnityEngine
             return _coroutine;
         }
 
-        public void StopCoroutine(Coroutine _coroutine) {
-            if (_coroutine != null) {
-                _coroutine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator _routine) {
-            foreach (Coroutine _coroutine in m_coroutines) {
-                if (_coroutine.Runs(_routine)) {
-                    _coroutine.Stop();
-                }
-            }
-        }
-
         public void StopAllCoroutines() {
             foreach (Coroutine _coroutine in m_coroutines) {
                 _coroutine.Stop();
@@ -148,61 +131,6 @@ namespace UnityEngine
                 }
             }
             m_coroutines.RemoveAll(c => c.IsDone);
-        }
-
-        public void Invoke(string _methodName, float _time) {
-            m_invokes.Add(new InvokeCall(_methodName, Time.time + _time, -1f));
-        }
-
-        public void InvokeRepeating(string _methodName, float _time, float _repeatRate) {
-            m_invokes.Add(new InvokeCall(_methodName, Time.time + _time, _repeatRate));
-        }
-
-        public void CancelInvoke() {
-            m_invokes.Clear();
-        }
-
-        public void CancelInvoke(string _methodName) {
-            m_invokes.RemoveAll(i => i.m_method == _methodName);
-        }
-
-        public bool IsInvoking() {
-            return m_invokes.Count > 0;
-        }
-
-        public bool IsInvoking(string _methodName) {
-            return m_invokes.Exists(i => i.m_method == _methodName);
-        }
-
-        /// <summary>Calls the Invoke targets that are due (player loop, after the coroutines).</summary>
-        internal void RunDueInvokes() {
-            foreach (InvokeCall _call in m_invokes.ToArray()) {
-                if (_call.m_dueTime > Time.time || !m_invokes.Contains(_call)) {
-                    continue;
-                }
-                if (_call.m_repeatRate > 0f) {
-                    _call.m_dueTime += _call.m_repeatRate;
-                }
-                else {
-                    m_invokes.Remove(_call);
-                }
-                if (!SendMessageToSelf(_call.m_method)) {
-                    Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + _call.m_method + " couldn't be called.");
-                }
-            }
-        }
-
-        private sealed class InvokeCall
-        {
-            public readonly string m_method;
-            public float m_dueTime;
-            public readonly float m_repeatRate;
-
-            public InvokeCall(string _method, float _dueTime, float _repeatRate) {
-                m_method = _method;
-                m_dueTime = _dueTime;
-                m_repeatRate = _repeatRate;
-            }
         }
     }
 }

@@ -1,7 +1,7 @@
 // STAND-IN ONLY: Unity has no such class; its native player loop does this work. The host
 // (example/, tests) drives the frames with it. A frame: the time step, a pending scene load, Start
-// for scripts that have not started, Update, coroutines, Invoke calls, LateUpdate, then the
-// objects destroyed during the frame go. The run methods stop once Application.Quit was called.
+// for scripts that have not started, Update, coroutines, LateUpdate, then the objects destroyed
+// during the frame go. RunUntil stops once Application.Quit was called.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -19,7 +19,7 @@ namespace UnityEngine
         private static bool s_inFrame;
         private static bool s_quitHandled;
 
-        /// <summary>When set, the run methods hold each frame to about 1/60 s, as a device would.</summary>
+        /// <summary>When set, RunUntil holds each frame to about 1/60 s, as a device would.</summary>
         public static bool Paced { get; set; }
 
         /// <summary>Set once Application.Quit was called (cleared by Reset).</summary>
@@ -41,11 +41,6 @@ namespace UnityEngine
                         _script.ResumeCoroutines();
                     }
                 }
-                foreach (MonoBehaviour _script in s_scripts.ToArray()) {
-                    if (!_script.m_destroyed) {
-                        _script.RunDueInvokes();
-                    }
-                }
                 SendToRunning(true, "LateUpdate");
                 DestroyPending();
             }
@@ -54,12 +49,6 @@ namespace UnityEngine
             }
             if (QuitRequested) {
                 HandleQuit();
-            }
-        }
-
-        public static void RunFrames(int _count) {
-            for (int i = 0; i < _count && !QuitRequested; i++) {
-                TickPaced();
             }
         }
 

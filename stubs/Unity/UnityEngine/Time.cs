@@ -11,17 +11,12 @@ namespace UnityEngine
         /// <summary>Seconds since startup at the start of this frame.</summary>
         public static float time { get; private set; }
 
-        /// <summary>Seconds since the previous frame started (0 in the first frame).</summary>
-        public static float deltaTime { get; private set; }
-
         public static int frameCount { get; private set; }
 
         public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
 
         internal static void BeginFrame() {
-            float _now = realtimeSinceStartup;
-            deltaTime = frameCount == 0 ? 0f : _now - time;
-            time = _now;
+            time = realtimeSinceStartup;
             frameCount++;
         }
     }

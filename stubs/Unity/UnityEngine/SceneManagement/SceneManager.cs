@@ -1,21 +1,15 @@
 // Stand-in for Unity's SceneManager. Scenes are not written, so loading one brings no objects:
 // as in Unity the load happens at the start of the next frame, destroys every object not kept
-// with DontDestroyOnLoad, makes the scene the active one and raises sceneLoaded. Before any load
-// the active scene is an unnamed one.
+// with DontDestroyOnLoad and raises sceneLoaded with the new scene.
 using System;
 
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        private static Scene s_activeScene = new Scene(string.Empty);
         private static string s_pendingScene;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        public static Scene GetActiveScene() {
-            return s_activeScene;
-        }
 
         public static void LoadScene(string _sceneName) {
             Debug.Log("SceneManager.LoadScene: " + _sceneName);
@@ -33,13 +27,13 @@ namespace UnityEngine.SceneManagement
                     _go.DestroyNow();
                 }
             }
-            s_activeScene = new Scene(_name);
             if (sceneLoaded == null) {
                 return;
             }
+            Scene _scene = new Scene(_name);
             foreach (Action<Scene, LoadSceneMode> _handler in sceneLoaded.GetInvocationList()) {
                 try {
-                    _handler(s_activeScene, LoadSceneMode.Single);
+                    _handler(_scene, LoadSceneMode.Single);
                 }
                 catch (Exception e) {
                     Debug.LogException(e);
@@ -49,7 +43,6 @@ namespace UnityEngine.SceneManagement
 
         internal static void ResetScenes() {
             s_pendingScene = null;
-            s_activeScene = new Scene(string.Empty);
         }
     }
 }
