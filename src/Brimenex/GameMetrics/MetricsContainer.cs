@@ -76,11 +76,6 @@ namespace Brimenex.GameMetrics
 			return GetState<T>().Has(_metric);
 		}
 
-		public void SetMetric<T>(string _metric, T _value)
-		{
-			GetState<T>().Set(_metric, _value);
-		}
-
 		MetricsState<T> GetState<T>()
 		{
 			switch(GameMetricsConsts.GetMetricType<T>())

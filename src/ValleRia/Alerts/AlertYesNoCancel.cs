@@ -5,26 +5,12 @@ namespace ValleRia.Alerts
 	/// </summary>
 	public class AlertYesNoCancel : Alert
 	{
-		private string m_yesText;
-		private string m_noText;
 		private string m_cancelText;
 
 		public AlertYesNoCancel(string _title, string _message, string _yesText, string _noText, string _cancelText, string _context)
 			: base(AlertType.YesNoCancel, _title, _message, _context)
 		{
-			m_yesText = _yesText;
-			m_noText = _noText;
 			m_cancelText = _cancelText;
-		}
-
-		public string YesText
-		{
-			get { return m_yesText; }
-		}
-
-		public string NoText
-		{
-			get { return m_noText; }
 		}
 
 		public string CancelText

@@ -1,5 +1,5 @@
 /*
- * Keeps the application's identity and usage history: app id and name, developer mode, the
+ * Keeps the application's identity and usage history: app name, developer mode, the
  * running version (from the installed version provider) with the first and previous versions,
  * the first launch date, session counters and the time spent in the foreground. LoadState reads
  * the history from SW.Storage and records the new session. With an app state change helper set,
@@ -23,7 +23,6 @@ namespace ValleRia.Application
         private const string kOSSessionCount = "sw_app_os_session_count";
         private const string kDurationMs = "sw_app_duration_ms";
 
-        private string m_appID;
         private string m_appName;
         private bool m_developerMode;
 
@@ -44,7 +43,6 @@ namespace ValleRia.Application
 
         public AppHelper(string _appID, string _appName, bool _developerMode)
         {
-            m_appID = _appID;
             m_appName = _appName;
             m_developerMode = _developerMode;
             m_sessionUniqueID = Guid.NewGuid().ToString();
@@ -52,11 +50,6 @@ namespace ValleRia.Application
         }
 
         #region Identity
-        public string AppID
-        {
-            get { return m_appID; }
-        }
-
         public string AppName
         {
             get { return m_appName; }

@@ -6,14 +6,6 @@ namespace ValleRia.Network.Connectivity {
 		private static ConnectivityStatusObserver s_statusObserver;
 
 		/// <summary>
-		/// The observer created by CreateStatusObserver, or null.
-		/// </summary>
-		public static ConnectivityStatusObserver StatusObserver
-		{
-			get { return s_statusObserver; }
-		}
-
-		/// <summary>
 		/// Starts following the detectors of the DetectorLocator, those registered now and later;
 		/// only the first call creates the observer.
 		/// </summary>

@@ -24,21 +24,6 @@ namespace ValleRia.Network.Connectivity {
 			_locator.AddListener(this);
 		}
 
-		/// <summary>
-		/// What is known of the detector registered under the id; null for an unknown id.
-		/// </summary>
-		public ConnectivityStatusInfo GetStatusInfo(string _detectorID)
-		{
-			foreach(Record record in m_records.Values)
-			{
-				if(record.ID == _detectorID)
-				{
-					return record.ToInfo();
-				}
-			}
-			return null;
-		}
-
 		public void notify(Event _event)
 		{
 			if(_event is DetectorRegistered)
