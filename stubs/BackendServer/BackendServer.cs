@@ -332,17 +332,17 @@ namespace BackendStandIn
             return null;
         }
 
-        /// <summary>
-        /// BestScores: the user's best score on each listed leaderboard; otherwise the given scores.
-        /// Each is ranked among the other users' best scores. A leaderboard "x_score" reads the metric
-        /// "x_best_score", as the client's config names it.
-        /// </summary>
         /// <summary>The metric holding a leaderboard's best score.</summary>
         private static string BestScoreMetric(string _leaderboard)
         {
             return _leaderboard.Replace("_score", "_best_score");
         }
 
+        /// <summary>
+        /// BestScores: the user's best score on each listed leaderboard; otherwise the given scores.
+        /// Each is ranked among the other users' best scores. A leaderboard "x_score" reads the metric
+        /// "x_best_score", as the client's config names it.
+        /// </summary>
         private JsonArray Rankings(BackendUser _user, JsonObject _params)
         {
             Dictionary<string, double> scores = new Dictionary<string, double>();
