@@ -49,6 +49,7 @@ public abstract class AbstractPanel : MonoBehaviour, IPanel, ValleRia.Events.IEv
 
     private void Enable()
 	{
+		m_closing = false;
 		PanelMgr.Instance.HandlePanelOpened(this);
 		EnableCustom();
 		m_touchFilter = new TouchFilter(TimeSpan.FromMilliseconds(250));
@@ -68,6 +69,7 @@ public abstract class AbstractPanel : MonoBehaviour, IPanel, ValleRia.Events.IEv
 
     protected void Ready()
     {
+        ExecuteOnReady();
         U13Analytics.Instance.ShowPanel(DetailedPanelName, "auto", GetExtraAnalyticsParams());
     }
 
@@ -184,7 +186,10 @@ public abstract class AbstractPanel : MonoBehaviour, IPanel, ValleRia.Events.IEv
             ActionFactory.GetHideLoadingIndicator().Execute();
         }
 
-	    Disable();
+	    if (isActiveAndEnabled)
+	    {
+	        Disable();
+	    }
 
 		m_closing = true;
 		OnCloseCustom(_policy);
