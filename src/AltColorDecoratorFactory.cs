@@ -32,7 +32,7 @@ public class AltColorDecoratorFactory : IColorFactory
 		}
 
 		//depending on how the linq implementation works this either destroys the ordering of the block tiles, or it's reshuffled every time it runs
-		BoardTile[] randomTiles = _block.Tiles.ToList().OrderBy(item => ModelConsts.RandomObj.NextDouble() > 0.5).ToList().ToArray();
+		BoardTile[] randomTiles = _block.Tiles.ToList().OrderBy(item => ModelConsts.RandomObj.NextDouble()).ToList().ToArray();
 		for(int i = 0; i < rand; ++i)
 		{
 			_block.ReplaceTile(randomTiles[i], color);
