@@ -21,7 +21,7 @@ public class AltColorSymmetricDecoratorFactory : IColorFactory {
             colorToDuplicate = ModelConsts.GetRandomColor();
         }
 
-        int targetTiles = ModelConsts.RandomObj.Next(m_minTiles, m_maxTiles);
+        int targetTiles = ModelConsts.RandomObj.Next(m_minTiles, m_maxTiles + 1);
         if (targetTiles == 0)
         {
             return _block;
