@@ -58,7 +58,7 @@ public class AnimTileView : MonoBehaviour
 			Destroy(posTw);
 		}
 
-		TweenScale scaleTw = m_tileSprite.GetComponent<TweenScale>();
+		TweenScale scaleTw = m_3dSprite.GetComponent<TweenScale>();
 		if (scaleTw != null)
 		{
 			Destroy(scaleTw);
