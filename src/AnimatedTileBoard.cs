@@ -283,7 +283,7 @@ public class AnimatedTileBoard : ITileGrid
 
     public void SetScale(float _scale)
     {
-        m_view.transform.localScale = new Vector2(_scale, _scale);
+        m_view.transform.localScale = new Vector3(_scale, _scale, 1f);
     }
 
 
@@ -406,8 +406,10 @@ public class AnimatedTileBoard : ITileGrid
 
         foreach (AnimTileView tile in AllTileViews.GetShuffled(RandomObj))
         {
-            TickReceiver timeout = TickHelper.SetTimeout((float)_delayPerTile.TotalSeconds * multiplier, (dt) => {
+            TickReceiver timeout = null;
+            timeout = TickHelper.SetTimeout((float)_delayPerTile.TotalSeconds * multiplier, (dt) => {
                 tile.gameObject.SetActive(_visible);
+                m_timeouts.Remove(timeout);
             });
             m_timeouts.Add(timeout);
 
