@@ -338,10 +338,10 @@ public class AppInitHelper : IEventDispatcher, IAppInitStateStorage
     }
 
     /// <summary>
-    /// Called from OnLuminusReady, and every path ends with one counted dispatch.
-    /// GameServiceWontAuthenticate is sent when there is no client, the player is already signed
-    /// in, or auto-login is off; otherwise either GameServiceComplete from the auth result or
-    /// GameServiceTimeout is sent.
+    /// Called from OnLuminusReady, and every path with a client ends with one counted dispatch.
+    /// With no client nothing is sent, since no sign-in step was counted. GameServiceWontAuthenticate
+    /// is sent when the player is already signed in or auto-login is off; otherwise either
+    /// GameServiceComplete from the auth result or GameServiceTimeout is sent.
     /// </summary>
     void CheckLoginGameNetwork() {
         SWLogger.Debug("CheckLoginGameNetwork, ShouldLoginToGameNetwork: " + ShouldLoginToGameNetwork);
@@ -354,7 +354,9 @@ public class AppInitHelper : IEventDispatcher, IAppInitStateStorage
         SWLogger.Debug("network: " + gamingService + ", id=" + ValleRia.Unity.Games.Gamification.DefaultPlatformFactory.GetDefaultServiceID());
         if(gamingService == null || gamingService.IsAuthenticated() || !U13SocialUtils.ShouldAutoLoginOnGamingNetwork()) {
             SWLogger.Info("Won't authenticate player on " + ValleRia.Unity.Games.Gamification.DefaultPlatformFactory.GetDefaultServiceID());
-            DispatchNewProgress("GameServiceWontAuthenticate");
+            if(gamingService != null) {
+                DispatchNewProgress("GameServiceWontAuthenticate");
+            }
             return;
         }
 
