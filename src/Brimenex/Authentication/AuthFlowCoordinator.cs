@@ -348,12 +348,12 @@ namespace Brimenex.Authentication
 		
 		private Func<TokensReceived, bool> NoTokenPredicate
 		{
-			get { return _event => _event != null && _event.Tokens.Count()==0; }
+			get { return _event => _event != null && (_event.Tokens == null || _event.Tokens.Count()==0); }
 		}
 
 		private Func<TokensReceived, bool> TokenReceivedPredicate
 		{
-			get { return _event => _event != null && _event.Tokens.Count()>0; }
+			get { return _event => _event != null && _event.Tokens != null && _event.Tokens.Count()>0; }
 		}
 
 		private Func<Event, bool> CurrentAuthMethodUsedBeforePredicate
