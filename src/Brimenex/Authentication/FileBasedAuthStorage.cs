@@ -217,6 +217,7 @@ namespace Brimenex.Authentication
 			m_activeMethods.Remove( _info );
 			
 			// Add to past:
+			m_pastMethods.RemoveAll( item => item.Method == _info.Method );
 			m_pastMethods.Add( _info );
 		}
 		
