@@ -28,17 +28,17 @@ namespace Brimenex.Authentication.Parsing.FB
 			try
 			{
 				if ( _serializedData.Trim() == string.Empty ) return result;
+			
+				ProxyObject json = JSON.Load( _serializedData ) as ProxyObject;
+			
+				// Try to parse in a "flattened" version of the user:
+				UserBasicParserJSON.ParseBasic( json, result );
 			}
 			catch ( Exception e )
 			{
 				Logger.Error( "Error while parsing serialized user data. Will return empty user: " + e );
-				return result;
+				return new LocalUser();
 			}
-			
-			ProxyObject json = JSON.Load( _serializedData ) as ProxyObject;
-			
-			// Try to parse in a "flattened" version of the user:
-			UserBasicParserJSON.ParseBasic( json, result );
 			
 			return result;
 		}
