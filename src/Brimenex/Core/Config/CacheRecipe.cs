@@ -34,8 +34,14 @@ namespace Brimenex.Core.Config
             
             m_container[CacheKey] = new ComposableConfigContainer.Creator(BuildCache);
             m_container[CacheStoreKey] = CreateFileCacheStore(_writablePath, CacheKey, CacheKey);
-            m_container[DefaultCacheStoreKey] = CreateFileCacheStore(_writablePath, CacheKey, "defaults");
-            m_container[DefaultExpirationPolicyChooserKey] = new NoExpirationPolicyChooser();
+            if (_default == null)
+            {
+                m_container[DefaultCacheStoreKey] = CreateFileCacheStore(_writablePath, CacheKey, "defaults");
+            }
+            if (_defaultExpiration == null)
+            {
+                m_container[DefaultExpirationPolicyChooserKey] = new NoExpirationPolicyChooser();
+            }
             m_container[ExpirationPolicyChooserKey] = new ConstExpirationPolicyChooser(new KeyBasedExpiration(new ConstExpiration(true), "get_resource_list", new NewAppVersionExpiration(_versionProvider)));
             m_container[CacheStateKey] = new ComposableConfigContainer.Creator((IComposableConfigContainer c, ConfigParameters p) => { return new MapState();});
 
