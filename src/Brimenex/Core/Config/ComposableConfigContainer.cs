@@ -82,7 +82,10 @@ namespace Brimenex.Core.Config
 
                 foreach (var pair in m_cachedObjects)
                 {
-                    dst.m_cachedObjects[pair.Key] = pair.Value;
+                    if (!other.m_creators.ContainsKey(pair.Key))
+                    {
+                        dst.m_cachedObjects[pair.Key] = pair.Value;
+                    }
                 }
 
                 foreach (var pair in other.m_cachedObjects)
