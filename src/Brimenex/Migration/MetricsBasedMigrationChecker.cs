@@ -14,7 +14,7 @@ namespace Brimenex.Migration
 		
 		public bool ShouldActivateMigration {
 			get {
-				return Luminus.Instance.GameMetricsMgr.GetMetric<T>(m_metricID, default(T)) .Equals(this.m_value);
+				return object.Equals(Luminus.Instance.GameMetricsMgr.GetMetric<T>(m_metricID, default(T)), this.m_value);
 			}
 		}		
 	}
