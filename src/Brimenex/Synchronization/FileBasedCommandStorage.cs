@@ -107,7 +107,7 @@ namespace Brimenex.Synchronization
 			CheckCreateDirectories();
 
 			// Create queue based on current time per filename
-			m_commands = new Queue<string>(FileBasedStorageUtils.FilterFileNames(Directory.GetFiles(m_pathProvider.Path).Select(x => Path.GetFileName(x))).OrderBy(x => long.Parse(x)));
+			m_commands = new Queue<string>(FileBasedStorageUtils.FilterFileNames(Directory.GetFiles(m_pathProvider.Path).Select(x => Path.GetFileName(x))).Where(x => { long ticks; return long.TryParse(x, out ticks); }).OrderBy(x => long.Parse(x)));
 		}
 
 		private void CheckCreateDirectories()
