@@ -7,15 +7,16 @@ public static class CaptureUtils
 
 	public static void Capture(Camera _camera, int _width, int _height, float _cameraSize, string _filename)
 	{
-		s_capturer = new GameObject().AddComponent<Capturer>();
-		s_capturer.Capture( _camera, _width, _height, _cameraSize, _filename, Cleanup);
+		Capturer capturer = new GameObject().AddComponent<Capturer>();
+		s_capturer = capturer;
+		s_capturer.Capture( _camera, _width, _height, _cameraSize, _filename, () => Cleanup(capturer));
 	}
 
-	static void Cleanup()
+	static void Cleanup(Capturer _capturer)
 	{
-		if( s_capturer != null )
+		UnityEngine.Object.Destroy(_capturer.gameObject);
+		if( s_capturer == _capturer )
 		{
-			UnityEngine.Object.Destroy(s_capturer.gameObject);
 			s_capturer = null;
 		}
 	}
