@@ -48,6 +48,7 @@ public class Capturer : MonoBehaviour {
         Destroy(_rt);
 
         byte[] _bytes = _screenShot.EncodeToPNG();
+        Destroy(_screenShot);
         File.WriteAllBytes(m_filename, _bytes);
 
         SWLogger.Debug($"Took screenshot at: {m_filename}");
