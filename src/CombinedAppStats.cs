@@ -47,7 +47,7 @@ public class CombinedAppStats : IReadOnlyAppStats, IReadOnlyGameStats
         {
             var _largestAtOncePerClient = m_stats.ConvertAll( item => item.LargestClustersAtOnce.ToList() ).ToList();
 
-            if( _largestAtOncePerClient.Count < 2 )
+            if( _largestAtOncePerClient.Count < 1 )
                 return new List<ClusterSize>();
 
             // Sort by largest, and then by sum total.
