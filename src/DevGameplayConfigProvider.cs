@@ -14,7 +14,7 @@ public static class DevGameplayConfigProvider
 		}
 		set
 		{
-			if (value > TOTAL_DEV_CONFIGS || value < 0)
+			if (value >= TOTAL_DEV_CONFIGS || value < 0)
 			{
 				SWLogger.Error("Dev config ID out of bounds. Use values 0-" + (TOTAL_DEV_CONFIGS - 1) + " (1-based), 0 means disable");
 				return;
