@@ -116,7 +116,7 @@ public class EventAwareGameStats : IEventAwareGameStats {
 
 	private bool AreNewClustersLarger(IList<ClusterSize> _new, IList<ClusterSize> _previous) {
 		if (_new.Count == 0) {
-			return true;
+			return false;
 		}
 		if (_previous.Count == 0) {
 			return true;

@@ -203,6 +203,11 @@ public class GameplayTests
             play.Place(play.Offer("1", "1")[0], 2, 4);
             Assert.Equal(Board6("12 121", "1", "1"), play.Table);
             Assert.Equal(2, play.Game.Stats.LinesRemoved);
+
+            // an emptied board keeps the largest clusters seen before
+            Assert.Equal(3, play.Game.Stats.LargestClustersAtOnce.First().Size);
+            ClearRowAndColumn(play);
+            Assert.Equal(3, play.Game.Stats.LargestClustersAtOnce.First().Size);
         }
     }
 
