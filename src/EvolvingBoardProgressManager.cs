@@ -51,6 +51,9 @@ public class EvolvingBoardProgressManager : IBoardProgressManager {
 				continue;
 			}
 			if (m_progressMgr.CurrentProgress >= progress) {
+				if (newUsedStep > 0) {
+					m_usedSteps.Add(newUsedStep);
+				}
 				newUsedStep = progress;
 				newBoardSize = item.Value;
 			} else {
