@@ -36,6 +36,7 @@ public  class ExtraLifeInGameIndicator : MonoBehaviour
         m_onSprite.gameObject.SetActive(true);
         m_offSprite.gameObject.SetActive(false);
 
+        m_glowAction.Abort();
         var seq = new SeqBuilder()
             .Add(FadeInGlow, s_fadeDur)
             .Add(FadeOutGlow, s_fadeDur);
