@@ -505,7 +505,7 @@ public class Game : ICurrentBlockProvider, ValleRia.Events.IEventReceiver, ISave
 			onSignificantEvent(_event, _info);
 		}
 		IList<Point> changes = m_boardManager.CheckRenewProgress(m_board);
-		if (changes.Count > 0) {
+		if (changes.Count > 0 && onSignificantEvent != null) {
 			onSignificantEvent(SignificantEvent.BoardSizeChanged, changes);
 		}
 	}
