@@ -57,6 +57,7 @@ public class IndependentColumnBasedAnimatedBoardHandler : AbstractAnimatedBoardH
 		foreach (var tr in m_timeouts) {
 			TickHelper.RemoveReceiver(tr);
 		}
+		m_timeouts.Clear();
 	}
 
 	public override void Destroy() {
@@ -77,7 +78,9 @@ public class IndependentColumnBasedAnimatedBoardHandler : AbstractAnimatedBoardH
 			var columnTiles = Board.GetExistingColumnTiles(i);
 			// With a 0.1 s per-column delay, column 3 starts at 0.3 s. columnTiles is declared
 			// inside the loop, so each delegate keeps its own column.
-			var tim = TickHelper.SetTimeout((float)m_delayPerColumn.TotalSeconds * i, delegate(float dt) {
+			TickReceiver tim = null;
+			tim = TickHelper.SetTimeout((float)m_delayPerColumn.TotalSeconds * i, delegate(float dt) {
+				m_timeouts.Remove(tim);
 				Animate(columnTiles, _height, 0.0);
 			});
 			// Kept so that Stop can remove timeouts that have not fired yet.
