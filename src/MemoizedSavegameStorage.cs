@@ -34,6 +34,11 @@ public class MemoizedSavegameStorage : AbstractSavegameStorage
       return;
     }
 
+    while (m_serializedSaves.Count <= CurrentIndex)
+    {
+      m_serializedSaves.Add(null);
+    }
+
     m_serializedSaves[CurrentIndex] = Serialize(_savegame);
   }
 
