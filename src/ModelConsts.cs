@@ -63,7 +63,7 @@ public static class ModelConsts {
 	}
 
 	public static BlockShape GetRandomBlockShape(BlockShape _from, BlockShape _to) {
-		return (BlockShape)s_random.Next((int)_from, (int)_to);
+		return (BlockShape)s_random.Next((int)_from, ((int)_to) + 1);
 	}
 
 	public static TileBaseType FirstTileType { 
