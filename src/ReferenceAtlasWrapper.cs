@@ -195,7 +195,7 @@ public class ReferenceAtlasWrapper
             {
                 if (_atlas != null &&
                     _atlas.replacement != null &&
-                    _atlas.replacement.spriteMaterial == null)
+                    _atlas.replacement.spriteMaterial != null)
                 {
                     SWLogger.Warning("$$$ Resource not found in cache and we are on XXHDPI, so we we will unload existing material for atlas: " + _atlas.name);
 
