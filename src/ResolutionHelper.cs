@@ -95,7 +95,7 @@ public class ResolutionHelper {
 
     public static float GetScreenInches() {
         if (Screen.dpi == 0) {
-            return s_customDpi;
+            return Mathf.Sqrt(Mathf.Pow(Screen.width, 2) + Mathf.Pow(Screen.height, 2)) / s_customDpi;
         }
         float diagonalPixels = Mathf.Sqrt(Mathf.Pow(Screen.width, 2) +
             Mathf.Pow(Screen.height, 2));
