@@ -22,7 +22,9 @@ public sealed class ScoreInfo
 
 	public ScoreInfo AddScore(ScoreReason _reason, double _score, object _params = null)
 	{
-		m_info[_reason] = _score;
+		double existing;
+		m_info.TryGetValue(_reason, out existing);
+		m_info[_reason] = existing + _score;
 		m_params[_reason] = _params;
 
 		return this;

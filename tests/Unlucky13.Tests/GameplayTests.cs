@@ -190,8 +190,8 @@ public class GameplayTests
         using (Play play = new Play()) {
             ClearRowAndColumn(play);
             Assert.True(play.Game.Board.IsEmpty());
-            // placed 2, lines 6361 (tiles, two lines, clusters, one single-colour line), cleared board 6480
-            Assert.Equal(12843, play.View.ViewModel.Score);
+            // placed 2, lines 7302 (tiles, two lines, clusters, one single-colour line), cleared board 6480
+            Assert.Equal(13784, play.View.ViewModel.Score);
             Assert.Equal(new[] { ScoreBonusType.MultipleLinesRemoved, ScoreBonusType.SameColorLinesRemoved }, play.View.Bonuses[1].Select(_b => _b.BonusType));
             Assert.Equal(new[] { 1980, 2160 }, play.View.Bonuses[1].Select(_b => _b.Score));
             Assert.Equal("+6480", play.View.Bonuses[2].Single().ScoreText);
@@ -350,13 +350,13 @@ public class GameplayTests
                 Assert.True(AppHarness.RunUntil(() => play.View.ResultsShown));
 
                 GameResults results = play.View.ViewModel.GetResults();
-                Assert.Equal(12845, results.Score);
+                Assert.Equal(13786, results.Score);
                 int earned = new CoinCalculator(Brimenex.Core.Luminus.Instance.RuntimeEnvMgr).CalculateEarnedTokens(results);
                 Assert.Equal(12 + 2, earned);
                 Assert.True(AppHarness.RunUntil(() => backend.GetPlayerCoins() == coins + earned), "coins");
                 // a new best score: the leaderboard gets it
-                Assert.Equal(12845, backend.GetBestScore());
-                Assert.Contains("score 12845 submitted to leaderboard_high_score", AppHarness.Log.Since(mark));
+                Assert.Equal(13786, backend.GetBestScore());
+                Assert.Contains("score 13786 submitted to leaderboard_high_score", AppHarness.Log.Since(mark));
                 IReadOnlyAppStats after = new StorageBasedStats().ReadAll();
                 Assert.Equal(new[] { 1, 2, 2, 12 }, new[] { after.GamesPlayed - before.GamesPlayed, after.BlocksPlaced - before.BlocksPlaced,
                     after.LinesRemoved - before.LinesRemoved, after.TilesRemoved - before.TilesRemoved });
@@ -374,7 +374,7 @@ public class GameplayTests
                     Assert.True(AppHarness.RunUntil(() => !play.Game.IsGameOver() || play.View.ResultsShown));
                 }
                 Assert.True(AppHarness.RunUntil(() => backend.GetPlayerCoins() == coins + earned + 2), "coins");
-                Assert.Equal(12845, backend.GetBestScore());
+                Assert.Equal(13786, backend.GetBestScore());
                 Assert.DoesNotContain("submitted to leaderboard_high_score", AppHarness.Log.Since(mark));
             }
         } finally {
