@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using ValleRia.Ads;
 using ValleRia.Logging;
 using ValleRia.Utils.String;
@@ -39,8 +40,9 @@ public static class StandardAdConfigParser {
 		IList<NetworkOdds> networks = null;
 		foreach(var tokens in keyValuesPairs) {
 			var key = tokens[0];
-			var value = tokens[1];
+			string value = null;
 			try {
+				value = tokens[1];
 				if(key == "networks") {
 					networks = ParseNetworkList(value);
 				} else {
@@ -65,7 +67,7 @@ public static class StandardAdConfigParser {
 			id = networkInfoTokns[0];
 			if(networkInfoTokns.Count == 2) {
 				// Has odds defined.
-				odds = Convert.ToSingle(networkInfoTokns[1]);
+				odds = Convert.ToSingle(networkInfoTokns[1], CultureInfo.InvariantCulture);
 			}
 			lst.Add(new NetworkOdds(id, odds));
 		}
@@ -78,7 +80,7 @@ public static class StandardAdConfigParser {
 			break;
 		}
 		case "display_odds": {
-			_config.displayOdds = Convert.ToSingle(_valueStr);
+			_config.displayOdds = Convert.ToSingle(_valueStr, CultureInfo.InvariantCulture);
 			break;
 		}
 		case "initial_skips": {
@@ -94,19 +96,19 @@ public static class StandardAdConfigParser {
 			break;
 		}
 		case "initial_delay_min": {
-			_config.initialDelay = TimeSpan.FromMinutes(Convert.ToDouble(_valueStr));
+			_config.initialDelay = TimeSpan.FromMinutes(Convert.ToDouble(_valueStr, CultureInfo.InvariantCulture));
 			break;
 		}
 		case "initial_delay_sec": {
-			_config.initialDelay = TimeSpan.FromSeconds(Convert.ToDouble(_valueStr));
+			_config.initialDelay = TimeSpan.FromSeconds(Convert.ToDouble(_valueStr, CultureInfo.InvariantCulture));
 			break;
 		}
 		case "min_delay_min": {
-			_config.minDelay = TimeSpan.FromMinutes(Convert.ToDouble(_valueStr));
+			_config.minDelay = TimeSpan.FromMinutes(Convert.ToDouble(_valueStr, CultureInfo.InvariantCulture));
 			break;
 		}
 		case "min_delay_sec": {
-			_config.minDelay = TimeSpan.FromSeconds(Convert.ToDouble(_valueStr));
+			_config.minDelay = TimeSpan.FromSeconds(Convert.ToDouble(_valueStr, CultureInfo.InvariantCulture));
 			break;
 		}
 		case "min_session": {
