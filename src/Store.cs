@@ -36,6 +36,12 @@ public class Store : EventDispatcher, IStore, IEventReceiver
     {
         StopListeningForCompleteTransaction();
         SW.AppStore.RemoveListener(this);
+        if (m_adPlayer != null)
+        {
+            m_adPlayer.RemoveListener(this);
+            m_adPlayer.Destroy();
+            m_adPlayer = null;
+        }
     }
 
     public void Deactivate()
@@ -150,6 +156,7 @@ public class Store : EventDispatcher, IStore, IEventReceiver
                 PanelFactory.CreateInfoPanel("Dev message: Unknown error occurred, see the console log:\n" + e.Message);
             }
             SW.Logger.Error("EXCEPTION: " + e.Message + "\n" + e.StackTrace);
+            DispatchEvent(new IAPFailure(itemId, new List<string> { e.Message }, null));
         }
     }
     
