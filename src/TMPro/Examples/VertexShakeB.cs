@@ -167,7 +167,7 @@ namespace TMPro.Examples
                         // it.
                         float randomScale = Random.Range(0.95f, 1.05f);
 
-                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.one, Quaternion.identity, Vector3.one * randomScale);
+                        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one * randomScale);
 
                         copyOfVertices[materialIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 0]);
                         copyOfVertices[materialIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 1]);
@@ -191,7 +191,7 @@ namespace TMPro.Examples
                         // Applies the line's shared rotation after the quads were shifted relative
                         // to the line center, so characters swing around that point rather than
                         // around their own pivots.
-                        matrix = Matrix4x4.TRS(Vector3.one, rotationForVertexColor, Vector3.one);
+                        matrix = Matrix4x4.TRS(Vector3.zero, rotationForVertexColor, Vector3.one);
 
                         copyOfVertices[materialIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 0]);
                         copyOfVertices[materialIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(copyOfVertices[materialIndex][vertexIndex + 1]);
