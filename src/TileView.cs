@@ -191,7 +191,8 @@ public class TileView : MonoBehaviour
         if (sprite != null)
             sprite.gameObject.SetActive(true);
 
-        UpdateVariation(_type, sprite.GetComponent<UISprite>());
+        if (sprite != null)
+            UpdateVariation(_type, sprite.GetComponent<UISprite>());
     }
 
     public TextMeshPro GetTextLabel()
