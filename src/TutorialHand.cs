@@ -120,14 +120,15 @@ public class TutorialHand : MonoBehaviour {
 			m_touchIndicatorAnim.Abort();
 		}
 		
-		new SeqBuilder()
+		m_touchIndicatorAnim = new SeqBuilder()
 			.Add( GetShowTouchIndicator() )
 			.Add( GetTouchIndicatorFrame(1), 0.08f )
 			.Add( GetTouchIndicatorFrame(2), 0.08f )
 			.Add( GetTouchIndicatorFrame(3), 0.08f )
 			.Add( GetTouchIndicatorFrame(4), 0.08f )
 			.Add( GetHideTouchIndicator() )
-			.Create().Execute();
+			.Create();
+		m_touchIndicatorAnim.Execute();
 	}
 
 	private void HideTouchIndicator() {
