@@ -137,7 +137,7 @@ public class TutorialMgr : EventDispatcher, IEventReceiver
     {
         this.Stop();
 
-        if (this.IsShowingTutorial())
+        if (this.IsShowingTutorial() && m_panel != null)
         {
             m_panel.Destroy();
         }
@@ -181,6 +181,11 @@ public class TutorialMgr : EventDispatcher, IEventReceiver
             action.Abort();
         }
         m_scheduledSections.Clear();
+
+        if (m_panel == null)
+        {
+            m_currentSection = null;
+        }
 
         // Hide hand
         TutorialFactory.DestroyTutorialHand("default");
@@ -630,18 +635,19 @@ public class TutorialMgr : EventDispatcher, IEventReceiver
 
     private void ShowSectionWithNoAction(string _sectionID, double _delaySec)
     {
-        new SeqBuilder()
+        IAction seq = new SeqBuilder()
                 .AddDelay(TimeSpan.FromSeconds(_delaySec))
                 .Add(() => {
                     m_panel = this.CreatePanel(_sectionID);
                 })
-                .Create()
-                .Execute();
+                .Create();
+        seq.Execute();
+        m_scheduledSections.Add(seq);
     }
 
     private void ShowSectionWithPreAction(string _sectionID, double _delaySec)
     {
-        new SeqBuilder()
+        IAction seq = new SeqBuilder()
                 .Add(() => {
                     this.OnSectionWillPlay(_sectionID);
                 })
@@ -652,13 +658,14 @@ public class TutorialMgr : EventDispatcher, IEventReceiver
                 .Add(() => {
                     this.OnSectionHasPlayed(_sectionID);
                 })
-                .Create()
-                .Execute();
+                .Create();
+        seq.Execute();
+        m_scheduledSections.Add(seq);
     }
 
     private void ShowSectionWithPostAction(string _sectionID, double _delaySec)
     {
-        new SeqBuilder()
+        IAction seq = new SeqBuilder()
                 .Add(() => {
                     this.OnSectionWillPlay(_sectionID);
                 })
@@ -669,8 +676,9 @@ public class TutorialMgr : EventDispatcher, IEventReceiver
                 .Add(() => {
                     this.OnSectionHasPlayed(_sectionID);
                 })
-                .Create()
-                .Execute();
+                .Create();
+        seq.Execute();
+        m_scheduledSections.Add(seq);
     }
 
     private void HandleTutorialPanelClosed(string _sectionID)
