@@ -27,6 +27,7 @@ public class TutorialPanel : MonoBehaviour {
   protected void OnDestroy() {
     if(m_onDestroy != null) {
       m_onDestroy(m_sectionID);
+      m_onDestroy = null;
     }
     TimeoutUtils.RemoveTimeout(m_closeTimeout);
   }
@@ -107,10 +108,10 @@ public class TutorialPanel : MonoBehaviour {
   }
 
   private void ScheduleClose() {
+    TimeoutUtils.RemoveTimeout(m_closeTimeout);
     if(m_duration == TimeSpan.Zero) {
       return;
     }
-    TimeoutUtils.RemoveTimeout(m_closeTimeout);
     m_closeTimeout = TimeoutUtils.SetTimeout(m_duration, delegate(float dt) {
       Close();
     });
