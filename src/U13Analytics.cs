@@ -26,7 +26,7 @@ public class U13Analytics {
 
 	public void HardwareBackKeyPressed( System.Action _action = null )
 	{
-		string actionString = _action != null ? _action.Target.ToString() : string.Empty;
+		string actionString = _action != null ? (_action.Target != null ? _action.Target.ToString() : _action.Method.Name) : string.Empty;
 		LogEvent("HardwareBackKeyPressed", new Dictionary<string, object>
 		                         {
 			{"current_scene", AnalyticsHelper.CurrentLocationName},
@@ -36,7 +36,7 @@ public class U13Analytics {
 
 	public void HardwareMenuKeyPressed( System.Action _action = null )
 	{
-		string actionString = _action != null ? _action.Target.ToString() : string.Empty;
+		string actionString = _action != null ? (_action.Target != null ? _action.Target.ToString() : _action.Method.Name) : string.Empty;
 		LogEvent("HardwareMenuKeyPressed", new Dictionary<string, object>
 		         {
 			{"current_scene", AnalyticsHelper.CurrentLocationName},
@@ -58,11 +58,16 @@ public class U13Analytics {
 	}
 
 	public void ExitScene( string _callerID, string _customParamID, string _customParamValue ) {
-		LogEvent("ExitScene", new Dictionary<string, object>
+		IDictionary<string, object> parameters = new Dictionary<string, object>
 		         {
 			{"current_scene", AnalyticsHelper.CurrentLocationName},
 			{"caller", _callerID},
-		});
+		};
+		if( _customParamID != null && _customParamValue != null )
+		{
+			parameters[_customParamID] = _customParamValue;
+		}
+		LogEvent("ExitScene", parameters);
 	}
 
 	// Called when the app is started.
