@@ -165,7 +165,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
  
             if (File.Exists(path))
             {
-                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal));
+                File.Copy(path, U13SocialUtils.GetProfilePicPath(ProfilePicDir, PicSize.Normal), true);
             }
             DispatchEvent(new ProfilePicReady(PicSize.Large));
             DispatchEvent(new ProfilePicReady(PicSize.Normal));
@@ -218,8 +218,17 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
         }
         return 
             "{" +
-            string.Format("\"id\": \"{0}\", \"name\": \"{1}\", \"email\": \"{2}\"", m_manager.UserID, m_manager.GetDisplayName(), email) +
+            string.Format("\"id\": \"{0}\", \"name\": \"{1}\", \"email\": \"{2}\"", m_manager.UserID, EscapeJson(m_manager.GetDisplayName()), EscapeJson(email)) +
             "}";
+    }
+
+    private static string EscapeJson(string _value)
+    {
+        if (_value == null)
+        {
+            return string.Empty;
+        }
+        return _value.Replace("\\", "\\\\").Replace("\"", "\\\"");
     }
 
     public string ProfilePicDir

@@ -33,9 +33,9 @@ namespace ValleRia.StlAbstraction
 			System.IO.File.Delete(_path);
 		}
 
-		public static void Copy(string _source, string _destination)
+		public static void Copy(string _source, string _destination, bool _overwrite)
 		{
-			System.IO.File.Copy(_source, _destination);
+			System.IO.File.Copy(_source, _destination, _overwrite);
 		}
 
 		public static void Move(string _source, string _destination)
