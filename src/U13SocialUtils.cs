@@ -73,6 +73,7 @@ public static class U13SocialUtils
                     else
                     {
                         Logger.Debug("[##Login##] login failure!");
+                        RecordGamingNetworkLoginResult(authResult);
 
                         string gamingNetworkName = Localizer.GetText("gaming_network_" + _gamingNetwork);
                         Logger.Error("TEMP ERROR - should show alert instead! " + Localizer.GetText("msgGamingNetworkLoginError"));
@@ -261,6 +262,7 @@ public static class U13SocialUtils
 
         if (!ShouldSendAuthInfoToLuminus(existingInfo, _newInfo))
         {
+            _onSuccess();
             return;
         }
                 
@@ -268,8 +270,12 @@ public static class U13SocialUtils
 
         StopwatchWatcher watcher = ServicesByType.GetService<AppFocusAwareStopwatch>().GetNewWatcher();
 
+        bool timedOut = false;
+
         EventReceiver<UserTokenApplied>.ListenOnce(Luminus.Instance, ev =>
                                                                      {
+                                                                         if (timedOut)
+                                                                             return;
                                                                          s_isLuminusLoggedIn = true;
                                                                          UpdateLastTimeInfoSentToLuminus();
                                                                          CancelTimeout(watcher);
@@ -278,6 +284,7 @@ public static class U13SocialUtils
 
         s_timeoutReceiver = TimeoutUtils.SetTimeoutInFocus(TimeSpan.FromSeconds(10), ev =>
                                                                      {
+                                                                         timedOut = true;
                                                                          s_isLuminusLoggedIn = false;
                                                                          Logger.Error("TEMP ERROR - should show alert instead. " + Localizer.GetText(kLuminusServerUnavailable));
                                                                          _onFail(FailureReason.Failed);
