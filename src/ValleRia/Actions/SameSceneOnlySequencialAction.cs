@@ -113,7 +113,7 @@ namespace ValleRia.Actions
 			}
 
 			m_currentAction = m_sequence.Dequeue ();
-			DispatchHelper<ActionComplete>.ListenOnce ((IEventDispatcher)m_currentAction, (ActionComplete ev) => CheckExecuteNext ());
+			DispatchHelper<ActionComplete>.ListenOnce ((IEventDispatcher)m_currentAction, (ActionComplete ev) => { if (!WasAborted) CheckExecuteNext (); });
 			m_currentAction.Execute ();
 		}
 
@@ -129,6 +129,7 @@ namespace ValleRia.Actions
 		public override void Reset () {
 			m_sequence = new Queue<IAction> (m_originalList);
 			m_currentAction = null;
+			m_invalidated = false;
 			base.Reset ();
 		}
 
@@ -136,6 +137,7 @@ namespace ValleRia.Actions
 		public override bool CanAbortWhileExecuting { get { return true; } }
 
 		protected override void AbortCustom () {
+			ClearInterval ();
 			if (m_currentAction != null) {
 				m_currentAction.Abort ();
 			}
