@@ -27,8 +27,8 @@ namespace ValleRia.Ads
         /// </summary>
         Dictionary<string, NetworkConfigForPlacement> m_adConfigsByPlacement;
         /// <summary>
-        /// Holds the reward ID for each placement. Only ShowRewardedVideo sets it and nothing
-        /// clears it, so a later ShowAd on the same placement still reports the earlier reward.
+        /// Holds the reward ID for each placement. Only ShowRewardedVideo sets it and ShowAd
+        /// removes it, so a later ShowAd on the same placement reports no reward.
         /// </summary>
         Dictionary<string, string> m_rewardsByPlacement;
 
@@ -130,8 +130,8 @@ namespace ValleRia.Ads
 
 		public string GetReward(string _placementID) {
             string _reward;
-            // Null when no rewarded video was ever shown for the placement, which is the normal
-            // case for interstitials and banners.
+            // Null when the last show for the placement was not a rewarded video, which is the
+            // normal case for interstitials and banners.
             if (!m_rewardsByPlacement.TryGetValue(_placementID, out _reward))
             {
                 SW.Logger.Warning("AbstractAdNetworkMgr:: GetReward() no stored reward found for placement: " + _placementID, null);
@@ -151,6 +151,7 @@ namespace ValleRia.Ads
 			// Stored before DoShowAd, so callbacks that the network fires during DoShowAd already
 			// find the config.
 			m_adConfigsByPlacement [_config.Placement.PlacementID] = _config;
+			m_rewardsByPlacement.Remove(_config.Placement.PlacementID);
 			SW.Logger.Debug("AbstractAdNetworkMgr:: ShowAd() stored config for placement: "  + _config.Placement.PlacementID + " --> " + _config, null);
 			DoShowAd(_config);
 		}
@@ -201,8 +202,8 @@ namespace ValleRia.Ads
 		protected abstract void DoShowRewardedVideo(NetworkConfigForPlacement _config, string _rewardID);
 
 		protected void HandleInterstitialAdShown(string _placement) {
-			// Reports success with the stored reward, which is null unless a rewarded video was
-			// ever shown on this placement.
+			// Reports success with the stored reward, which is null unless the last show on this
+			// placement was a rewarded video.
 			AdShowResult _result = new AdShowResult(GetConfig(_placement), true, GetReward(_placement));
 			SW.Logger.Debug("AbstractAdNetworkMgr:: HandleInterstitialAdShown() placement=" + _placement + " --> dispatching " + _result, null);
 			DispatchEvent(_result);
