@@ -37,18 +37,21 @@ namespace ValleRia.Network.Connectivity {
 		{
 			RequestState state = (RequestState) _result.AsyncState;
 			IWebRequest request = state.Request;
+			IWebResponse response;
 			try
 			{
 				// The response is disposed as soon as DispatchEvent returns, so listeners must
 				// read it during the dispatch.
-				using(IWebResponse response = request.EndGetResponse(_result))
-				{
-					BroadcastResponse(response, null);
-				}
+				response = request.EndGetResponse(_result);
 			}
 			catch(Exception exception)
 			{
 				BroadcastResponse(null, exception);
+				return;
+			}
+			using(response)
+			{
+				BroadcastResponse(response, null);
 			}
 		}
 		
