@@ -75,6 +75,7 @@ namespace ValleRia.Unity.Actions
         {
             if (Actions.Count == 0)
             {
+                GameObject.Destroy(m_component.gameObject);
                 Finish();
                 return;
             }
@@ -111,13 +112,13 @@ namespace ValleRia.Unity.Actions
                 if (Actions.Count == 0) return base.State;
 
                 // At first action?
-                if (m_currentIndex == 0) return ActionState.NotStarted;
+                if (m_currentIndex == 0) return base.State;
 
                 // In the middle of actions?
                 if (m_currentIndex < Actions.Count - 1) return ActionState.Executing;
 
-                // Finished
-                return ActionState.Complete;
+                // At last action: executing or finished
+                return base.State;
             }
         }
 
