@@ -242,6 +242,7 @@ namespace ValleRia.Unity.Ads.Networks
 
             SW.Logger.Info("PollfishMgr: will now call HandleVideoAdClosed()");
             HandleVideoAdClosed(m_lastPlacement.PlacementID);
+            m_lastPlacement = null;
         }
         #endregion
 
