@@ -168,12 +168,14 @@ namespace ValleRia.Unity.Utils.System
 		{
 			// Cloned because InvariantCulture's NumberFormat is read-only, and setting its group
 			// separator would throw InvalidOperationException. The clone keeps the invariant "."
-			// decimal separator.
+			// decimal separator unless the group separator is also ".", which switches it to ",".
 			global::System.Globalization.NumberFormatInfo _numFormatInfo = 
 				(global::System.Globalization.NumberFormatInfo)global::System.Globalization.CultureInfo.InvariantCulture.NumberFormat.Clone();
 			// Example: Spanish gives "es" and then ".", so 1234567 formatted with "N0" and this
 			// format reads "1.234.567".
 			_numFormatInfo.NumberGroupSeparator = LangUtils.ThousandsSeparator;
+			if (_numFormatInfo.NumberGroupSeparator == ".")
+				_numFormatInfo.NumberDecimalSeparator = ",";
 			return _numFormatInfo;
 		}
 	}
