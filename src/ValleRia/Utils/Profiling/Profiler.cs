@@ -105,7 +105,7 @@ namespace ValleRia.Utils.Profiling {
         /// <param name="_sectionName">The section name.</param>
         /// <returns></returns>
         public static double GetLastStepDurationMS(string _sectionName) {
-            return GetDuration(_sectionName).TotalMilliseconds;
+            return GetLastStepDuration(_sectionName).TotalMilliseconds;
         }
 
         public static double GetLastDurationMS(string _sectionName, string _stepID = null) {
@@ -225,7 +225,7 @@ namespace ValleRia.Utils.Profiling {
         }
 
         private void Log(string _msg, int _totalOpen) {
-            Logger.Log(m_logLevel, new string(' ', (_totalOpen - 1) * 4) + _msg);
+            Logger.Log(m_logLevel, new string(' ', Math.Max(0, _totalOpen - 1) * 4) + _msg);
         }
     }
 }
