@@ -38,7 +38,7 @@ namespace ValleRia.Vars {
         }
 
         public bool VarExists<T>(string _id) {
-            return m_vars.ContainsKey(_id);
+            return m_vars.ContainsKey(_id) && m_vars[_id] is T;
         }
 
         public void AddVar(string _id, object _var) {
