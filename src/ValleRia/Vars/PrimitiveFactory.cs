@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace ValleRia.Vars {
     /// <summary>
@@ -17,9 +18,9 @@ namespace ValleRia.Vars {
             } else if (_varType == "long") {
                 return Convert.ToInt64(_content.Trim());
             } else if (_varType == "float") {
-                return Convert.ToSingle(_content.Trim());
+                return Convert.ToSingle(_content.Trim(), CultureInfo.InvariantCulture);
             } else if (_varType == "double") {
-                return Convert.ToDouble(_content.Trim());
+                return Convert.ToDouble(_content.Trim(), CultureInfo.InvariantCulture);
             } else if (_varType == "string") {
                 return _content;
             }
