@@ -64,7 +64,12 @@ namespace ValleRia.Vars {
             if (m_parser is IStringParser) {
                 ParseFromString((IStringParser)m_parser, prepared as string, _vars);
             } else if (m_parser is IStreamParser) {
-                ParseFromStream((IStreamParser)m_parser, prepared as Stream, _vars);
+                try {
+                    ParseFromStream((IStreamParser)m_parser, prepared as Stream, _vars);
+                } finally {
+                    if (prepared is Stream && !ReferenceEquals(prepared, _source))
+                        ((Stream)prepared).Dispose();
+                }
             } else if (m_parser is IFileParser) {
                 ParseFromFile((IFileParser)m_parser, prepared as string, _vars);
             } else if (m_parser is ICustomParser) {
