@@ -20,7 +20,7 @@ public struct ViewRect {
 	}
 
 	public void ExpandByPercent(float _percentW, float _percentH) {
-		ExpandBy(width * (1 - _percentW), height * (1 - _percentH));
+		ExpandBy(width * _percentW, height * _percentH);
 	}
 	
 	public void ExpandByPercent(float _percent) {
