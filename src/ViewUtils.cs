@@ -20,7 +20,7 @@ public static class ViewUtils {
 		// width 60 with spacing 2 give 4 × 60 + 3 × 2 = 246.
 		return new ViewRect(
 			_rect.width * TileSize.Width + (_rect.width - 1) * CurrentTheme.SizeInfo.SpacingX,
-			_rect.height * TileSize.Height - (_rect.height - 1) * CurrentTheme.SizeInfo.SpacingY);
+			_rect.height * TileSize.Height + (_rect.height - 1) * CurrentTheme.SizeInfo.SpacingY);
 	}
 
 	public static ThemeInfo.TileSizeInfo TileSize { get { return CurrentTheme.SizeInfo; } }
