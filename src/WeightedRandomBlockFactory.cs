@@ -23,7 +23,7 @@ public class WeightedRandomBlockFactory : IBlockFactory
 	public WeightedRandomBlockFactory AddOdds(BlockShape _shape, float _odds)
 	{
 		float curOdds = GetOdds(_shape);
-		m_odds[_shape] = _odds;
+		m_odds[_shape] = curOdds + _odds;
 		return this;
 	}
 
@@ -62,7 +62,7 @@ public class WeightedRandomBlockFactory : IBlockFactory
 			BlockShape shape = shapes[i];
 			sum += GetOdds(shape);
 
-			if(random <= sum)
+			if(random < sum)
 			{
 				return shape;
 			}
