@@ -38,7 +38,7 @@ public class WeightedRandomColorFactory : IColorFactory {
         {
             TileBaseType color = allColors[i];
             sum += GetOdds(color);
-            if (rollOnOdds <= sum)
+            if (rollOnOdds < sum)
             {
                 return color;
             }
@@ -50,6 +50,7 @@ public class WeightedRandomColorFactory : IColorFactory {
 
     private float GetOdds(TileBaseType _color)
     {
-        return m_odds[_color];
+        float odds;
+        return m_odds.TryGetValue(_color, out odds) ? odds : 0.0f;
     }
 }
