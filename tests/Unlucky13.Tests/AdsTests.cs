@@ -1,4 +1,4 @@
-// Ads (issue 6) through Ads and PlaySession as the program joins them: the app is started, a game is
+// Ads through Ads and PlaySession as the program joins them: the app is started, a game is
 // started by the main menu's StartGameEvent, and the ads go through the Fyber and Pollfish stand-ins.
 // Scenes and panels are not written: GameSceneStandIn stands in for GameScene (GameplayTests.Play);
 // where a panel's button would answer, the test calls the handler that the button's callback calls,

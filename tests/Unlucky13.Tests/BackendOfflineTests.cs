@@ -1,4 +1,4 @@
-// The backend client offline (issue 3): the bundled catalogue, coin rules, game results,
+// The backend client offline: the bundled catalogue, coin rules, game results,
 // a restart on the same writable path, and the client's refusals and stored commands.
 extern alias backend;
 using System;

@@ -1,4 +1,4 @@
-// The backend online (issue 9): the started app against the backend stand-in (OnlineBackend).
+// The backend online: the started app against the backend stand-in (OnlineBackend).
 extern alias backend;
 using System;
 using System.Collections.Generic;

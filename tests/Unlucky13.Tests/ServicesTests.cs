@@ -1,4 +1,4 @@
-// Game services and peripherals (issue 8): sign-in, leaderboards, achievements, analytics,
+// Game services and peripherals: sign-in, leaderboards, achievements, analytics,
 // notifications, sharing, support e-mail, Google account. The outside services are the stand-ins,
 // seen through what they log.
 using System;

@@ -1,4 +1,4 @@
-// Store jobs (issue 5): prices, purchases, restore, remove ads, unlocks with coins, block swap. The
+// Store jobs: prices, purchases, restore, remove ads, unlocks with coins, block swap. The
 // IAP jobs need the backend (a shop's StoreClient refuses them offline): they run against the
 // backend stand-in; unlocks and the block swap run offline on the local rules.
 extern alias backend;
