@@ -84,9 +84,9 @@ namespace ValleRia.Utils.Profiling {
             DateTime lastStepTime;
             if (!s_stepTimes.TryGetValue(_sectionName, out lastStepTime)) {
                 Logger.Warning("Profiling section '" + _sectionName + "' does not exist.Duration will return as -1ms.");
-                var ret2 = TimeSpan.FromMilliseconds(-1f);
-                s_handler.OnStepDurationQueried(_sectionName, _stepID, TotalOpenSections, ret2);
-                return ret2;
+                var unknownDuration = TimeSpan.FromMilliseconds(-1f);
+                s_handler.OnStepDurationQueried(_sectionName, _stepID, TotalOpenSections, unknownDuration);
+                return unknownDuration;
             }
 
             var currTime    = DateTime.Now;
@@ -206,9 +206,9 @@ namespace ValleRia.Utils.Profiling {
             );
         }
 
-        public void OnStepDurationQueried(string _msg, string _stepID, int _totalOpen, TimeSpan _dur) {
+        public void OnStepDurationQueried(string _section, string _stepID, int _totalOpen, TimeSpan _dur) {
             Log(
-                " - Step duration for '" + _msg + ": " + _stepID + "' --> " + _dur.TotalMilliseconds + " ms",
+                " - Step duration for '" + _section + ": " + _stepID + "' --> " + _dur.TotalMilliseconds + " ms",
                 _totalOpen
             );
         }
