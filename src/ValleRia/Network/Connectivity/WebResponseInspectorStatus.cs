@@ -23,8 +23,7 @@ namespace ValleRia.Network.Connectivity {
 			if(_response != null)
 			{
 				// Exact match only: when NoContent (204) is expected, a 200 OK response fails.
-				bool result = _response.StatusCode == m_status;
-				BroadcastResponse(result);
+				BroadcastResponse(_response.StatusCode == m_status);
 			}
 			else
 			{

@@ -201,8 +201,7 @@ namespace ValleRia.Utils.String
       }
       else if (typeof(T) == typeof(byte[]))
       {
-        var bytes = Encoding.UTF8.GetBytes(_str);
-        value = bytes;
+        value = Encoding.UTF8.GetBytes(_str);
       }
       else if (typeof(T) == typeof(DateTime))
       {

@@ -28,7 +28,7 @@ namespace ValleRia.Utils.Timeout
         }
       });
 
-      _watcher.AddListener((IEventReceiver)receiver);
+      _watcher.AddListener(receiver);
 
       return receiver;
     }
