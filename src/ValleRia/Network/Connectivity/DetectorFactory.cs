@@ -181,7 +181,7 @@ namespace ValleRia.Network.Connectivity {
 			// The combination is first wrapped in a BroadcastingDetector because MakeStandard
 			// takes an IBroadcastingDetector. MakeStandard then adds its own timeout, schedule and
 			// broadcast layers on top.
-			BroadcastingDetector detector = new BroadcastingDetector(new CombinedORDetector(_detectors), new TickBasedScheduler(GlobalTick.Agent, _updateInterval), 0);
+			BroadcastingDetector detector = new BroadcastingDetector(new CombinedORDetector(_detectors), new TickBasedScheduler(GlobalTick.Agent, _updateInterval), ValleRia.Events.EventDispatcher.DefaultPriority);
 
 			return MakeStandard(detector, _detectionInterval, _updateInterval, _timeout);
 		}
@@ -296,7 +296,7 @@ namespace ValleRia.Network.Connectivity {
 			{
 				_updateInterval = TimeSpan.FromSeconds(UpdateIntervalSec);
 			}
-			return new BroadcastingDetector(_detector, new TickBasedScheduler(GlobalTick.Agent, _updateInterval), 0);
+			return new BroadcastingDetector(_detector, new TickBasedScheduler(GlobalTick.Agent, _updateInterval), ValleRia.Events.EventDispatcher.DefaultPriority);
 		}
 
 		public static ScheduledDetector MakeScheduled(IBroadcastingDetector _detector, TimeSpan _detectionInterval = default(TimeSpan))
@@ -306,7 +306,7 @@ namespace ValleRia.Network.Connectivity {
 				_detectionInterval = TimeSpan.FromSeconds(RedetectionIntervalSec);
 			}
 
-			return new ScheduledDetector(_detector, new TickBasedScheduler(GlobalTick.Agent, _detectionInterval), 0);
+			return new ScheduledDetector(_detector, new TickBasedScheduler(GlobalTick.Agent, _detectionInterval), ValleRia.Events.EventDispatcher.DefaultPriority);
 		}
 
 		public static HardTimeoutDetector MakeHardTimeout(IBroadcastingDetector _detector, TimeSpan _timeout = default(TimeSpan))
