@@ -1,6 +1,6 @@
 public static class Cheats
 {
-    public static void ApplyCheat(CheatMethod _method, GameSceneViewModel m_viewModel, int _variation = 1)
+    public static void ApplyCheat(CheatMethod _method, GameSceneViewModel _viewModel, int _variation = 1)
     {
         object param = null;
 
@@ -20,6 +20,6 @@ public static class Cheats
 
         }
 
-        m_viewModel.ApplyCheat(_method, param);
+        _viewModel.ApplyCheat(_method, param);
     }
 }

@@ -7,7 +7,6 @@ using ValleRia.Collections;
 
 public class EventAwareGameStats : IEventAwareGameStats {
 	private const int MAX_CLUSTERS_KEPT = 6;
-	private const int MIN_TILES_TO_LOSE = 12;
 
 	private int m_blocksPlaced;
 	private int m_blockRotations;
@@ -91,7 +90,7 @@ public class EventAwareGameStats : IEventAwareGameStats {
 
 		if (colorClusters.Count > 0) {
 			int firstSize = colorClusters[0].Size;
-			if (firstSize > MIN_TILES_TO_LOSE) {
+			if (firstSize > ModelConsts.MAX_CLUSTER_SIZE) {
 				m_losingCluster = colorClusters[0];
 				return;
 			}

@@ -199,10 +199,10 @@ public class FullStoreActionProvider : IStoreActionProvider {
             string failureReason = "generic_reason";
             bool meetsRequirements = true;
             try {
-                RuleExecutionResult isMissingRequirementResult = 
+                RuleExecutionResult hasEnoughResourcesResult = 
                     Brimenex.Offline.Transactions.RuleUtils.HasEnoughResources(Brimenex.Core.Luminus.Instance.UserStateMgr, 
                         new FriendlyGameResource(Brimenex.Core.Luminus.Instance.GetResource(_event.ResourceID)).VirtualRequirements);
-                meetsRequirements = isMissingRequirementResult.success;
+                meetsRequirements = hasEnoughResourcesResult.success;
                 if (!meetsRequirements) {
                     message = "msgItemUnlockErrorRequirements";
                     failureReason = "requirements_not_met";

@@ -159,7 +159,7 @@ public class Game : ICurrentBlockProvider, ValleRia.Events.IEventReceiver, ISave
 	}
 	#endregion
 	public void CreateNextBatchOfBlocks() {
-		int batchSize = 30;
+		int attemptsLeft = 30;
 
 		m_availableBlocks.Clear();
 
@@ -172,7 +172,7 @@ public class Game : ICurrentBlockProvider, ValleRia.Events.IEventReceiver, ISave
 			}
 
 			if (!CanPlaceAnyAvailableBlock()) {
-				if (batchSize-- > 0) {
+				if (attemptsLeft-- > 0) {
 					m_availableBlocks.Clear();
 				}
 			}
