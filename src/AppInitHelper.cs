@@ -175,7 +175,7 @@ public class AppInitHelper : IEventDispatcher, IAppInitStateStorage
         if(!ValleRia.Application.ServicesByType.GetService<IPlayerSettings>().IsLangSet) {
             // Set device language the first time
             string deviceLang = LangUtils.LanguageCode;
-            if(((ICollection<string>)U13AppConsts.SupportedLanguages).Contains(deviceLang)) {
+            if(U13AppConsts.SupportedLanguages.Contains(deviceLang)) {
                 ValleRia.Application.ServicesByType.GetService<IPlayerSettings>().Language = deviceLang;
             }
         }
@@ -377,7 +377,7 @@ public class AppInitHelper : IEventDispatcher, IAppInitStateStorage
 
         // one time event only
         authReceiver = ValleRia.Events.DispatchHelper<ValleRia.Games.Gamification.GameServiceAuthResult>.ListenOnce(
-            (IEventDispatcher)gamingService,
+            gamingService,
             new ValleRia.Events.EventReceiverCallback<ValleRia.Games.Gamification.GameServiceAuthResult>(
                 delegate(ValleRia.Games.Gamification.GameServiceAuthResult _event) {
                     // A result that arrives first cancels the timeout, so only one of the two
@@ -420,7 +420,7 @@ public class AppInitHelper : IEventDispatcher, IAppInitStateStorage
         ValleRia.Actions.DelayedActions.Execute(() => {
             ValleRia.Application.ServicesByType.GetService<ValleRia.Ads.IAdPublisher>().CacheAdAtPlacement("InGameBanner");
             ValleRia.Application.ServicesByType.GetService<ValleRia.Ads.IAdPublisher>().CacheAdAtPlacement("ExtraLifeReward");
-        }, TimeSpan.FromSeconds(ValleRia.Unity.Ads.Networks.FyberConsts.DelayBeforeRequests.TotalSeconds));
+        }, ValleRia.Unity.Ads.Networks.FyberConsts.DelayBeforeRequests);
 
         // Prepare (possibly) IAPs
         U13IAPHelper.Instance.RequestIAPInfo();

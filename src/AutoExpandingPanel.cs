@@ -17,12 +17,12 @@ public class AutoExpandingPanel : MonoBehaviour {
             m_contentPanel.SetRect(0, 0, SceneViewUtils.RootWidth, SceneViewUtils.RootHeight - ScrollPanelSpacing);
 		    m_contentPanel.Refresh();
 
-		    m_bgSprite.height = (int)SceneViewUtils.RootHeight;
-		    m_bgSprite.width = (int)SceneViewUtils.RootWidth;
+		    m_bgSprite.height = SceneViewUtils.RootHeight;
+		    m_bgSprite.width = SceneViewUtils.RootWidth;
 		    m_bgSprite.MakePixelPerfect();
 
-            m_headerFooterSprite.height = (int)SceneViewUtils.RootHeight;
-		    m_headerFooterSprite.width = (int)SceneViewUtils.RootWidth;
+            m_headerFooterSprite.height = SceneViewUtils.RootHeight;
+		    m_headerFooterSprite.width = SceneViewUtils.RootWidth;
 		    m_headerFooterSprite.MakePixelPerfect();
 		}
 	}

@@ -98,7 +98,7 @@ public class LoseMsgPanel : MonoBehaviour {
 		DelayedActions.Execute(_callback, m_iconStompDur1);
 		DelayedActions.Execute(() => {
 			FadeOutIcon(_callback);
-		}, (float)(m_iconStompDur1+m_iconStompDur2).TotalSeconds);
+		}, m_iconStompDur1+m_iconStompDur2);
 	}
 
 	private void FadeOutIcon( System.Action _callback ) {
