@@ -235,8 +235,7 @@ public class AnimatedTileBoard : ITileGrid
 
         for (int row = 0; row < Rows; row++)
         {
-            var tile = GetTileView(_col, row);
-            tileSet.Add(tile);
+            tileSet.Add(GetTileView(_col, row));
         }
 
         return tileSet;

@@ -40,8 +40,7 @@ public class GameProgressMgr {
 			m_stats.HandleBlockRotated(_info as Block);
 			break;
 		case SignificantEvent.LineRemoved:
-			List<LineInfo> lineInfos = _info as List<LineInfo>;
-			m_stats.HandleLinesRemoved(lineInfos);
+			m_stats.HandleLinesRemoved(_info as List<LineInfo>);
 			break;
 		case SignificantEvent.BoardHasNewState: {
 			m_stats.HandleNewBoardState(_info as Board);

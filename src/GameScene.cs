@@ -192,8 +192,7 @@ public class GameScene : AbstractScene
 
     private BlockView CreateBlock(Block _block, bool _showClusterNum, bool _showSpaces, int _index = -1)
     {
-        BlockView blockView = m_viewModel.CreateBlock(_block, _showClusterNum, _showSpaces, _index);
-        return blockView;
+        return m_viewModel.CreateBlock(_block, _showClusterNum, _showSpaces, _index);
     }
 
     private void SlideBlockInside(BlockView _view)

@@ -101,9 +101,8 @@ public class GameSceneViewModel
 			parentTr = GetBlockContainerByIndex(_index);
 		}
 
-		BlockView res = ViewFactory.CreateBlockView(_block, GetBlockViewHandler(),
+		return ViewFactory.CreateBlockView(_block, GetBlockViewHandler(),
 			_showSpaces, _showClusterNum, AllowBlockRotation, parentTr);
-		return res;
 	}
 
 	public Transform GetBlockContainerByIndex(int _index)
@@ -123,8 +122,7 @@ public class GameSceneViewModel
 
 	public INumberRoller GetNumberRoller(INumericDisplay _display)
 	{
-		INumberRoller result = new AccelNumberRoller(_display, 4f, 1.11f);
-		return result;
+		return new AccelNumberRoller(_display, 4f, 1.11f);
 	}
 	
 	public int AvailableBlocksBatchSize
