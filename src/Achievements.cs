@@ -115,7 +115,7 @@ public class Achievements : IEventReceiver
 	private void CheckClusterSizeAllTime (IReadOnlyGameStats _stats)
 	{
 		foreach ( int tier in MaxClustersTiers ) {
-			int fullClusters = _stats.LargestClustersAtOnce.Count (item => item.Size == 12);
+			int fullClusters = _stats.LargestClustersAtOnce.Count (item => item.Size == ModelConsts.MAX_CLUSTER_SIZE);
 			CheckUnlockAchievement (GetFullIDWithValue (kNMaxClustersOnTheBoard, tier), fullClusters, tier);
 		}
 	}

@@ -160,7 +160,7 @@ public class AnimatedLogo
 		int rows = parsedPattern.Count;
 		int cols = parsedPattern.ConvertAll(item => item.Length).Max();
 
-		AnimatedTileBoard animatedTileBoard = new AnimatedTileBoard(_name, rows, cols, _parent, new ViewRect(64, 60));
+		AnimatedTileBoard animatedTileBoard = new AnimatedTileBoard(_name, rows, cols, _parent, new ViewRect(ViewConsts.ANIM_LOGO_TILE_WIDTH, ViewConsts.ANIM_LOGO_TILE_HEIGHT));
 		animatedTileBoard.SetTilePattern(GetSuitableColor(parsedPattern, _type));
 		
 		return animatedTileBoard;

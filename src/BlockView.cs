@@ -327,7 +327,7 @@ public class BlockView : MonoBehaviour
             onWillStartDragging(this);
         }
 
-        SetDepth(20);
+        SetDepth(ViewConsts.TILE_SORT_ORDER_DRAGGING);
 
         ScaleUp();
         m_tileContainer.localPosition += new Vector3(s_dragOffset.x, s_dragOffset.y);
@@ -340,7 +340,7 @@ public class BlockView : MonoBehaviour
 
     private void OnDragEnd()
     {
-        SetDepth(16);
+        SetDepth(ViewConsts.TILE_SORT_ORDER_NORMAL);
         ScaleDown();
 
         if (onStopDragging != null) {

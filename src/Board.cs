@@ -91,7 +91,7 @@ public class Board : IReadOnlyBoard, ITileGrid {
 
 	public bool EmptyClusterAt (int _x, int _y) {
 		BoardTileCluster cluster = GetClusterAt (_x, _y);
-		if (cluster.Count >= 6) {
+		if (cluster.Count >= ModelConsts.MIN_POPPABLE_CLUSTER_SIZE) {
 			ReplaceTiles (cluster, TileBaseType.Empty);
 			return true;
 		}

@@ -158,7 +158,7 @@ public class BoardView : MonoBehaviour
         //
         // If we were to use an offset trigger from the true position for the "snapping"
         // physics, then we wouldn't need the hack and could use larger float numbers.
-        float multi = 0.51f * ResolutionHelper.GetSizeMultiplierFromXHDPI();
+        float multi = ViewConsts.BLOCK_MATCHING_THRESHOLD * ResolutionHelper.GetSizeMultiplierFromXHDPI();
         float tileWidth  = ViewUtils.TileWidthFull  * multi;
         float tileHeight = ViewUtils.TileHeightFull * multi;
 

@@ -179,7 +179,7 @@ public class GameScene : AbstractScene
             BlockView blockView = CreateBlock(block, true, true, blockIndex++);
             m_blockViews.Add(blockView);
 
-            float s = 0.5f;
+            float s = ViewConsts.OUTSIDE_BLOCK_SCALE;
             blockView.transform.localScale = new Vector3(s, s, s);
 
             SlideBlockInside(blockView);
@@ -298,7 +298,7 @@ public class GameScene : AbstractScene
     {
         m_ghostBlockPreview = CreateBlock(m_draggingBlock.BlockObj, false, false);
         m_ghostBlockPreview.name = "Ghost Preview";
-        m_ghostBlockPreview.SetOpacity(0.5f);
+        m_ghostBlockPreview.SetOpacity(ViewConsts.GHOST_BLOCK_OPACITY);
         m_ghostBlockPreview.gameObject.SetActive(false);
         m_ghostBlockPreview.SetDepthStartingAt(0);
     }
@@ -398,7 +398,7 @@ public class GameScene : AbstractScene
         m_demoBlock.transform.position = m_viewModel.GetBlockContainerByIndex(_event.BlockIndex).transform.position;
         m_demoBlock.name = "Demo Block";
         m_demoBlock.SetDepthStartingAt(100);
-        m_demoBlock.SetOpacity(0.6f);
+        m_demoBlock.SetOpacity(ViewConsts.DEMO_BLOCK_OPACITY);
         _event.OnBlockCreated(m_demoBlock, m_boardView.GetTileAt(_event.TargetPos).transform);
     }
 

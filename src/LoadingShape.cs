@@ -26,7 +26,7 @@ public class LoadingShape
 		m_colorFactory = new RandomColorFactory();
 		IBlockFactory randomFactory = new RandomBlockFactory();
 		m_blockFactory = new RandomRotationBlockFactoryDecorator(randomFactory);
-        m_board = new AnimatedTileBoard("LoadingShapes", m_width, m_height, _parent, new ViewRect(68f, 64f));
+        m_board = new AnimatedTileBoard("LoadingShapes", m_width, m_height, _parent, new ViewRect(ViewConsts.ANIM_TILE_WIDTH, ViewConsts.ANIM_TILE_HEIGHT));
         m_board.SetSortingLayer("PanelAlert", 20, 520);
         m_board.SetScale(s_scale);
         m_pos = _pos;
@@ -104,8 +104,8 @@ public class LoadingShape
     private void FixPosition()
     {
         var normalVec = new ViewRect(m_board.Columns - m_currentBlock.Columns, m_board.Rows - m_currentBlock.Rows);
-        var offsetVec = new ViewRect(normalVec.width * 0.5f * 0.5f * 68f * s_scale,
-                                     normalVec.height * 0.5f * 0.5f * 64f * s_scale);
+        var offsetVec = new ViewRect(normalVec.width * 0.5f * 0.5f * ViewConsts.ANIM_TILE_WIDTH * s_scale,
+                                     normalVec.height * 0.5f * 0.5f * ViewConsts.ANIM_TILE_HEIGHT * s_scale);
         m_board.SetPosition(m_pos.x + offsetVec.width, m_pos.y - offsetVec.height);
     }
 }
