@@ -32,9 +32,9 @@ namespace Brimenex.Authentication
 		{
 			get
 			{
-				bool found;
-				var info = Storage.GetMethodInfo(m_method, out found);
-				if (found) return info;
+				bool active;
+				var info = Storage.GetMethodInfo(m_method, out active);
+				if (active) return info;
 				return null;
 			}
 		}

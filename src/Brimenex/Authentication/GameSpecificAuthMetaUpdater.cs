@@ -36,7 +36,7 @@ namespace Brimenex.Authentication
 		/// </summary>
 		/// <param name="_authMethod">The authentication method.</param>
 		/// <returns><c>true</c> if there was a meta updater found for this auth method; otherwise, <c>false</c>.</returns>
-		public bool AddUpdater(string _authMethod)
+		public bool RemoveUpdater(string _authMethod)
 		{
 			return m_updaters.Remove(_authMethod);
 		}

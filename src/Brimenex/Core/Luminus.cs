@@ -664,8 +664,8 @@ namespace Brimenex.Core
             {
                 // The field is assigned directly, so ToString and the ConnectionMode property see
                 // the new mode at once.
-                var concModEv = _ev as ConnectionModeChanged;
-                m_connectionMode = concModEv.ConnectionMode;
+                var connModeEv = _ev as ConnectionModeChanged;
+                m_connectionMode = connModeEv.ConnectionMode;
 
                 // A switch to Online mode with an empty or null token starts a login. That login
                 // also requests the standard content.
@@ -678,8 +678,8 @@ namespace Brimenex.Core
             {
                 // Only the end of a sync matters here, and then resources are fetched if none have
                 // come from the server yet.
-                var z = _ev as Sync;
-                if(z.SyncType == Sync.Type.End) 
+                var syncEv = _ev as Sync;
+                if(syncEv.SyncType == Sync.Type.End) 
                 {
                     CheckRequestResources();
                 }

@@ -160,7 +160,7 @@ namespace Brimenex.State
 			return clone;
 		}
 
-		protected virtual void tmp_AddCustomSerializationData(Dictionary<string, object> _state)
+		protected virtual void AddCustomSerializationData(Dictionary<string, object> _state)
 		{
 			//for override
 		}
@@ -169,7 +169,7 @@ namespace Brimenex.State
 		{
 			Dictionary<string, object> additionalDataToSerialize = new Dictionary<string, object>();
 			additionalDataToSerialize.Add(StateKey, m_collection.GetSerializationData().Data);
-			tmp_AddCustomSerializationData(additionalDataToSerialize);
+			AddCustomSerializationData(additionalDataToSerialize);
 			return new SerializationData(additionalDataToSerialize);
 		}
 		public override string ToString()

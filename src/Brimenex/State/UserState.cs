@@ -83,7 +83,7 @@ namespace Brimenex.State
 			return clone;
 		}
 
-		protected override void tmp_AddCustomSerializationData(Dictionary<string, object> _state)
+		protected override void AddCustomSerializationData(Dictionary<string, object> _state)
 		{
 			_state.Add(DateModifiedKey, DateUtils.GetUNIXTimestamp(DateModified));
 			_state.Add(VersionKey, version);

@@ -7,11 +7,11 @@ namespace Brimenex.Core.Config
     public class ConnectionModeRecipe : AbstractConfigRecipe
     {
         public const string ConnectionModeKey = "connection_mode";
-        public ConnectionModeRecipe(AbstractConnectionMode.Mode _initialConnMode, IList<IConnectionAvailability> m_availability)
+        public ConnectionModeRecipe(AbstractConnectionMode.Mode _initialConnMode, IList<IConnectionAvailability> _availability)
         {            
             m_container[ConnectionModeKey] = new ComposableConfigContainer.Creator((container, parameters) =>
             {
-                return new CompositeConnectionMode(parameters.EventDispatcher, m_availability);
+                return new CompositeConnectionMode(parameters.EventDispatcher, _availability);
             });
 
             m_container[ComposableConfig.InitialConnectionModeKey] = _initialConnMode;
