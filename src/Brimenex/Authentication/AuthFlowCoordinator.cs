@@ -358,15 +358,12 @@ namespace Brimenex.Authentication
 
 		private Func<Event, bool> CurrentAuthMethodUsedBeforePredicate
 		{
-			get { return _event => {
-					var expected = true;
-					return CurrentAuthMethodHasBeenUsedBefore == expected; 
-				}; }
+			get { return _event => CurrentAuthMethodHasBeenUsedBefore; }
 		}
 
 		private Func<AuthSubmitResult, bool> AuthResultSuccessPredicate
 		{
-			get { var expected = true; return _event => _event != null && _event.Success == expected; }
+			get { return _event => _event != null && _event.Success; }
 		}
 		
 		private Func<AuthSubmitResult, bool> AuthResultFailurePredicate

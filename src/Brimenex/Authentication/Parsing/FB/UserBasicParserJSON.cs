@@ -28,38 +28,38 @@ namespace Brimenex.Authentication.Parsing.FB
 			// Get the first name
 			if ( _json.HasKey( "first_name" ) )
 			{
-				_user.FirstName = ((Variant)_json[ "first_name" ]).ToString();
+				_user.FirstName = _json[ "first_name" ].ToString();
 			}
 				
 			// Middle name:
 			if ( _json.HasKey( "middle_name" ) )
 			{
-				_user.MiddleName = ((Variant)_json[ "middle_name" ]).ToString();
+				_user.MiddleName = _json[ "middle_name" ].ToString();
 			}
 				
 			if ( _json.HasKey( "last_name" ) )
 			{
-				_user.LastName = ((Variant)_json[ "last_name" ]).ToString();
+				_user.LastName = _json[ "last_name" ].ToString();
 			}
 				
 			if ( _json.HasKey( "name" ) )
 			{
-				_user.FullName = ((Variant)_json[ "name" ]).ToString();
+				_user.FullName = _json[ "name" ].ToString();
 			}
 
 			if ( _json.HasKey( "name_format" ) )
 			{
-				_user.NameFormat = ((Variant)_json[ "name_format" ]).ToString();
+				_user.NameFormat = _json[ "name_format" ].ToString();
 			}
 
 			if ( _json.HasKey( "email" ) )
 			{
-				_user.Email = ((Variant)_json[ "email" ]).ToString();
+				_user.Email = _json[ "email" ].ToString();
 			}
 				
 			if ( _json.HasKey( "gender" ) )
 			{
-				_user.Gender = SW_UserUtils.ParseGender( ((Variant)_json[ "gender" ]).ToString() );
+				_user.Gender = SW_UserUtils.ParseGender( _json[ "gender" ].ToString() );
 			}
 		}
 	}

@@ -25,13 +25,13 @@ namespace Brimenex.Authentication.Parsing.Google
 			// Get the full name
 			if ( _json.HasKey( kName ) )
             {
-                _user.FullName = ((Variant)_json[kName]).ToString();
+                _user.FullName = _json[kName].ToString();
             }
 			
 			// Get the email:
 			if ( _json.HasKey( kEmail ) )
             {
-                _user.Email = ((Variant)_json[kEmail]).ToString();
+                _user.Email = _json[kEmail].ToString();
             }
         }
 	}
