@@ -26,7 +26,7 @@ namespace Brimenex.Core {
     /// Registration happens in the constructor, so every instance built listens on that dispatcher
     /// with the given priority, which defaults to 0.
     /// </summary>
-    public EventListeningTokenStorage(IUserTokenStorage _storage, IEventDispatcher _internalDispatcher, int _priority = 0) {
+    public EventListeningTokenStorage(IUserTokenStorage _storage, IEventDispatcher _internalDispatcher, int _priority = EventDispatcher.DefaultPriority) {
       _internalDispatcher.AddListener(this, _priority);
       m_storage = _storage;
     }
@@ -113,7 +113,7 @@ namespace Brimenex.Core {
     private IUserTokenStorage m_storage;
     private IEventDispatcher m_internalDispatcher;
 
-    public LuminusCoreTokenStorage(IUserTokenStorage _storage, IEventDispatcher _internalDispatcher, int _priority = 0) {
+    public LuminusCoreTokenStorage(IUserTokenStorage _storage, IEventDispatcher _internalDispatcher, int _priority = EventDispatcher.DefaultPriority) {
       m_internalDispatcher = _internalDispatcher;
       m_internalDispatcher.AddListener(this, _priority);
       m_storage = _storage;
