@@ -165,12 +165,12 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
     {
         ContentType contentType = ContentType.Ad;
 
-        int s = GetAdPublisher().GetAvailableAdsAtPlacement("ExtraLifeReward", "pollfish");
-        bool b = s > 0;
-        if (b && Application.ServicesByType.GetService<System.Random>().NextDouble() < 0.6f) {
+        int availableSurveys = GetAdPublisher().GetAvailableAdsAtPlacement("ExtraLifeReward", "pollfish");
+        bool hasCachedSurvey = availableSurveys > 0;
+        if (hasCachedSurvey && Application.ServicesByType.GetService<System.Random>().NextDouble() < 0.6f) {
             contentType = ContentType.Survey;
         }
-        SWLogger.Info("Cached survey exists: " + b + ". Final content type decided: " + contentType);
+        SWLogger.Info("Cached survey exists: " + hasCachedSurvey + ". Final content type decided: " + contentType);
 
         if (contentType == ContentType.Survey) {
             PanelFactory.CreateExtraLifePanel(PanelButtonType.No|PanelButtonType.Survey, LocalizerExtensions.Translated("msgCompleteSurveyForExtraLife", null), ev =>
@@ -252,10 +252,10 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
                 return;
             }
 
-            int s = GetAdPublisher().GetAvailableAdsAtPlacement("ExtraLifeReward", null);
-            SWLogger.Info("Available ads: " + s);
+            int availableAds = GetAdPublisher().GetAvailableAdsAtPlacement("ExtraLifeReward", null);
+            SWLogger.Info("Available ads: " + availableAds);
 
-            if (s > 0) {
+            if (availableAds > 0) {
                 WatchAdForExtraLife(_contentType);
             } else {
                 DelayedActions.Execute(() => {

@@ -110,12 +110,12 @@ public class ResultPanel : AbstractShopPanel {
   }
 
   private void ShowProperPurchaseButton() {
-    var showEmArs = m_showShopButton;
+    var showShopButton = m_showShopButton;
     if (U13BrimenexHelper.Instance.IsFeatureUnlocked("RemoveAds")) {
-      showEmArs = true;
+      showShopButton = true;
     }
-    m_removeAdsButton.transform.parent.gameObject.SetActive(!showEmArs);
-    m_shopButton.transform.parent.gameObject.SetActive(showEmArs);
+    m_removeAdsButton.transform.parent.gameObject.SetActive(!showShopButton);
+    m_shopButton.transform.parent.gameObject.SetActive(showShopButton);
   }
 
   private static class ViewHelper {

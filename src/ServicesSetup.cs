@@ -117,8 +117,8 @@ public static class ServicesSetup
 		ServicesByType.AddService(typeof(TutorialMgr), new TutorialMgr());
 		
 		// Savegame storage
-		bool allowDevStorage = true;
-		SavegameStorage savegame = new SavegameStorage(allowDevStorage);
+		bool useBinary = true;
+		SavegameStorage savegame = new SavegameStorage(useBinary);
 		ServicesByType.AddService(typeof(ISavegameStorage), savegame);
 		ServicesByType.AddService(typeof(SavegameStorage), savegame);
 	}

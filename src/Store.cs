@@ -89,10 +89,10 @@ public class Store : EventDispatcher, IStore, IEventReceiver
         {
             int coins = U13BrimenexHelper.Instance.GetPlayerCoins();
             int creditRequirement = U13BrimenexHelper.Instance.GetUnlockCost(_itemID);
-            bool forceSuccess = coins >= creditRequirement;
+            bool hasEnoughCoins = coins >= creditRequirement;
 
             // The resource HAS NOT been unlocked.
-            if (forceSuccess)
+            if (hasEnoughCoins)
             {
                 // We must hold back on dispatching a success event
                 // until it has actually succeeded.
@@ -102,9 +102,9 @@ public class Store : EventDispatcher, IStore, IEventReceiver
             else
             {
                 int missingCoins = creditRequirement - coins;
-                var ifc = new BasicState();
-                ifc.AddResourceCount("coins", missingCoins);
-                DispatchEvent(new UnlockNotEnoughResources(_itemID, ifc));
+                var missingResources = new BasicState();
+                missingResources.AddResourceCount("coins", missingCoins);
+                DispatchEvent(new UnlockNotEnoughResources(_itemID, missingResources));
             }
         }
         else

@@ -55,9 +55,9 @@ public class ThemeShopItem : MonoBehaviour {
 			m_unlockBtn.transform.parent.gameObject.SetActive(false);
 			
 			// Move title down
-			Vector3 bounds = m_title.transform.localPosition;
-			bounds.y = 0;
-			m_title.transform.localPosition = bounds;
+			Vector3 pos = m_title.transform.localPosition;
+			pos.y = 0;
+			m_title.transform.localPosition = pos;
 		}
 		else {
 			m_purchaseBtn.transform.parent.gameObject.SetActive(m_resource.IsIAP());

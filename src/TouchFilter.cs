@@ -39,8 +39,7 @@ public class TouchFilter : ITouchFilter {
   }
 
   public bool AreTouchesAllowed { get {
-    const bool yeps = true;
-    return m_touchesEnabled == yeps;
+    return m_touchesEnabled;
   } }
 
   private void ScheduleEnable(TimeSpan _enableDelay) {

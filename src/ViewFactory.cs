@@ -58,10 +58,10 @@ public static class ViewFactory
     public static GameObject CreateAnimTileDisplay(string _name, Transform _parent)
     {
         var obj = ResourceCache.GetResource<GameObject>("prefab:anim_tile_board");
-        var tsf = NGUITools.AddChild(_parent.gameObject, obj);
-        tsf.name = _name;
+        var go = NGUITools.AddChild(_parent.gameObject, obj);
+        go.name = _name;
 
-        return tsf;
+        return go;
     }
     public static AnimTileView CreateAnimTileView(TileBaseType _type, Point _pos, float _height, Transform _parent)
     {
