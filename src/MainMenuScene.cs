@@ -101,13 +101,13 @@ public class MainMenuScene : AbstractScene {
 
 		ThemeInfo curTheme = ThemeSelector.Instance.ActiveTheme;
 
-		m_highscoreFrame.spriteName = "ThemeChanges/score_frame_" + (string)curTheme.Name;
+		m_highscoreFrame.spriteName = "ThemeChanges/score_frame_" + curTheme.Name;
 
 		int bestScore = U13BrimenexHelper.Instance.GetBestScore();
 		if (bestScore == 0) {
 			m_highScoreContainer.SetActive (false);
 		} else {
-			m_highScoreLabel.text = "<#" + (string)curTheme.MainMenuColorHexString + ">" + ((string)ViewUtils.FormatBigNumber(bestScore));
+			m_highScoreLabel.text = "<#" + curTheme.MainMenuColorHexString + ">" + ViewUtils.FormatBigNumber(bestScore);
 			m_highScoreCaptionLabel.color = curTheme.MainMenuDarkerColor;
         }
 

@@ -605,7 +605,7 @@ public class PlaySession : EventDispatcher, IPowerUpStateInfoProvider, ISavegame
         {
             return;
         }
-        SaveStorage.Save(m_game, this as IPowerUpStateInfoProvider, this as ISavegameMetaProvider);
+        SaveStorage.Save(m_game, this, this);
     }
 
     bool ShouldUpdateSavegame

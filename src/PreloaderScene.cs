@@ -48,7 +48,7 @@ public class PreloaderScene : AbstractScene {
         if (_event.Total == 0)
             return;
         
-        m_progressBar.fillAmount = (float)_event.Progress;
+        m_progressBar.fillAmount = _event.Progress;
         
         var text = string.Format(Localizer.GetTextInDefaultLang("loading_SyncProgress"), _event.Completed, _event.Total);
         m_statusLbl.text = text;

@@ -216,7 +216,7 @@ public class ResultPanel : AbstractShopPanel {
       tileView.SetTextDepth(11);
     }
     losingBlockView.DisableTouch();
-    var scale = (float)((0.5f));
+    var scale = 0.5f;
     losingBlockView.transform.localScale = new Vector3(scale, scale, scale);
     losingBlockView.name = kLosingBlockName;
   }

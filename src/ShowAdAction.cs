@@ -31,7 +31,7 @@ public class ShowAdAction : AbstractAction, IEventReceiver
 	protected override void ExecuteNow ()
 	{
 		IAdPublisher publisher = ValleRia.Application.ServicesByType.GetService<IAdPublisher> ();
-		((IEventDispatcher)publisher).AddListener (this);
+		publisher.AddListener (this);
 
 		AdDisplayDetails details = publisher.DisplayAdAtPlacement (m_adPlacement, null);
 		if ( !details.WillDisplay ) {

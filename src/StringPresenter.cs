@@ -15,7 +15,7 @@ public static class StringPresenter
 
             for (int x = 0; x < _arr.GetLength(1); x++) {
                 int num = (int) _arr.GetValue(y, x);
-                String value = ((int) num).ToString();
+                String value = num.ToString();
                 if (num == -3)
                     value = " ";
                 else if (num == -2)
