@@ -114,9 +114,7 @@ public class NotificationsRegistrationHelper
 
     IAction GetPromoteRegistration()
     {
-        IAction promotion = new NullAction();
-
-        return promotion;
+        return new NullAction();
     }
 
 	bool IsiOSReadyToRegister

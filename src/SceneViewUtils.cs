@@ -86,8 +86,7 @@ public static class SceneViewUtils {
 
     public static GameObject CurrentSceneGameObj {
         get {
-            var _curSceneGo = (Scenes.Instance.CurrentScene as MonoBehaviour).gameObject; // this is hack...
-            return _curSceneGo;
+            return (Scenes.Instance.CurrentScene as MonoBehaviour).gameObject; // this is hack...
         }
     }
 

@@ -17,8 +17,7 @@ public class SilentIAPStoreActionProvider : FullStoreActionProvider {
 
     public override IAction GetIAPSuccess(IAPSuccess _event, IAction _onConfirmationClosed = null) {
         return new DelegateAction(() => {
-            IAPSuccess evt = _event;
-            U13Analytics.Instance.IAPPurchased(Brimenex.Core.Luminus.Instance.GetResource(evt.ResourceID).Name, evt.ProductInfo, string.Empty, false);
+            U13Analytics.Instance.IAPPurchased(Brimenex.Core.Luminus.Instance.GetResource(_event.ResourceID).Name, _event.ProductInfo, string.Empty, false);
         });
     }
 

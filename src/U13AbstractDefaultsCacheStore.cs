@@ -43,8 +43,7 @@ public abstract class U13AbstractDefaultsCacheStore : ICacheStore
 
     private string GetSerializedServerResponse(string _key)
     {
-        string key = _key;
-        switch (key)
+        switch (_key)
         {
             case StateKey:
             {

@@ -141,9 +141,7 @@ public class U13MechanicConfigFactory : IConfigFactory
     
     private int GetProgressStep(int _index)
     {
-        int step = m_progressSteps[_index];
-
-        return step;
+        return m_progressSteps[_index];
     }
     
     private IBlockFactory GetEvolvingBlockFactory()
