@@ -48,8 +48,8 @@ public class ResolutionHelper {
     public static float HalfScreenWidth { get { return 384f; } }
     public static float HalfScreenHeight { get { return 512f; } }
 
-    public static float PlayableWidth { get { return 640f; } }
-    public static float PlayableHeight { get { return 960f; } }
+    public static float PlayableWidth { get { return ViewConsts.USABLE_SCREEN_WIDTH; } }
+    public static float PlayableHeight { get { return ViewConsts.USABLE_SCREEN_HEIGHT; } }
     public static float HalfPlayableWidth { get { return 320f; } }
     public static float HalfPlayableHeight { get { return 480f; } }
 

@@ -29,7 +29,7 @@ public class StandardExtraLifeExecutor : IExtraLifeExecutor
         {
             BoardTileCluster cluster    = _board.GetLargestColorCluster();
             List<BoardTile> tilesAll    = new List<BoardTile>( cluster.Tiles );
-            int tilesInExcess           = cluster.Count - 12;
+            int tilesInExcess           = cluster.Count - ModelConsts.MAX_CLUSTER_SIZE;
 
             var removeTiles = tilesAll.GetRandom( tilesInExcess + 2, ValleRia.Application.ServicesByType.GetService<Random>() );
             tiles.AddRange( removeTiles );

@@ -350,7 +350,7 @@ public class U13Analytics {
 	public void ItemUnlocked( string _itemID ) {
         LogEvent("ItemUnlocked", AnalyticsHelper.GetItemUnlocked(_itemID));
 		int totalItemsUnlocked = U13Metrics.Instance.GetTotalItemsUnlocked();
-		if (totalItemsUnlocked > 5) {
+		if (totalItemsUnlocked > AnalyticsConsts.TOTAL_FIRST_UNLOCKS) {
 		    return;
 		}
 		string eventID = AnalyticsHelper.GetEventIDForNthUnlockedItem(totalItemsUnlocked);
@@ -382,7 +382,7 @@ public class U13Analytics {
 		
 		LogEvent("ItemPurchased", AnalyticsHelper.GetItemPurchased(_itemID));
 		int totalIAPBought = U13Metrics.Instance.GetTotalIAPsBought();
-		if (totalIAPBought > 5) {
+		if (totalIAPBought > AnalyticsConsts.TOTAL_FIRST_IAPS) {
 			return;
 		}
 		string eventID = AnalyticsHelper.GetEventIDForNthPurchasedItem(totalIAPBought);

@@ -102,7 +102,7 @@ public class U13MechanicConfigFactory : IConfigFactory
     {
         return new ORLoseConditionChecker(
             new BlocksDontFitLoseConditionChecker(true),
-            new ClusterLimitOverrunLoseConditionChecker(12)
+            new ClusterLimitOverrunLoseConditionChecker(ModelConsts.MAX_CLUSTER_SIZE)
         );
     }
     
