@@ -110,12 +110,12 @@ public class ResultPanel : AbstractShopPanel {
   }
 
   private void ShowProperPurchaseButton() {
-    var showEmArs = m_showShopButton;
+    var showShopButton = m_showShopButton;
     if (U13BrimenexHelper.Instance.IsFeatureUnlocked("RemoveAds")) {
-      showEmArs = true;
+      showShopButton = true;
     }
-    m_removeAdsButton.transform.parent.gameObject.SetActive(!showEmArs);
-    m_shopButton.transform.parent.gameObject.SetActive(showEmArs);
+    m_removeAdsButton.transform.parent.gameObject.SetActive(!showShopButton);
+    m_shopButton.transform.parent.gameObject.SetActive(showShopButton);
   }
 
   private static class ViewHelper {
@@ -216,7 +216,7 @@ public class ResultPanel : AbstractShopPanel {
       tileView.SetTextDepth(11);
     }
     losingBlockView.DisableTouch();
-    var scale = (float)((0.5f));
+    var scale = 0.5f;
     losingBlockView.transform.localScale = new Vector3(scale, scale, scale);
     losingBlockView.name = kLosingBlockName;
   }

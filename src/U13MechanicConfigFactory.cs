@@ -102,7 +102,7 @@ public class U13MechanicConfigFactory : IConfigFactory
     {
         return new ORLoseConditionChecker(
             new BlocksDontFitLoseConditionChecker(true),
-            new ClusterLimitOverrunLoseConditionChecker(12)
+            new ClusterLimitOverrunLoseConditionChecker(ModelConsts.MAX_CLUSTER_SIZE)
         );
     }
     
@@ -141,9 +141,7 @@ public class U13MechanicConfigFactory : IConfigFactory
     
     private int GetProgressStep(int _index)
     {
-        int step = m_progressSteps[_index];
-
-        return step;
+        return m_progressSteps[_index];
     }
     
     private IBlockFactory GetEvolvingBlockFactory()
