@@ -270,12 +270,8 @@ public static class U13SocialUtils
 
         StopwatchWatcher watcher = ServicesByType.GetService<AppFocusAwareStopwatch>().GetNewWatcher();
 
-        bool timedOut = false;
-
-        EventReceiver<UserTokenApplied>.ListenOnce(Luminus.Instance, ev =>
+        EventReceiver<UserTokenApplied> tokenReceiver = EventReceiver<UserTokenApplied>.ListenOnce(Luminus.Instance, ev =>
                                                                      {
-                                                                         if (timedOut)
-                                                                             return;
                                                                          s_isLuminusLoggedIn = true;
                                                                          UpdateLastTimeInfoSentToLuminus();
                                                                          CancelTimeout(watcher);
@@ -284,7 +280,7 @@ public static class U13SocialUtils
 
         s_timeoutReceiver = TimeoutUtils.SetTimeoutInFocus(TimeSpan.FromSeconds(10), ev =>
                                                                      {
-                                                                         timedOut = true;
+                                                                         Luminus.Instance.RemoveListener(tokenReceiver);
                                                                          s_isLuminusLoggedIn = false;
                                                                          Logger.Error("TEMP ERROR - should show alert instead. " + Localizer.GetText(kLuminusServerUnavailable));
                                                                          _onFail(FailureReason.Failed);
