@@ -54,7 +54,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
             Logger.Debug("[##GoogleSignIn##] onEmailRequestSucceeded, userInfo=" + userInfo);
             HandleUserDataSuccess(authMethodInfo, userInfo);
 
-            DoLogin(_onSuccess, authMethodInfo);
+            DoLogin(_onSuccess, _onFailure, authMethodInfo);
         };
 
         Action<string> onEmailRequestFailed = delegate(string error)
@@ -63,7 +63,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
             AuthMethodInfo authMethodInfo = new AuthMethodInfo(AUTH_GOOGLE_SIGNIN, m_manager.UserID, userInfo);
 
             Logger.Debug("[##GoogleSignIn##] onEmailRequestFailed, userInfo=" + userInfo);
-            DoLogin(_onSuccess, authMethodInfo);
+            DoLogin(_onSuccess, _onFailure, authMethodInfo);
         };
 
         // Logging the user in
@@ -176,7 +176,7 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
         }
     }
 
-    private void DoLogin(Action _onSuccess, AuthMethodInfo _info)
+    private void DoLogin(Action _onSuccess, Action<string> _onFailure, AuthMethodInfo _info)
     {
         Logger.Debug("[##GoogleSignIn##] Will now call U13GoogleAccountHelper.DoLogin()");
         U13SocialUtils.LoginWithAuthMethod(_info,
@@ -185,7 +185,11 @@ public class U13GoogleAccountHelper : ValleRia.Events.EventDispatcher
                 HandleLoginSuccess();
                 _onSuccess();
             },
-            (_failReason) => Fail(_failReason));
+            (_failReason) =>
+            {
+                Fail(_failReason);
+                _onFailure(_failReason.ToString());
+            });
     }
 
     private void HandleLoginSuccess()

@@ -95,6 +95,14 @@ public class BackendOnlineTests
             Assert.True(loggedOut);
             Assert.True(AppHarness.RunUntil(() => !string.IsNullOrEmpty(Luminus.Instance.UserToken) && Luminus.Instance.UserToken != user), "log-out kept the user");
             Assert.Null(Luminus.Instance.GetActiveAuthMethodInfo(U13GoogleAccountHelper.AUTH_GOOGLE_SIGNIN));
+
+            // signed in to the game service, with the backend gone: the sign-in is never answered and fails
+            PlayGamesPlatform.Instance.Authenticate(_success => { });
+            OnlineBackend.Stop(server);
+            string failure = null;
+            U13GoogleAccountHelper.Instance.Login(() => failure = "signed in", _error => failure = _error);
+            Assert.True(AppHarness.RunUntil(() => failure != null, 12f), "the failed sign-in was not reported");
+            Assert.NotEqual("signed in", failure);
         } finally {
             AppHarness.RelaunchBackendClient(UnityEngine.Application.persistentDataPath);
             PlayGamesPlatform.Instance.Authenticate(_success => { });
