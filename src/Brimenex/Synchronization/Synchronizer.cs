@@ -108,11 +108,11 @@ namespace Brimenex.Synchronization
 				if (directive.DirectiveType == SyncDirective.Type.Abort)
 				{
 					m_abort = true;
-					CheckStartSyncing(_event);
 				}
 				else
 				{
 					m_directedToSync = true;
+					CheckStartSyncing(_event);
 				}
 			}
 			else if (_event.type == "UserTokenApplied")
