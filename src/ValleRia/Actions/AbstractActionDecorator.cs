@@ -28,6 +28,7 @@ namespace ValleRia.Actions {
 
 		public override void Reset () {
 			m_decoratedAction.Reset ();
+			base.Reset ();
 		}
 
 		protected IAction DecoratedAction { get { return m_decoratedAction; } }
